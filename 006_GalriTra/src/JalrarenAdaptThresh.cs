@@ -1,0 +1,11 @@
+namespace GalriTra
+{
+    /// <summary>
+    /// Numeric values are passed straight into the library, so never renumber them.
+    /// </summary>
+    public enum JalrarenAdaptThresh
+    {
+        Gauss = 1,
+        Mean = 0
+    }
+}

@@ -1,0 +1,13 @@
+namespace GalriTra
+{
+    public enum JalrarenAppendType
+    {
+        /// <summary>
+        /// The four directions use separate bit values: 1, 2, 4 and 8.
+        /// </summary>
+        AppendToBottom = 8,
+        AppendToLeft = 1,
+        AppendToRight = 4,
+        AppendToTop = 2
+    }
+}

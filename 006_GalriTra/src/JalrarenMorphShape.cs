@@ -1,0 +1,12 @@
+namespace GalriTra
+{
+    /// <summary>
+    /// Values are fixed for the library; Rect is zero.
+    /// </summary>
+    public enum JalrarenMorphShape
+    {
+        Cross = 1,
+        Ellipse = 2,
+        Rect = 0
+    }
+}
