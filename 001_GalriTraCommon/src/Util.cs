@@ -212,6 +212,16 @@ namespace GalriTra.Common
             return true;
         }
 
+        /// <summary>
+        /// The full path of a path; "@RUNTIME" stands for the program's own folder.
+        /// </summary>
+        public static String GetFullPathName( String path ) {
+            if ( path == "@RUNTIME" ) {
+                return Application.StartupPath;
+            }
+            return Path.GetFullPath( path );
+        }
+
         public static bool IsRunProcess( String processName ) {
             // Name is without the ".exe" extension and matches processes of any user session.
             if ( Process.GetProcessesByName( processName ).Length > 0 ) {
