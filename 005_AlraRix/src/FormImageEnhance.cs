@@ -691,14 +691,14 @@ namespace AlraRix
         private CdxImageFormat GetCdxImageFormat(string filePath)
         {
             FileInfo fileInfo = new FileInfo(filePath);
-            if (fileInfo == null) { return CdxImageFormat.UNKNOWN; }
+            if (fileInfo == null) { return CdxImageFormat.Unknown; }
 
-            if (string.Compare(fileInfo.Extension, ".tif", true) == 0) { return CdxImageFormat.TIFF; }
+            if (string.Compare(fileInfo.Extension, ".tif", true) == 0) { return CdxImageFormat.TIF; }
             else if (string.Compare(fileInfo.Extension, ".bmp", true) == 0) { return CdxImageFormat.BMP; }
             else if (string.Compare(fileInfo.Extension, ".png", true) == 0) { return CdxImageFormat.PNG; }
-            else if (string.Compare(fileInfo.Extension, ".dcm", true) == 0) { return CdxImageFormat.DICOM; }
+            else if (string.Compare(fileInfo.Extension, ".dcm", true) == 0) { return CdxImageFormat.DCM; }
 
-            return CdxImageFormat.JPEG;
+            return CdxImageFormat.JPG;
         }
 
         private void UpdateUi()

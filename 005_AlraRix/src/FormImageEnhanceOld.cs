@@ -676,12 +676,12 @@ namespace AlraRix
             // The FileInfo constructor never returns null, so this guard never triggers; an empty
             // or invalid path throws from the constructor instead.
             if (fileInfo == null) return CdxImageFormat.Unknown;
-            if (String.Compare(fileInfo.Extension, ".tif", true) == 0) return CdxImageFormat.Tiff;
-            if (String.Compare(fileInfo.Extension, ".bmp", true) == 0) return CdxImageFormat.Bmp;
-            if (String.Compare(fileInfo.Extension, ".png", true) == 0) return CdxImageFormat.Png;
-            if (String.Compare(fileInfo.Extension, ".dcm", true) == 0) return CdxImageFormat.Dicom;
+            if (String.Compare(fileInfo.Extension, ".tif", true) == 0) return CdxImageFormat.TIF;
+            if (String.Compare(fileInfo.Extension, ".bmp", true) == 0) return CdxImageFormat.BMP;
+            if (String.Compare(fileInfo.Extension, ".png", true) == 0) return CdxImageFormat.PNG;
+            if (String.Compare(fileInfo.Extension, ".dcm", true) == 0) return CdxImageFormat.DCM;
 
-            return CdxImageFormat.Jpeg;
+            return CdxImageFormat.JPG;
         }
 
         private void UpdateUi()

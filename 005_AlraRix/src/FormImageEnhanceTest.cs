@@ -582,11 +582,11 @@ namespace AlraRix
         {
             FileInfo fi = new FileInfo(filePath);
             if (fi == null) return CdxImageFormat.Unknown;
-            if (string.Compare(fi.Extension, ".tif", true) == 0) return CdxImageFormat.Tif;
-            if (string.Compare(fi.Extension, ".bmp", true) == 0) return CdxImageFormat.Bmp;
-            if (string.Compare(fi.Extension, ".png", true) == 0) return CdxImageFormat.Png;
-            if (string.Compare(fi.Extension, ".dcm", true) == 0) return CdxImageFormat.Dcm;
-            return CdxImageFormat.Jpg;
+            if (string.Compare(fi.Extension, ".tif", true) == 0) return CdxImageFormat.TIF;
+            if (string.Compare(fi.Extension, ".bmp", true) == 0) return CdxImageFormat.BMP;
+            if (string.Compare(fi.Extension, ".png", true) == 0) return CdxImageFormat.PNG;
+            if (string.Compare(fi.Extension, ".dcm", true) == 0) return CdxImageFormat.DCM;
+            return CdxImageFormat.JPG;
         }
 
         /// <summary>

@@ -317,7 +317,7 @@ namespace LanveZa
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{
 				CdxImage image = new CdxImage();
-				if (image.Load(dlg.FileName, CdxImageFormat.CXIMAGE_FORMAT_JPG))
+				if (image.Load(dlg.FileName, CdxImageFormat.JPG))
 				{
 					CtrlThumb thumb = new CtrlThumb();
 					thumb.ProcImage = image;
@@ -377,7 +377,7 @@ namespace LanveZa
 					// 20240102_030405006.tif; two thumbnails with the same time would write to one
 					// file.
 					savePath = Path.Combine(_saveDir, control.DispDateTime.ToString("yyyyMMdd_HHmmssfff"));
-					control.ProcImage.Save(savePath + extension, CdxImageFormat.CXIMAGE_FORMAT_TIF);
+					control.ProcImage.Save(savePath + extension, CdxImageFormat.TIF);
 					log.WriteLog(String.Format("[INF] Main::SaveAndExit - Save Image: {0}", savePath + extension));
 					saveCount++;
 				}

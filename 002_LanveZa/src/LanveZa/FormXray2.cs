@@ -524,7 +524,7 @@ namespace LanveZa
             {
                 CdxImage image = new CdxImage();
                 // The file is always loaded as Jpg, whatever filter was chosen.
-                if (image.Load(dlg.FileName, CdxImageFormat.Jpg))
+                if (image.Load(dlg.FileName, CdxImageFormat.JPG))
                 {
                     Log log = Program.logging;
                     if (_xray != null)
@@ -612,7 +612,7 @@ namespace LanveZa
                 CtrlThumb thumb = (CtrlThumb)controls[0];
                 if (thumb.ProcImageExist)
                 {
-                    thumb.ProcImage.Save(_saveFile, CdxImageFormat.Tif);
+                    thumb.ProcImage.Save(_saveFile, CdxImageFormat.TIF);
                     log.WriteLog(string.Format("[INF] Main::SaveAndExit - Save one image: {0}", _saveFile));
                 }
             }
@@ -633,7 +633,7 @@ namespace LanveZa
                         // File names come from each thumbnail's capture time, down to the
                         // millisecond, so the saved order follows the capture order.
                         fileBase = Path.Combine(_saveDir, thumb.DispDateTime.ToString(@"yyyyMMdd_HHmmssfff"));
-                        thumb.ProcImage.Save(fileBase + extension, CdxImageFormat.Tif);
+                        thumb.ProcImage.Save(fileBase + extension, CdxImageFormat.TIF);
                         log.WriteLog(string.Format("[INF] Main::SaveAndExit - Save Image: {0}", fileBase + extension));
                         nSavedImage++;
                     }

@@ -341,7 +341,7 @@ namespace LanveZa
         /// then 8-bit gray conversion. Mirroring before rotating matters, because swapping the
         /// order gives a different orientation.
         /// </summary>
-        public override bool DefaultImageProc(JalrarenImage image)
+        public override bool DefaultImageProc(CdxImage image)
         {
             if (false == image.IsValid())
             {
@@ -351,11 +351,11 @@ namespace LanveZa
             image.IplTransformFromCxImage();
             if (_defFlipHorz)
             {
-                image.IplGeometryMirror(JalrarenMirrorType.MX);
+                image.IplGeometryMirror(CdxMirrorType.Horizontal);
             }
             if (_defFlipVert)
             {
-                image.IplGeometryMirror(JalrarenMirrorType.MY);
+                image.IplGeometryMirror(CdxMirrorType.Vertical);
             }
             switch (_defRotate)
             {
@@ -425,8 +425,8 @@ namespace LanveZa
                 String filePath = _acqCtrlClass.GetImageStore();
                 log.WriteLog(string.Format("[INF] Optime::EndOfImage - Image file: {0}", filePath));
 
-                JalrarenImage image = new JalrarenImage();
-                if (image.Load((String)filePath, JalrarenImageFormat.BMP))
+                CdxImage image = new CdxImage();
+                if (image.Load((String)filePath, CdxImageFormat.BMP))
                 {
                     // DefaultImageProc already applies the mirror, rotation and gray steps. The
                     // block below applies the same transforms a second time to the same image.
@@ -435,11 +435,11 @@ namespace LanveZa
                     image.IplTransformFromCxImage();
                     if (_defFlipHorz)
                     {
-                        image.IplGeometryMirror(JalrarenMirrorType.MX);
+                        image.IplGeometryMirror(CdxMirrorType.Horizontal);
                     }
                     if (_defFlipVert)
                     {
-                        image.IplGeometryMirror(JalrarenMirrorType.MY);
+                        image.IplGeometryMirror(CdxMirrorType.Vertical);
                     }
                     switch (_defRotate)
                     {

@@ -406,7 +406,7 @@ namespace LanveZa
                 if (!Directory.Exists(strPath)) Directory.CreateDirectory(strPath);
                 string dateName = DateTime.Now.ToString("yyyyMMdd_HHmmssfff");
                 string fileName = Path.Combine(strPath, dateName);
-                image.Save(fileName + ".tif", CdxImageFormat.CDX_TIF);
+                image.Save(fileName + ".tif", CdxImageFormat.TIF);
             }
 
             // The Ipl work buffer is created only when a geometry change is needed, and is
@@ -417,8 +417,8 @@ namespace LanveZa
                 image.IplTransformFromCxImage();
                 // Each flip flag maps to the mirror type named in its call. Flips are applied
                 // before rotation.
-                if (_defFlipHorz) image.IplGeometryMirror(CdxMirrorType.CDX_MIRROR_VERTICAL);
-                if (_defFlipVert) image.IplGeometryMirror(CdxMirrorType.CDX_MIRROR_HORIZONTAL);
+                if (_defFlipHorz) image.IplGeometryMirror(CdxMirrorType.Horizontal);
+                if (_defFlipVert) image.IplGeometryMirror(CdxMirrorType.Vertical);
                 switch (_defRotate)
                 {
                     case 1: image.IplGeometryRotateRight(); break;

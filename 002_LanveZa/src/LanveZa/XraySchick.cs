@@ -276,7 +276,7 @@ namespace LanveZa
         /// Same pipeline as the base order, mirror then rotate then gray, but a 16-bit image is
         /// stretched first.
         /// </summary>
-        public override bool DefaultImageProc(JalrarenImage image)
+        public override bool DefaultImageProc(CdxImage image)
         {
             if (false == image.IsValid())
             {
@@ -292,11 +292,11 @@ namespace LanveZa
             }
             if (_defFlipHorz)
             {
-                image.IplGeometryMirror(JalrarenMirrorType.MX);
+                image.IplGeometryMirror(CdxMirrorType.Horizontal);
             }
             if (_defFlipVert)
             {
-                image.IplGeometryMirror(JalrarenMirrorType.MY);
+                image.IplGeometryMirror(CdxMirrorType.Vertical);
             }
             switch (_defRotate)
             {
@@ -409,7 +409,7 @@ namespace LanveZa
                     // Pixels per metre. For example, 19.5 µm gives 51282.
                     int dpiUmPerPix = (int)(1.0 / (cdrImage.MicronsPerPixel * 0.000001));
 
-                    JalrarenImage capImg = new JalrarenImage();
+                    CdxImage capImg = new CdxImage();
                     if (capImg.CreateFromHbitmap((IntPtr)cdrImage.Picture.Handle))
                     {
                         capImg.IplTransformFromCxImage();

@@ -13,7 +13,7 @@ namespace GalriTra.Controls
         public const string CtrlName = "CtrlThumb";
         public delegate void ThumbSelectDelegate(int imageNo, bool selected);
 
-        protected JalrarenImage _cdximage = new JalrarenImage();
+        protected CdxImage _cdximage = new CdxImage();
         private bool _selected = false;
         private bool _showImageNo = false;
         private int _imageNo = 0;
@@ -68,7 +68,7 @@ namespace GalriTra.Controls
         {
             get { return _cdximage.IsValid(); }
         }
-        public JalrarenImage ProcImage
+        public CdxImage ProcImage
         {
             get { return _cdximage; }
             set

@@ -44,7 +44,7 @@ namespace GalriTra.Data
         private string _connectionString = "";
         private string _vxdataPath = "";
         private string _vixwinPath = "";
-        private CdxImageFormat _imageFormat = CdxImageFormat.E_format;
+        private CdxImageFormat _imageFormat = CdxImageFormat.Unknown;
         private CdxDatabaseType _dbType;
 
         public string ConnectionString
