@@ -3,7 +3,7 @@ namespace GalriTra
     /// <summary>
     /// The library receives these numbers as given, so existing values must not change.
     /// </summary>
-    public enum JalrarenCopyType
+    public enum CdxCopyType
     {
         Add = 6,
         And = 5,

@@ -1,6 +1,6 @@
 namespace GalriTra
 {
-    public enum JalrarenMirrorType
+    public enum CdxMirrorType
     {
         Horizontal = 1,
         /// <summary>

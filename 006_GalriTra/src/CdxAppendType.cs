@@ -1,6 +1,6 @@
 namespace GalriTra
 {
-    public enum JalrarenAppendType
+    public enum CdxAppendType
     {
         /// <summary>
         /// The four directions use separate bit values: 1, 2, 4 and 8.

@@ -1,6 +1,6 @@
 namespace GalriTra
 {
-    public enum JalrarenImageFormat
+    public enum CdxImageFormat
     {
         BMP = 1,
         DCM = 0x17,

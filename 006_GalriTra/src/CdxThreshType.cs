@@ -1,6 +1,6 @@
 namespace GalriTra
 {
-    public enum JalrarenThreshType
+    public enum CdxThreshType
     {
         Binary = 0,
         BinaryInv = 1,

@@ -3,7 +3,7 @@ namespace GalriTra
     /// <summary>
     /// The numbers are passed through unchanged; NN is the zero default.
     /// </summary>
-    public enum JalrarenInterpolationType
+    public enum CdxInterpolationType
     {
         Area = 3,
         Cubic = 2,

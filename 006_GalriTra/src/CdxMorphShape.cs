@@ -3,7 +3,7 @@ namespace GalriTra
     /// <summary>
     /// Values are fixed for the library; Rect is zero.
     /// </summary>
-    public enum JalrarenMorphShape
+    public enum CdxMorphShape
     {
         Cross = 1,
         Ellipse = 2,
