@@ -12,7 +12,7 @@ namespace CdxImageExample
         {
             string input = (args.Length > 0) ? args[0] : "cdx_sample.tif";
             string output = (args.Length > 1) ? args[1] : "cdx_processed.jpg";
-            if (!File.Exists(input)) MakeSample(input);
+            if (args.Length == 0 && !File.Exists(input)) MakeSample(input);
 
             using (CdxImage image = new CdxImage())
             {
