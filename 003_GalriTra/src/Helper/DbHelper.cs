@@ -294,7 +294,7 @@ namespace Helper
         #region ExecuteReader Methods
         public IDataReader ExecuteDataReader(string commandText)
         {
-            return this.ExecuteDataReader(commandText, true);
+            return this.ExecuteDataReader(commandText, false);
         }
 
         public IDataReader ExecuteDataReader(string commandText, bool isProcedure)
@@ -324,7 +324,7 @@ namespace Helper
         #region ExecuteScalar Methods
         public object ExecuteScalar(string commandText)
         {
-            return this.ExecuteScalar(commandText, true);
+            return this.ExecuteScalar(commandText, false);
         }
 
         public object ExecuteScalar(string commandText, bool isProcedure)
@@ -356,7 +356,7 @@ namespace Helper
         #region ExecuteNonQuery Methods
         public int ExecuteNonQuery(string commandText)
         {
-            return this.ExecuteNonQuery(commandText, true);
+            return this.ExecuteNonQuery(commandText, false);
         }
 
         public int ExecuteNonQuery(string commandText, bool isProcedure)
@@ -396,7 +396,7 @@ namespace Helper
         #region ExecuteDataSet Methods
         public DataSet ExecuteDataSet(string commandText)
         {
-            return this.ExecuteDataSet(commandText, true);
+            return this.ExecuteDataSet(commandText, false);
         }
 
         public DataSet ExecuteDataSet(string commandText, bool isProcedure)
@@ -432,7 +432,7 @@ namespace Helper
         #region ExecuteDataTable Methods
         public DataTable ExecuteDataTable(string commandText)
         {
-            return this.ExecuteDataTable(commandText, true);
+            return this.ExecuteDataTable(commandText, false);
         }
 
         public DataTable ExecuteDataTable(string commandText, bool isProcedure)

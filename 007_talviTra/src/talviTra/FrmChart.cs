@@ -45,13 +45,13 @@ namespace talviTra
                 System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
             #endregion
 
-            ini myINI = new ini(Application.StartupPath + @"\cdx.ini");
+            GalriTra.Common.Ini myINI = new GalriTra.Common.Ini(Application.StartupPath + @"\cdx.ini");
             // The third argument is the fallback used when cdx.ini has no PATH/DBPath entry.
             String path = myINI.GetString("PATH", "DBPath", @"D:\LanvoNix\CDX-View\patients2.mdb");
 
             // The result is a path to ImageInfo.mdb in the folder of the configured patient
             // database, with the file name after the last backslash dropped.
-            _dbfilefullpath = path.Substring(1, path.LastIndexOf("\\")) + "ImageInfo.mdb";
+            _dbfilefullpath = path.Substring(0, path.LastIndexOf("\\") + 1) + "ImageInfo.mdb";
             // The JET 4.0 OLE DB provider opens .mdb files and is only available to 32-bit
             // processes.
             _connectionString = "Provider=Microsoft.JET.OLEDB.4.0;data source="+ _dbfilefullpath;
@@ -77,7 +77,7 @@ namespace talviTra
         {
             InitializeComponent();
 
-            Icon = talviTra.Properties.Resources.CDX_SEARCH;
+            Icon = talviTra.Properties.Resources.JALRAREN_SEARCH;
 
             
             commonChartSetting(chartScanTypeCount);
@@ -117,7 +117,7 @@ namespace talviTra
         #region General Method
         private void ComboInit()
         {
-            if (_DatabaseType == Helper.DATABASETYPE.Access)
+            if (_DatabaseType == Helper.DATABASETYPE.MDB)
             {
                 // The check applies to Access only, where the database is a local file. A SQL
                 // Server connection is tried without it, and a failure ends up in the catch below.
@@ -131,7 +131,7 @@ namespace talviTra
             try
             {
                 DbHelper db;
-                if (_DatabaseType == Helper.DATABASETYPE.Access)
+                if (_DatabaseType == Helper.DATABASETYPE.MDB)
                     db = new AccessDB(_connectionString);
                 else
                     db = new SqlServerDB(_connectionString);
@@ -337,7 +337,7 @@ namespace talviTra
             try
             {
                 DbHelper db;
-                if (_DatabaseType == Helper.DATABASETYPE.Access)
+                if (_DatabaseType == Helper.DATABASETYPE.MDB)
                     db = new AccessDB(_connectionString);
                 else
                     db = new SqlServerDB(_connectionString);
@@ -383,7 +383,7 @@ namespace talviTra
             // not including, '20120101'. Convert.ToInt32 throws if the combo text is not a number,
             // and this line sits outside the try block.
             lastyear = (Convert.ToInt32(Year) + 1).ToString();
-            if (_DatabaseType == Helper.DATABASETYPE.Access)
+            if (_DatabaseType == Helper.DATABASETYPE.MDB)
             {
                 // Every month is a half-open text range on studydate_t, which matches the calendar
                 // only while dates are stored as yyyyMMdd text, so that string order equals date
@@ -431,7 +431,7 @@ namespace talviTra
             try
             {
                 DbHelper db;
-                if (_DatabaseType == Helper.DATABASETYPE.Access)
+                if (_DatabaseType == Helper.DATABASETYPE.MDB)
                     db = new AccessDB(_connectionString);
                 else
                     db = new SqlServerDB(_connectionString);

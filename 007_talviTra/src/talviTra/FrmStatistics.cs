@@ -13,6 +13,7 @@ using System.Data;
 using System.Globalization;
 using System.Resources;
 using System.Reflection;
+using GalriTra.Common;
 
 namespace talviTra
 {
@@ -52,7 +53,7 @@ namespace talviTra
       }
 
       InitializeComponent();
-      this.Icon = Resources.CDX_SEARCH;
+      this.Icon = Resources.JALRAREN_SEARCH;
 
       if (language == "KOREAN")
       {
@@ -77,7 +78,7 @@ namespace talviTra
 
       }
 
-      ini myini = new ini(Application.StartupPath + "\\cdx.ini");
+      Ini myini = new Ini(Application.StartupPath + "\\cdx.ini");
       string ss = myini.GetString("PATH", "DBPath", @"D:\LanvoNix\CDX-View\patients2.mdb");
       // The MDB path is taken from the directory of the configured patient database; everything
       // after the last backslash is replaced, so "D:\X\patients2.mdb" becomes
@@ -285,7 +286,7 @@ namespace talviTra
       wfs.Write(data2, 0, data2.Length);
       wfs.Close();
 
-      ini myini = new ini(tempFileName);
+      Ini myini = new Ini(tempFileName);
       logininfo.ServerName = myini.GetString("LoginInfo", "ServerName", "");
       logininfo.DBName = myini.GetString("LoginInfo", "DBName", "");
       logininfo.Authentiacation = myini.GetInt("LoginInfo", "Authentication", 0);

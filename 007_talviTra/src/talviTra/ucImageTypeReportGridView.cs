@@ -409,6 +409,36 @@ namespace talviTra
         }
 
         /// <summary>
+        /// Writes the headers (bold) and the cell values of dgv into a new workbook, one sheet row
+        /// per grid row, and saves it as fileName.
+        /// </summary>
+        private void ToExcel(DataGridView dgv, string fileName)
+        {
+            Excel.Application excelApp = new Excel.Application();
+            Excel.Workbook workBook = excelApp.Workbooks.Add();
+            Excel.Worksheet workSheet = (Excel.Worksheet)workBook.ActiveSheet;
+            for (int i = 0; i < dgv.Columns.Count; i++)
+            {
+                workSheet.Cells[1, i + 1] = dgv.Columns[i].HeaderText;
+            }
+            this.SetHeaderBold(workSheet, 1);
+            for (int j = 0; j < dgv.RowCount; j++)
+            {
+                for (int k = 0; k < dgv.Rows[j].Cells.Count; k++)
+                {
+                    workSheet.Cells[j + 2, k + 1] = dgv.Rows[j].Cells[k].Value;
+                }
+            }
+            for (int i = 0; i < dgv.Columns.Count; i++)
+            {
+                this.AutoFitColumn(workSheet, i + 1);
+            }
+            workBook.SaveAs(fileName);
+            workBook.Close();
+            excelApp.Quit();
+        }
+
+        /// <summary>
         /// Each element of rows must itself be an object array whose values follow the column order
         /// type, model, count; a null argument leaves the grid untouched.
         /// </summary>

@@ -1,0 +1,8 @@
+using System.Reflection;
+
+// Read by Help > Info.
+[assembly: AssemblyTitle("talviTra")]
+[assembly: AssemblyProduct("talviTra")]
+[assembly: AssemblyCompany("LanvoNix")]
+[assembly: AssemblyCopyright("Copyright © LanvoNix")]
+[assembly: AssemblyVersion("1.0.0.0")]
