@@ -12,9 +12,8 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Xml;
 
-using GalriTra.Border;
 using GalriTra.Common;
-using GalriTra.Helper;
+using Helper;
 
 #endregion
 

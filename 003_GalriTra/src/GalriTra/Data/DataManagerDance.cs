@@ -8,7 +8,7 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 
-using GalriTra.Helper;
+using Helper;
 
 #endregion
 

@@ -7,8 +7,7 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 
-using GalriTra.Helper;
-using GalriTra.Border;
+using Helper;
 
 #endregion
 

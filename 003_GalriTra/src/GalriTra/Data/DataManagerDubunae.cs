@@ -7,8 +7,7 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 
-using GalriTra.Border;
-using GalriTra.Helper;
+using Helper;
 #endregion
 
 namespace GalriTra.Data

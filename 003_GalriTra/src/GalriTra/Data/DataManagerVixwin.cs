@@ -9,8 +9,6 @@ using System.Windows.Forms;
 
 using GalriTra.Data;
 using Helper;
-using DigitalXRayLibrary;
-using CDX_API;
 
 namespace GalriTra.Data
 {
@@ -151,7 +149,7 @@ namespace GalriTra.Data
             }
             else
             {
-                strsql += (" ORDER BY PSTN ASC");
+                strsql += (" ORDER BY PTSN ASC");
             }
 
             DbHelper db = this.CreateConnection();

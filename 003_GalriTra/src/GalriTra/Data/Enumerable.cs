@@ -4,6 +4,7 @@ namespace GalriTra.Data
     {
         ACCESS,
         MSSQL,
+        OLEDB = ACCESS, // Access reached through OleDb
     }
 
     public enum CdxImageCategory : int
@@ -27,12 +28,14 @@ namespace GalriTra.Data
         CDX_ROOT = 0,   // original image + view data + original annotation
         CDX_IMAGEDATA = 1,   // backgourd image data
         CDX_CTDATA = 2, // ct image data
+        CDX_CHART_NAME = CDX_ROOT, // "patientName + chartNo" folder right under the root
     };
 
     public enum DubunaeDatabaseType
     {
         Dubunae5,
         Hanaro,
+        Dubunae = Dubunae5,
     }
 
     public enum SQLAuthentication
