@@ -4,7 +4,8 @@
 // Server's meaning: LEFT, RIGHT, SUBSTRING, + on strings, TOP, [bracketed] names, dbo. names,
 // sysobjects and information_schema.tables; results go back as int, bigint, float, nvarchar,
 // datetime or varbinary columns, errors as ERROR tokens.
-// Start: mono SqlServer.exe --port 14330 --db data.sqlite [--user sa --password pw] [--integrated] [--catalog name]
+// Start: mono SqlServer.exe --port 14330 --db data.sqlite|folder [--user sa --password pw] [--integrated] [--catalog name]
+// --db names one SQLite file, or a folder holding one file per catalog (name.sqlite; USE name switches).
 // With --port 0 it picks a free port; the first line it prints names the port it listens on.
 using System;
 using System.Collections.Generic;
@@ -64,6 +65,7 @@ namespace SqlServerStandIn
         readonly TcpClient client;
         readonly Stream net;
         SqliteConnection db;
+        string catalog;
         int packetSize = 4096;
         bool tds72 = true;   // TDS 7.2 and later: ALL_HEADERS, 8-byte row counts
         byte packetId;
@@ -173,22 +175,11 @@ namespace SqlServerStandIn
                 return false;
             }
             if (database.Length == 0) database = Program.Catalog ?? "master";
-            if (Program.Catalog != null && !string.Equals(database, Program.Catalog, StringComparison.OrdinalIgnoreCase))
+            if (!Open(database))
             {
                 Send(Failure(0xFD, 4060, 11, "Cannot open database \"" + database + "\" requested by the login. The login failed."));
                 return false;
             }
-
-            db = new SqliteConnection("Data Source=" + Program.DbFile);
-            db.Open();
-            using (var cmd = new SqliteCommand(
-                "PRAGMA busy_timeout = 10000;" +
-                "CREATE TEMP VIEW sysobjects AS SELECT name COLLATE NOCASE AS name, CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS xtype" +
-                " FROM main.sqlite_master WHERE type IN ('table', 'view');" +
-                "CREATE TEMP VIEW information_schema_tables AS SELECT '" + database.Replace("'", "''") + "' AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA," +
-                " name COLLATE NOCASE AS TABLE_NAME, CASE type WHEN 'table' THEN 'BASE TABLE' ELSE 'VIEW' END AS TABLE_TYPE" +
-                " FROM main.sqlite_master WHERE type IN ('table', 'view');", db))
-                cmd.ExecuteNonQuery();
 
             int wanted = BitConverter.ToInt32(m, 8);
             var w = new Tokens(tds72);
@@ -208,6 +199,30 @@ namespace SqlServerStandIn
             w.Done(0xFD, 0, 0, 0);
             Send(w.ToArray());
             if (wanted >= 512 && wanted <= 32767) packetSize = wanted;
+            return true;
+        }
+
+        /// <summary>
+        /// Opens a catalog. When --db names a folder, each catalog is the file name.sqlite in it (made on
+        /// first use); when it names a file, that file is the one catalog (any name, unless --catalog).
+        /// </summary>
+        bool Open(string name)
+        {
+            string file = Program.DbFile;
+            if (Directory.Exists(file)) file = Path.Combine(file, name + ".sqlite");
+            else if (Program.Catalog != null && !string.Equals(name, Program.Catalog, StringComparison.OrdinalIgnoreCase)) return false;
+            if (db != null) db.Dispose();
+            db = new SqliteConnection("Data Source=" + file);
+            db.Open();
+            using (var cmd = new SqliteCommand(
+                "PRAGMA busy_timeout = 10000;" +
+                "CREATE TEMP VIEW sysobjects AS SELECT name COLLATE NOCASE AS name, CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS xtype" +
+                " FROM main.sqlite_master WHERE type IN ('table', 'view');" +
+                "CREATE TEMP VIEW information_schema_tables AS SELECT '" + name.Replace("'", "''") + "' AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA," +
+                " name COLLATE NOCASE AS TABLE_NAME, CASE type WHEN 'table' THEN 'BASE TABLE' ELSE 'VIEW' END AS TABLE_TYPE" +
+                " FROM main.sqlite_master WHERE type IN ('table', 'view');", db))
+                cmd.ExecuteNonQuery();
+            catalog = name;
             return true;
         }
 
@@ -271,6 +286,20 @@ namespace SqlServerStandIn
             byte doneToken = (byte)(inProc ? 0xFF : 0xFD);
             foreach (string statement in Tsql.Split(sql))
             {
+                Match use = Regex.Match(statement, @"^\s*USE\s+\[?([^\]\s]+)\]?\s*$", RegexOptions.IgnoreCase);
+                if (use.Success)
+                {
+                    string old = catalog;
+                    if (Open(use.Groups[1].Value))
+                    {
+                        w.EnvChange(1, Tokens.BVarchar(catalog), Tokens.BVarchar(old));
+                        w.Done(doneToken, 0x0001, 0, 0);
+                        continue;
+                    }
+                    w.Error(911, 16, "Database '" + use.Groups[1].Value + "' does not exist. Make sure that the name is entered correctly.");
+                    w.Done(doneToken, 0x0003, 0, 0);
+                    break;
+                }
                 try
                 {
                     using (var cmd = new SqliteCommand(Tsql.Translate(statement), db))
