@@ -370,7 +370,11 @@ namespace GalriTra.Data
                 //Image.GetThumbnailImage 는 Image 에서 지원한다
                 //Bitmap.GetThumbnailImage 와 같은 역할임
                 Image thumb = orgImg.GetThumbnailImage(dWidth, dHeight, () => false, IntPtr.Zero);
-                thumb.Save(thumbPath, imageCoderInfo, encoderParameters);
+                // A FileStream takes the backslash path on mono too (MONO_IOMAP); Save(string) would not
+                using (FileStream thumbStream = File.Create(thumbPath))
+                {
+                    thumb.Save(thumbStream, imageCoderInfo, encoderParameters);
+                }
 
                 orgImg.Dispose();
                 thumb.Dispose();
