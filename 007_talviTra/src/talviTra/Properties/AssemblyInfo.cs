@@ -6,3 +6,4 @@ using System.Reflection;
 [assembly: AssemblyCompany("LanvoNix")]
 [assembly: AssemblyCopyright("Copyright © LanvoNix")]
 [assembly: AssemblyVersion("1.0.0.0")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("GalriTra.Tests")]

@@ -1,0 +1,28 @@
+using System.Reflection;
+using System.Runtime.Serialization;
+using talviTra;
+using Xunit;
+
+namespace GalriTra.Tests.TalviTra
+{
+    public class TalviTraRuleTests
+    {
+        [Theory]
+        [InlineData(0, "User Id=sa;Password=pw;")]
+        [InlineData(1, "Trusted_Connection = Yes;")]
+        public void LoginBuildsConnectionStringForAuthentication(int authentication, string auth)
+        {
+            using (TalviTraServer db = new TalviTraServer(""))
+            using (Dialogs d = new Dialogs())
+            {
+                // The login alone, without the rest of the start.
+                FrmStatistics form = (FrmStatistics)FormatterServices.GetUninitializedObject(typeof(FrmStatistics));
+                System.GC.SuppressFinalize(form);
+                d.Expect<FrmSqlLogin>(f => TalviTraServer.Login(f, db.Server, authentication));
+                d.Expect<FrmSqlLogin>(f => TalviTraServer.Find<System.Windows.Forms.Button>(f, "buttonCancel").PerformClick());
+                typeof(FrmStatistics).GetMethod("SQLLogin", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { false });
+                Assert.Equal("Data Source=" + db.Server + ";Initial Catalog=talviTra;" + auth, TalviTraServer.Field(form, "_connectionString"));
+            }
+        }
+    }
+}
