@@ -2,9 +2,11 @@
 # Starts talviTra against the SQL Server stand-in (stubs/SqlServer): on the first start it makes the
 # database ImageInfo.db from ImageInfo.sql with sample rows of the last month, then starts the
 # stand-in on 127.0.0.1:$PORT (default 14330) and talviTra. In the login dialog give the server
-# 127.0.0.1,14330 and the database talviTra.
+# 127.0.0.1,14330, the database talviTra, SQL Server authentication, user sa, password $PASSWORD
+# (default "sa").
 cd "$(dirname "$0")"
 PORT=${PORT:-14330}
+PASSWORD=${PASSWORD:-sa}
 if [ ! -f ImageInfo.db ]; then
   d() { date -d "-$1 days" +%Y%m%d; }
   { cat ImageInfo.sql
@@ -23,7 +25,7 @@ INSERT INTO ImageInfo VALUES (11, 11, 'PANO', 'LanvoNix Smart Panorama', '1006',
 SQL
   } | sqlite3 ImageInfo.db || exit 1
 fi
-mono ../../SqlServer/bin/SqlServer.exe --port "$PORT" --db ImageInfo.db &
+mono ../../SqlServer/bin/SqlServer.exe --port "$PORT" --db ImageInfo.db --user sa --password "$PASSWORD" --catalog talviTra &
 SERVER=$!
 trap 'kill $SERVER' EXIT
 sleep 2

@@ -35,7 +35,7 @@ namespace GalriTra.Tests.TalviTra
             Run("sqlite3", "\"" + DbFile + "\"", File.ReadAllText(Path.Combine(bin, "ImageInfo.sql")) + rowsSql);
             Port = FreePort();
             string exe = Path.GetFullPath(Path.Combine(bin, "..", "..", "SqlServer", "bin", "SqlServer.exe"));
-            server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --port " + Port + " --db \"" + DbFile + "\"") { UseShellExecute = false });
+            server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --port " + Port + " --db \"" + DbFile + "\" --user sa --password pw --catalog talviTra") { UseShellExecute = false });
             for (int i = 0; i < 100; i++)
             {
                 try { new TcpClient("127.0.0.1", Port).Close(); break; }
@@ -80,6 +80,7 @@ namespace GalriTra.Tests.TalviTra
                 d.Expect<FrmSqlLogin>(f => Login(f, Server, 0));
                 FrmStatistics form = new FrmStatistics();
                 Assert.Empty(d.Pending);
+                form.Show();
                 return form;
             }
         }
@@ -101,7 +102,9 @@ namespace GalriTra.Tests.TalviTra
 
         public static ToolStripItem Menu(Form f, string name)
         {
-            return f.MainMenuStrip.Items.Find(name, true).Single();
+            return f.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.Cast<ToolStripItem>().Concat(new[] { i }))
+                .Concat(f.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>()).SelectMany(i => i.DropDownItems.Cast<ToolStripItem>()))
+                .Single(i => i.Name == name);
         }
 
         public static object Field(object o, string name)
