@@ -148,23 +148,24 @@ namespace GalriTra.Tests.TalviTra
         public void RowColoursApplyAndAreSavedOnClose()
         {
             using (TalviTraServer db = new TalviTraServer(Rows))
+            using (Dialogs d = new Dialogs())
             {
                 FrmStatistics form = db.Open();
                 ucImageTypeReportGridView grid = (ucImageTypeReportGridView)TalviTraServer.Field(form, "ucImageTypeReportGridView1");
-                grid.subtitleColor = Color.Orange;
+                // The row menus' items (mono's grid does not open a row's context menu): each asks a
+                // ColorDialog, answered with its first colour, black.
+                d.ExpectButton("OK");
+                ((ContextMenuStrip)TalviTraServer.Field(grid, "strip1")).Items[0].PerformClick();
+                Assert.Equal(Color.Black.ToArgb(), grid.subtitleColor.ToArgb());
+                Assert.Equal(Color.LightGray, grid.titleColor);
                 grid.titleColor = Color.Gold;
                 Search(form, "ALL", "ALL");
+                Application.DoEvents();
                 DataGridView main = TalviTraServer.Find<DataGridView>(form, "dataGridViewMain");
-                foreach (DataGridViewRow row in main.Rows)
-                {
-                    object formatted = row.Cells[0].FormattedValue;
-                    formatted = row.Cells[1].FormattedValue;
-                }
-                Assert.Equal(Color.Orange, main.Rows[1].DefaultCellStyle.BackColor);
+                Assert.Equal(Color.Black.ToArgb(), main.Rows[1].DefaultCellStyle.BackColor.ToArgb());
                 Assert.Equal(Color.Gold, main.Rows[9].DefaultCellStyle.BackColor);
-                form.Show();
                 form.Close();
-                Assert.Equal(Color.Orange, talviTra.Properties.Settings.Default.subtitleColor);
+                Assert.Equal(Color.Black.ToArgb(), talviTra.Properties.Settings.Default.subtitleColor.ToArgb());
                 Assert.Equal(Color.Gold, talviTra.Properties.Settings.Default.titleColor);
                 talviTra.Properties.Settings.Default.Reset();
             }

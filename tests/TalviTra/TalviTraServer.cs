@@ -159,6 +159,12 @@ namespace GalriTra.Tests.TalviTra
             });
         }
 
+        /// <summary>Answers a common dialog by its button with the given text.</summary>
+        public void ExpectButton(string text)
+        {
+            Expect("DialogForm", f => All(f).OfType<Button>().First(b => b.Text == text).PerformClick());
+        }
+
         private static IEnumerable<Control> All(Control c)
         {
             foreach (Control k in c.Controls)
