@@ -50,7 +50,7 @@ namespace GarmeBex
             string filename = "";
             int imgType = 0;
 
-            // Only mode, dir, imgtype and pini are read; Int32.Parse throws on a non-numeric mode
+            // mode, dir, imgtype, pini and file are read; Int32.Parse throws on a non-numeric mode
             // or imgtype, ending startup before any form appears.
             GalriTra.Common.Arguments CmdArgs = new GalriTra.Common.Arguments(Environment.GetCommandLineArgs());
 
@@ -58,6 +58,7 @@ namespace GarmeBex
             if (CmdArgs["dir"] != null) workDir = CmdArgs["dir"];
             if (CmdArgs["imgtype"] != null) imgType = Int32.Parse(CmdArgs["imgtype"]);
             if (CmdArgs["pini"] != null) pimg = CmdArgs["pini"];
+            if (CmdArgs["file"] != null) filename = CmdArgs["file"];
 
             //-.Check Mandatory Parameters
             if ((mode == 0) && (string.IsNullOrEmpty(workDir)))
@@ -80,8 +81,8 @@ namespace GarmeBex
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            // Mode 1 records video and gets filename, which stays empty because no argument sets
-            // it; every other mode value opens the still capture form.
+            // Mode 1 records video to filename (the file argument); every other mode value opens
+            // the still capture form.
             if (mode == 1)
                 Application.Run(new FormRecord(filename, pimg));
             else Application.Run(new FormCapture(workDir, imgType, pimg));
@@ -101,9 +102,8 @@ namespace GarmeBex
 
         private static void SetLanguageMode(int langMode)
         {
-            // Language files sit in a Language folder beside the startup folder, one level up, so
-            // the startup path must contain a backslash.
-            string iniPath = Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf('\\'));
+            // Language files sit in a Language folder beside the startup folder, one level up.
+            string iniPath = Path.GetDirectoryName(Application.StartupPath);
             string filename = iniPath + @"\Language\cdx_eng.lng";
 
             // The primary language id is used for most cases, so every regional variant of a

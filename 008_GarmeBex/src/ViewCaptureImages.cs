@@ -22,6 +22,8 @@ namespace GarmeBex
 
         List<CtrlImage> _imageList = new List<CtrlImage>();
 
+        public event GroupSelectDelegate GroupSelected;
+
         public ViewCaptureImages()
         {
             InitializeComponent();
@@ -129,6 +131,10 @@ namespace GarmeBex
             var img = new CtrlImage();
             img.SetImage(bmp);
             _imageList.Add(img);
+            img.ImageNo = _imageList.Count;
+            img.ShowImageNo = true;
+            // A click toggles the selection, which the view reports by number.
+            img.ImageSelected += (no, selected) => { img.Selected = !selected; if (GroupSelected != null) GroupSelected(no, img.Selected); };
             Controls.Add(img);
 
             ResumeLayout();
