@@ -111,14 +111,13 @@ namespace GarmeBex
                     xPos = originX + imageWidth + borderSize;
                 }
 
-                _imageList[i].Location = new Point(xPos, yPos);
+                _imageList[i].Location = new Point(xPos + AutoScrollPosition.X, yPos + AutoScrollPosition.Y);
                 _imageList[i].Size = new Size(srcWidth, srcHeight);
             }
             
             HorizontalScroll.Maximum = 0;
-            // The scroll height is taken from the control's own height, not the total height of
-            // the rows.
-            AutoScrollMinSize = new Size(0, ((Size.Height + borderSize) - 1));
+            // The scroll height is the total height of the rows.
+            AutoScrollMinSize = new Size(0, originY + (imageHeight + borderSize) * ((count + 1) / 2));
         }
 
         public void AddImage(Bitmap bmp)
@@ -138,11 +137,10 @@ namespace GarmeBex
             Controls.Add(img);
 
             ResumeLayout();
-            // Scrolling to the new image happens before the layout pass, then the view jumps to
-            // the bottom so the latest capture stays visible.
-            ScrollControlIntoView(img);
-            VerticalScroll.Value = VerticalScroll.Maximum;
+            // The layout pass places the new image, then the view scrolls to it so the latest
+            // capture stays visible.
             RepositionImages();
+            ScrollControlIntoView(img);
         }
     }
 }
