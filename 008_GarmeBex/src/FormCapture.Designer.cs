@@ -94,6 +94,7 @@ namespace GarmeBex
             this.btnCancel.Location = new System.Drawing.Point(154, 600);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(140, 32);
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // FormCapture
             // 

@@ -61,6 +61,7 @@ namespace GarmeBex
             this.btnClose.Location = new System.Drawing.Point(652, 6);
             this.btnClose.Name = "btnClose";
             this.btnClose.Size = new System.Drawing.Size(140, 32);
+            this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 
             // FormRecord
             // 

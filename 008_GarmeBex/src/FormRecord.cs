@@ -76,5 +76,10 @@ namespace GarmeBex
             }
             UpdateRecordButton();
         }
+
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
     }
 }
