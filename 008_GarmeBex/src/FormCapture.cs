@@ -30,7 +30,7 @@ namespace GarmeBex
         }
 
         /// <summary>
-        /// imgType uses CdxImage's format numbers: 1 BMP, 2 GIF, 3 JPG, 4 PNG, 6 TIF; any other
+        /// imgType uses CdxImageFormat's numbers (GalriTra): 1 BMP, 2 GIF, 3 JPG, 4 PNG, 6 TIF; any other
         /// value (0 when no imgtype is given) saves JPG.
         /// </summary>
         public static ImageFormat GetImageFormat(int imgType, out string extension)
