@@ -123,9 +123,8 @@ namespace LanveZa
 
 			log.WriteLog(String.Format("[INF] Main::Load - Save info: dir = {0}, format = {1}, rotate = {2}", _saveDir, _saveFormat, _rotateIndex));
 
-			// cdx.ini is read from the parent of the startup folder; a startup path with no
-			// backslash makes LastIndexOf return -1 and Substring throw.
-			int oemNumber = new Ini(Path.Combine(Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf('\\')), "cdx.ini")).GetInt("Mode", "OemNumber", 0);
+			// cdx.ini is read from the parent of the startup folder.
+			int oemNumber = new Ini(Path.Combine(Path.GetDirectoryName(Application.StartupPath), "cdx.ini")).GetInt("Mode", "OemNumber", 0);
 			log.WriteLog(String.Format("[INF] Main::Load - OEM number = {0}", oemNumber));
 			if (oemNumber > 0) {
 				picLogo.Visible = false;
@@ -408,7 +407,7 @@ namespace LanveZa
 
 		private void btnRotateLeft_Click(object sender, EventArgs e)
 		{
-			if (_ctlImage.DispImage == null)
+			if (_ctlImage.SourceImage == null)
 				return;
 
 			CtrlThumb thumb = GetSelectedThumb();
@@ -421,7 +420,7 @@ namespace LanveZa
 
 		private void btnRotateRight_Click(object sender, EventArgs e)
 		{
-			if (_ctlImage.DispImage == null)
+			if (_ctlImage.SourceImage == null)
 				return;
 
 			CtrlThumb thumb = GetSelectedThumb();
@@ -434,7 +433,7 @@ namespace LanveZa
 
 		private void btnFlipHorz_Click(object sender, EventArgs e)
 		{
-			if (_ctlImage.DispImage == null)
+			if (_ctlImage.SourceImage == null)
 				return;
 
 			CtrlThumb thumb = GetSelectedThumb();
@@ -447,7 +446,7 @@ namespace LanveZa
 
 		private void btnFlipVert_Click(object sender, EventArgs e)
 		{
-			if (_ctlImage.DispImage == null)
+			if (_ctlImage.SourceImage == null)
 				return;
 
 			CtrlThumb thumb = GetSelectedThumb();

@@ -262,7 +262,7 @@ namespace LanveZa
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.ctlImage.BackColor = System.Drawing.SystemColors.WindowText;
-            this.ctlImage.DispDateTime = new System.DateTime(2019, 1, 7, 13, 51, 39, 658);
+            this.ctlImage.SourceDateTime = new System.DateTime(2019, 1, 7, 13, 51, 39, 658);
             this.ctlImage.FitWindow = true;
             this.ctlImage.ImageNo = 0;
             this.ctlImage.ImageNoColor = System.Drawing.Color.White;

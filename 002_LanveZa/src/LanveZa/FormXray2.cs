@@ -75,7 +75,7 @@ namespace LanveZa
             _takeOneImage = string.IsNullOrEmpty(_saveDir) && !string.IsNullOrEmpty(_saveFile);
 
             // Setup config file
-            string sBinDir = Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf('\\')); // .dll PATH
+            string sBinDir = Path.GetDirectoryName(Application.StartupPath); // .dll PATH
             string sIniFile = Path.Combine(Application.StartupPath, "LanveZa.ini");
             // The default ini is copied only when no local copy exists, so local settings are
             // never overwritten. If neither file exists, nothing is copied.
@@ -89,19 +89,19 @@ namespace LanveZa
             }
 
             // Xray Module Creation
-            if (_sensorType == (int)SensorType.Schick)
+            if (_sensorType == (int)ScanDevice.Schick)
             {
                 _xray = new XraySchick();
             }
-            else if (_sensorType == (int)SensorType.Optime)
+            else if (_sensorType == (int)ScanDevice.Optime)
             {
                 _xray = new XrayOptime();
             }
-            else if (_sensorType == (int)SensorType.Cruxcan)
+            else if (_sensorType == (int)ScanDevice.Cruxcan)
             {
                 _xray = new XrayCruxcan();
             }
-            else if (_sensorType == (int)SensorType.XrayPluto)
+            else if (_sensorType == (int)ScanDevice.Pluto)
             {
                 _xray = new XrayPluto();
             }
@@ -154,7 +154,7 @@ namespace LanveZa
 
             // Ini file에서 동적으로 읽기
             Ini ini = new Ini(_xray.ConfigFile);
-            _scanMode = ini.GetInt("Common", "ScanMode", (int)ScanMode.Continuation);
+            _scanMode = ini.GetInt("Common", "ScanMode", (int)ScanMode.Continuous);
             this.WindowState = (FormWindowState)ini.GetInt("Common", "WindowState", (int)FormWindowState.Normal);
             // The test-load button is shown only when DebugMode is exactly 1.
             if (ini.GetInt("Common", "DebugMode", 0) == 1)
@@ -182,8 +182,7 @@ namespace LanveZa
             log.WriteLog(string.Format("[INF] Main::Load - Save info: dir = {0}, format = {1}, rotate = {2}", _saveDir, _saveFormat, _rotateIndex));
             
             // OEM
-            string cdxIniFile = Path.Combine(Application.StartupPath.Substring(0,
-                    Application.StartupPath.LastIndexOf('\\')), "cdx.ini");
+            string cdxIniFile = Path.Combine(Path.GetDirectoryName(Application.StartupPath), "cdx.ini");
             int oem = new Ini(cdxIniFile).GetInt("Mode", "OemNumber", (int)Oem.None);
             log.WriteLog(string.Format("[INF] Main::Load - OEM number = {0}", oem));
             // Any positive OEM number hides the logo. Zero or a missing key keeps it.
@@ -218,7 +217,7 @@ namespace LanveZa
                 log.WriteLog(string.Format("[ERR] Main::Load - Sensor not found."));
                 MessageBox.Show("Sensor not found.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            else if (_sensorType != (int)SensorType.Cruxcan) // PlutoSX, PSO300
+            else if (_sensorType != (int)ScanDevice.Cruxcan) // PlutoSX, PSO300
             {
                 if (CheckSerialNumber() == false)
                 {
@@ -399,7 +398,7 @@ namespace LanveZa
         {
             // Every sensor except Cruxcan asks for a password before setup. A cancelled dialog
             // leaves everything unchanged.
-            if (_sensorType != (int)SensorType.Cruxcan)
+            if (_sensorType != (int)ScanDevice.Cruxcan)
             {
                 if (new FormPassword().ShowDialog() != DialogResult.OK)
                 {
@@ -672,7 +671,7 @@ namespace LanveZa
 
         private void btnRotateLeft_Click(object sender, EventArgs e)
         {
-            if (this.ctlImage.DispImage == null)
+            if (this.ctlImage.SourceImage == null)
             {
                 return;
             }
@@ -690,7 +689,7 @@ namespace LanveZa
 
         private void btnRotateRight_Click(object sender, EventArgs e)
         {
-            if (this.ctlImage.DispImage == null)
+            if (this.ctlImage.SourceImage == null)
             {
                 return;
             }
@@ -708,7 +707,7 @@ namespace LanveZa
 
         private void btnFlipHorz_Click(object sender, EventArgs e)
         {
-            if (this.ctlImage.DispImage == null)
+            if (this.ctlImage.SourceImage == null)
             {
                 return;
             }
@@ -726,7 +725,7 @@ namespace LanveZa
 
         private void btnFlipVert_Click(object sender, EventArgs e)
         {
-            if (this.ctlImage.DispImage == null)
+            if (this.ctlImage.SourceImage == null)
             {
                 return;
             }
@@ -967,17 +966,17 @@ namespace LanveZa
                 Thread.Sleep(500);
 
                 // Single-file mode always saves and exits after the first capture, whatever the
-                // scan mode. Otherwise Continuation rearms the sensor and AutoSave saves
+                // scan mode. Otherwise Continuous rearms the sensor and AutoClose saves
                 // everything so far. In any other mode the station waits for the user.
                 if (_takeOneImage)
                 {
                     this.btnSaveAndExit_Click(null, null);
                 }
-                else if (_scanMode == (int)ScanMode.Continuation)
+                else if (_scanMode == (int)ScanMode.Continuous)
                 {
                     _xray.ScanDevice();
                 }
-                else if (_scanMode == (int)ScanMode.AutoSave)
+                else if (_scanMode == (int)ScanMode.AutoClose)
                 {
                     this.btnSaveAndExit_Click(null, null);
                 }

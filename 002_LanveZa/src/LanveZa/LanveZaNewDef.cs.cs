@@ -172,6 +172,48 @@ public enum ScanDevice
     Pluto = 4
 }
 
+public enum Oem
+{
+    None = 0
+}
+
+/// <summary>
+/// Result of XrayBase.AuthDevice: Failure blocks the station.
+/// </summary>
+public enum AuthResult
+{
+    Failure = 0,
+    Success = 1
+}
+
+/// <summary>
+/// Return codes of the sensor modules (OpenDevice counts a success as one sensor found).
+/// </summary>
+public static class Define
+{
+    public const int ERROR_SUCCESS = 1;
+    public const int ERROR_FAILURE = 0;
+
+    /// <summary>
+    /// Image status codes polled from the CDR sensor control (XraySchick.GetImageStatus).
+    /// </summary>
+    public const int cdrErr_Error_AutoTake_Not_Supported = 1;
+    public const int cdrErr_Error_No_Sensor = 2;
+    public const int cdrErr_Error_Firmware_Required = 3;
+    public const int cdrErr_Error_Wrong_Sensor = 4;
+    public const int cdrErr_Error_Sensor_Comm_Failure = 5;
+    public const int cdrErr_Image_Available = 6;
+    public const int cdrErr_Sensor_Init_Busy = 7;
+    public const int cdrErr_Waiting_For_Image = 8;
+    public const int cdrErr_Reading_Sensor_Busy = 9;
+}
+
+public static class Macros
+{
+    public const int FUNCTION_SUCCESS = 1;
+    public const int FUNCTION_FAIL = 0;
+}
+
 public enum ScanMode
 {
     ScanWait = 0,

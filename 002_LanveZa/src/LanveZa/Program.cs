@@ -142,9 +142,8 @@ namespace LanveZa
         {
             int intDefault = 9;
             // Uses the parent of the startup folder; cdx.ini and the Language folder are shared
-            // one level above the executable. A startup path without a backslash makes LastIndexOf
-            // return -1 and Substring throw.
-            string sPath1 = Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf('\\'));
+            // one level above the executable.
+            string sPath1 = Path.GetDirectoryName(Application.StartupPath);
             Ini ini = new Ini(Path.Combine(sPath1, "cdx.ini"));
             // The mode is read from the Language key in the Mode section and defaults to 9
             // (English) when the key is missing.
@@ -154,7 +153,7 @@ namespace LanveZa
 
         private static void SetLanguageMode(int langMode)
         {
-            string sPath1 = Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf('\\'));
+            string sPath1 = Path.GetDirectoryName(Application.StartupPath);
             string langPath = sPath1 + @"\Language\cdx_eng.lng";
             // Cases are matched on the primary language ID, not the full LCID, so 1031 maps to
             // 0x07.

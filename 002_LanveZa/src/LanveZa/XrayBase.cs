@@ -29,6 +29,15 @@ namespace LanveZa
         public const int CDXWM_XRAY_DEVICE_CANCEL = (WM_USER + 42100);
         public const int CDXWM_XRAY_DEVICE_ERROR = (WM_USER + 42101);
 
+        /// <summary>
+        /// The same messages under the names the detector events post them with.
+        /// </summary>
+        public const int WM_XRAY_TASK_START = CDXWM_XRAY_PREPARE_DEVICE;
+        public const int WM_XRAY_LED_ON = CDXWM_XRAY_READY_DEVICE;
+        public const int WM_XRAY_LED_OFF = CDXWM_XRAY_DETECT_IMAGE;
+        public const int WM_XRAY_TASK_CANCEL = CDXWM_XRAY_DEVICE_CANCEL;
+        public const int WM_XRAY_TASK_ERROR = CDXWM_XRAY_DEVICE_ERROR;
+
         #endregion
 
 
