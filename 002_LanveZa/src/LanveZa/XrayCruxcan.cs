@@ -139,7 +139,7 @@ namespace LanveZa
             {
                 // Each callback is wrapped in a delegate stored in the CallBackSet field, which
                 // keeps the delegates referenced while the SDK may still call them.
-                CallBackSet.scanner_status_event   = new ON_SCANNER_STATUS_EVENT(this.OnScannerStatusEvent);
+                CallBackSet.scanner_status_event   = new ON_SCANNER_STATUS_EVENT(OnScannerStatusEvent);
                 CallBackSet.image_rcv_done_event   = new ON_IMAGE_RCV_DONE_EVENT(this.OnImageRecvDoneEvent);
                 CallBackSet.image_list_rcv_done_event = new ON_IMAGE_LIST_RCV_DONE_EVENT(this.OnImageListRecvDoneEvent);
                 CallBackSet.image_progress_event   = new ON_IMAGE_PROGRESS_EVENT(this.OnImageProgressEvent);
@@ -315,6 +315,20 @@ namespace LanveZa
         public override void MyWndProc(ref Message m)
         {
         }
+        /// <summary>
+        /// The S/N is built from the device identifier in the scanner information: model, labeler
+        /// code and product number, e.g. "ABC-P01-123456". Empty when the scanner does not answer.
+        /// </summary>
+        public override unsafe string GetSerialNumber()
+        {
+            SCANNER_INFO info = new SCANNER_INFO();
+            if (get_scanner_information(ref info) == 0)  return String.Empty;
+
+            UDIStruct* udi = &info.udi;
+            string sn = String.Format("{0}-{1}-{2}", new string(udi->model, 0, 3), new string(udi->obl, 0, 3), new string(udi->pn, 0, 6));
+            Program.logging.WriteLog("[INF] Cruxcan::GetSerialNumber - S/N: {0}", sn);
+            return sn;
+        }
 
         public void UpdateCruxcanStatus(SCANNER_STATUS scannerStatus)
         {
@@ -322,7 +336,7 @@ namespace LanveZa
             string statusText = "";
             bool drawImg = false;
 
-            if (scannerStatus == SCANNER_STATUS.ss_disconnect)
+            if (scannerStatus == SCANNER_STATUS.ss_disconnected)
             {
                 statusText = Program.GetLanguageText("ERROR", "IDS_ERROR_CRUXCAN_0", "Plate scan did not connect with.", true);
                 color = Color.Red;

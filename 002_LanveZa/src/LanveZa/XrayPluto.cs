@@ -67,6 +67,12 @@ namespace LanveZa
             set { _pluto0002xPath = value; }
         }
 
+        public bool SaveOrgImage
+        {
+            get { return _saveOrgImage; }
+            set { _saveOrgImage = value; }
+        }
+
         public XrayPluto()
         {
             _isAutoRotate = true;

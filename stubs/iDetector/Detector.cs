@@ -1,0 +1,217 @@
+// Stand-in for the iRay detector SDK's C# wrapper (iDetector.Detector over FpdSys.dll), with the
+// constants its callers use. No detector is attached here: a work folder that holds the SDK's
+// config.ini connects to one simulated software-trigger detector, which records its serial and
+// connection in that config.ini and answers a software trigger with a generated 16-bit frame
+// through the callback (event 1001).
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Threading;
+using GalriTra.Common;
+
+namespace iDetector
+{
+    public static class iDetConstValue
+    {
+        public enum iDET_CMD_TYPE
+        {
+            Cmd_Connect = 2,
+            Cmd_Disconnect = 3,
+            Cmd_ChangeCalibrateOption = 8,
+            Cmd_SoftwareTrigger = 1006,
+        }
+
+        public enum iDET_ATTR
+        {
+            Det_Name = 1,
+            Det_Desc,
+            Det_Width,
+            Det_Height,
+            Det_BitDepth,
+            Det_ID,
+            Det_SerialNumber,
+            Det_WorkMode,
+            Det_CurCalFilePath,
+            Det_CurCalOption,
+            Det_FrameNumPerCapImage,
+        }
+
+        public enum iDET_WORK_MODE
+        {
+            Srv_Hardware = 0,
+            Srv_Software = 1,
+        }
+
+        public enum iDET_CALIBRATE_OPR
+        {
+            iDET_CALIBRATE_OFFSET = 1,
+            iDET_CALIBRATE_GAIN = 2,
+            iDET_CALIBRATE_DEFECT = 4,
+        }
+    }
+
+    public static class iDetTask
+    {
+        public enum Result
+        {
+            IDet_Succeed = 0,
+            IDet_NoConfig = 1,
+            IDet_NotConnected = 2,
+            IDet_InvalidCommand = 3,
+        }
+    }
+
+    public class Detector : IDisposable
+    {
+        private const string SerialNumber = "P2X0000001";
+        private const int FrameWidth = 750;
+        private const int FrameHeight = 1000;
+
+        private string _workDir;
+        private SdkCallbackEventHandler _callback;
+        private bool _connected;
+        private int _calOption;
+
+        private Ini ConfigIni
+        {
+            get { return new Ini(Path.Combine(_workDir, "config.ini")); }
+        }
+
+        /// <summary>
+        /// Binds the instance to an SDK work folder, which must hold config.ini.
+        /// </summary>
+        public int Create(string workDir, SdkCallbackEventHandler callback)
+        {
+            if (!File.Exists(Path.Combine(workDir, "config.ini")))
+            {
+                return (int)iDetTask.Result.IDet_NoConfig;
+            }
+            _workDir = workDir;
+            _callback = callback;
+            return (int)iDetTask.Result.IDet_Succeed;
+        }
+
+        public int SyncInvoke(int cmd, int timeout)
+        {
+            return SyncInvoke(cmd, 0, timeout);
+        }
+
+        public int SyncInvoke(int cmd, int param, int timeout)
+        {
+            if (_workDir == null)
+            {
+                return (int)iDetTask.Result.IDet_NoConfig;
+            }
+            switch ((iDetConstValue.iDET_CMD_TYPE)cmd)
+            {
+                case iDetConstValue.iDET_CMD_TYPE.Cmd_Connect:
+                    ConfigIni.WriteString("System", "Cfg_SN", SerialNumber);
+                    ConfigIni.WriteString("Connection", "Cfg_USBConnStr", "USB:" + SerialNumber);
+                    _connected = true;
+                    break;
+                case iDetConstValue.iDET_CMD_TYPE.Cmd_Disconnect:
+                    _connected = false;
+                    break;
+                case iDetConstValue.iDET_CMD_TYPE.Cmd_ChangeCalibrateOption:
+                    if (!_connected) return (int)iDetTask.Result.IDet_NotConnected;
+                    _calOption = param;
+                    break;
+                default:
+                    return (int)iDetTask.Result.IDet_InvalidCommand;
+            }
+            Notify(4, cmd, 0, IntPtr.Zero);
+            return (int)iDetTask.Result.IDet_Succeed;
+        }
+
+        /// <summary>
+        /// Starts a command without waiting; the software trigger's frame follows through the
+        /// callback.
+        /// </summary>
+        public int Invoke(int cmd)
+        {
+            if (cmd != (int)iDetConstValue.iDET_CMD_TYPE.Cmd_SoftwareTrigger)
+            {
+                return (int)iDetTask.Result.IDet_InvalidCommand;
+            }
+            if (!_connected)
+            {
+                return (int)iDetTask.Result.IDet_NotConnected;
+            }
+            new Thread(() => { Notify(7, cmd, 0, IntPtr.Zero); DeliverFrame(); Notify(4, cmd, 0, IntPtr.Zero); }).Start();
+            return (int)iDetTask.Result.IDet_Succeed;
+        }
+
+        public int GetAttr(int attr, ref AttrResult result)
+        {
+            result = new AttrResult();
+            switch ((iDetConstValue.iDET_ATTR)attr)
+            {
+                case iDetConstValue.iDET_ATTR.Det_Name: result.strVal = "Pluto"; break;
+                case iDetConstValue.iDET_ATTR.Det_Desc: result.strVal = "Software-trigger detector (stand-in)"; break;
+                case iDetConstValue.iDET_ATTR.Det_Width: result.nVal = FrameWidth; break;
+                case iDetConstValue.iDET_ATTR.Det_Height: result.nVal = FrameHeight; break;
+                case iDetConstValue.iDET_ATTR.Det_BitDepth: result.nVal = 16; break;
+                case iDetConstValue.iDET_ATTR.Det_ID: result.strVal = "0002X"; break;
+                case iDetConstValue.iDET_ATTR.Det_SerialNumber: result.strVal = _connected ? SerialNumber : ""; break;
+                case iDetConstValue.iDET_ATTR.Det_WorkMode: result.nVal = (int)iDetConstValue.iDET_WORK_MODE.Srv_Software; break;
+                case iDetConstValue.iDET_ATTR.Det_CurCalFilePath:
+                    result.strVal = Path.Combine(Path.Combine(_workDir, "Correct"), ConfigIni.GetString("Calibration", "Cfg_DefaultSubset", "Default"));
+                    break;
+                case iDetConstValue.iDET_ATTR.Det_CurCalOption: result.nVal = _calOption; break;
+                case iDetConstValue.iDET_ATTR.Det_FrameNumPerCapImage: result.nVal = 1; break;
+                default: return (int)iDetTask.Result.IDet_InvalidCommand;
+            }
+            return (int)iDetTask.Result.IDet_Succeed;
+        }
+
+        public string GetErrorInfo(int errorCode)
+        {
+            return ((iDetTask.Result)errorCode).ToString();
+        }
+
+        public void Dispose()
+        {
+            _connected = false;
+            _callback = null;
+            _workDir = null;
+        }
+
+        private void Notify(int eventId, int param1, int ptrLen, IntPtr ptr)
+        {
+            SdkCallbackEventHandler callback = _callback;
+            if (callback != null)
+            {
+                callback(eventId, 0, "", param1, 0, ptrLen, ptr);
+            }
+        }
+
+        /// <summary>
+        /// A generated exposure: a bright field, darker where a tooth-like shape absorbs.
+        /// </summary>
+        private void DeliverFrame()
+        {
+            short[] frame = new short[FrameWidth * FrameHeight];
+            Random random = new Random();
+            for (int y = 0; y < FrameHeight; y++)
+            {
+                for (int x = 0; x < FrameWidth; x++)
+                {
+                    double dx = (x - FrameWidth * 0.5) / (FrameWidth * 0.3);
+                    double dy = (y - FrameHeight * 0.45) / (FrameHeight * 0.4);
+                    double d = dx * dx + dy * dy;
+                    double v = (d < 1.0) ? 12000 + 20000 * d : 52000;
+                    frame[y * FrameWidth + x] = (short)(ushort)(v + random.Next(1500));
+                }
+            }
+
+            IntPtr data = Marshal.AllocHGlobal(frame.Length * 2);
+            Marshal.Copy(frame, 0, data, frame.Length);
+            IRayImage image = new IRayImage { nWidth = FrameWidth, nHeight = FrameHeight, nBytesPerPixel = 2, pData = data };
+            IntPtr pImage = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(IRayImage)));
+            Marshal.StructureToPtr(image, pImage, false);
+            Notify(1001, 0, Marshal.SizeOf(typeof(IRayImage)), pImage);
+            Marshal.FreeHGlobal(pImage);
+            Marshal.FreeHGlobal(data);
+        }
+    }
+}
