@@ -329,7 +329,7 @@ namespace LanveZa
 
             // The licence file is looked up in the parent of the startup folder, not in the
             // startup folder itself.
-            string binFile = Path.Combine(Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf('\\')), "BioSSL.dll");
+            string binFile = Path.Combine(Path.GetDirectoryName(Application.StartupPath), "BioSSL.dll");
             if (File.Exists(binFile) == false)
             {
                 log.WriteLog("[ERR] Pluto::AuthDevice - Serial number file is not found.");
@@ -436,7 +436,7 @@ namespace LanveZa
             }
             if (_defImageProc)
             {
-                string strPath = Path.Combine(Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf('\\')), "ImageProc.ini");
+                string strPath = Path.Combine(Path.GetDirectoryName(Application.StartupPath), "ImageProc.ini");
                 Ini ini2 = new Ini(strPath);
                 int value = ini2.GetInt("XrayPluto", "Version", 0);
                 // A positive Version under [XrayPluto] in ImageProc.ini hands the whole pipeline

@@ -182,7 +182,7 @@ namespace LanveZa
                 return Define.ERROR_FAILURE;
             }
 
-            string snPath = Path.Combine(System.Windows.Forms.Application.StartupPath.Substring(0, System.Windows.Forms.Application.StartupPath.LastIndexOf('\\')), "BioSSL.dll");
+            string snPath = Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.StartupPath), "BioSSL.dll");
             if (!File.Exists(snPath))
             {
                 log.WriteLog("[ERR] Schick::AuthDevice - Serial number file is not found.");
@@ -528,7 +528,7 @@ namespace LanveZa
             string settingPath = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             settingPath += @"\Schick Technologies\CDR\CDRSettings.xml";
 
-            string schickPath = System.Windows.Forms.Application.StartupPath.Substring(0, System.Windows.Forms.Application.StartupPath.LastIndexOf('\\'));
+            string schickPath = Path.GetDirectoryName(System.Windows.Forms.Application.StartupPath);
 
             XmlDocument document = new XmlDocument();
             // Clearing the resolver stops external entities or DTDs in the settings file from

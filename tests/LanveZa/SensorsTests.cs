@@ -1,0 +1,249 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using GalriTra.Common;
+using LanveZa;
+using Xunit;
+
+namespace GalriTra.Tests.LanveZa
+{
+    /// <summary>
+    /// The Schick, Pluto and Cruxcan sensors through their SDK stand-ins: each is refused by its
+    /// serial check from the start, and its acquisition is driven from behind the check.
+    /// </summary>
+    public class SensorsTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "lanveza-sensors-" + Guid.NewGuid().ToString("N"));
+        private readonly List<string> _statusTexts = new List<string>();
+
+        public SensorsTests()
+        {
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        private static XrayBase Sensor(FormXray2 form)
+        {
+            return (XrayBase)typeof(FormXray2).GetField("_xray", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        private static bool PumpUntil(Func<bool> done, int timeoutMs = 20000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < timeoutMs)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return done();
+        }
+
+        /// <summary>
+        /// The pictures of the thumbnails in the form's list.
+        /// </summary>
+        private static CdxImage[] Thumbs(FormXray2 form)
+        {
+            return Array.ConvertAll(form.Controls.Find("CtrlThumb", true), c => (CdxImage)c.GetType().GetProperty("ProcImage").GetValue(c));
+        }
+
+        /// <summary>
+        /// A Pluto config file whose work folders hold the SDK's config.ini (0001X only when asked).
+        /// </summary>
+        private string PlutoConfig(bool with0002X = true)
+        {
+            string ini = Path.Combine(_dir, "LanveZa.ini");
+            foreach (string name in new[] { XrayPluto.PLUTO0001X_DEFAULT_NAME, XrayPluto.PLUTO0002X_DEFAULT_NAME })
+            {
+                string work = Path.Combine(_dir, name);
+                Directory.CreateDirectory(work);
+                if (with0002X || name == XrayPluto.PLUTO0001X_DEFAULT_NAME)
+                {
+                    File.WriteAllText(Path.Combine(work, "config.ini"), "[Connection]\nCfg_USBConnStr=\n[System]\nCfg_SN=\n[Calibration]\nCfg_DefaultSubset=Default\n");
+                }
+                new Ini(ini).WriteString(name, "WorkDir", work);
+            }
+            return ini;
+        }
+
+        /// <summary>
+        /// The form as Load joins it, short of opening the device and its serial check.
+        /// </summary>
+        private FormXray2 BehindTheCheck(ScanDevice sensor, out XrayBase xray)
+        {
+            FormXray2 form = new FormXray2(Path.Combine(_dir, "out"), "", (int)sensor, 0, 0, 1, "");
+            xray = Sensor(form);
+            xray.Hwnd = form.Handle;
+            xray.ScanComplete += form.OnXrayScanComplete;
+            xray.UpdateStatus += form.OnXrayUpdateStatus;
+            xray.UpdateStatus += (text, color, blinking, wait) => { lock (_statusTexts) _statusTexts.Add(text); };
+            if (sensor == ScanDevice.Pluto)
+            {
+                xray.ConfigFile = PlutoConfig();
+            }
+            xray.LoadConfiguration();
+            return form;
+        }
+
+        [Theory]
+        [InlineData(ScanDevice.Schick)]
+        [InlineData(ScanDevice.Cruxcan)]
+        [InlineData(ScanDevice.Pluto)]
+        public void SerialCheckRefusesTheSensorAndClosesTheProgram(ScanDevice sensor)
+        {
+            FormXray2 form = new FormXray2(Path.Combine(_dir, "out"), "", (int)sensor, 0, 0, 1, "");
+            XrayBase xray = Sensor(form);
+            if (sensor == ScanDevice.Pluto)
+            {
+                xray.ConfigFile = PlutoConfig();
+            }
+            string serial = null;
+            xray.CheckSerial += (sn, valid) => serial = sn + ":" + valid;
+            int messages = 0;
+            System.Windows.Forms.Timer dismiss = new System.Windows.Forms.Timer { Interval = 200 };
+            dismiss.Tick += (s, e) =>
+            {
+                foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
+                {
+                    if (open.GetType().Name == "MessageBoxForm")
+                    {
+                        messages++;
+                        open.Close();
+                    }
+                }
+            };
+            dismiss.Start();
+
+            form.Show();
+            Assert.True(PumpUntil(() => form.IsDisposed || !form.Visible));
+            dismiss.Stop();
+
+            Assert.True(xray.IsOpen || sensor == ScanDevice.Cruxcan);
+            Assert.True(messages >= 1);
+            Assert.Empty(Thumbs(form));
+            if (sensor == ScanDevice.Cruxcan)
+            {
+                Assert.Equal("CRX-X00-000001:False", serial);
+            }
+        }
+
+        [Fact]
+        public void SchickAcquiresBehindItsSerialCheck()
+        {
+            XrayBase xray;
+            FormXray2 form = BehindTheCheck(ScanDevice.Schick, out xray);
+            Assert.Equal(Define.ERROR_SUCCESS, xray.OpenDevice());
+            xray.ScanDevice();
+
+            Assert.True(PumpUntil(() => Thumbs(form).Length == 1));
+            xray.StopDevice();
+            CdxImage image = Thumbs(form)[0];
+            Assert.True(image.IsValid());
+            // Landscape 1000 x 750 from the sensor, rotated left by DefaultImageProc.
+            Assert.Equal(750, image.GetWidth());
+            Assert.Equal(8, image.GetBpp());
+            Assert.Equal(new[] { "Preparing to take image, please wait...", "Ready to acquire, please take image now",
+                "Detected image, reading sensor...", "Image is available." }, _statusTexts.Distinct());
+        }
+
+        [Fact]
+        public void PlutoAcquiresBehindItsSerialCheck()
+        {
+            XrayBase xray;
+            FormXray2 form = BehindTheCheck(ScanDevice.Pluto, out xray);
+            Assert.Equal(1, xray.OpenDevice());
+            Assert.Equal(1, xray.ScanDevice());
+            Assert.True(((XrayPluto)xray).SwTriggerOn());
+
+            Assert.True(PumpUntil(() => Thumbs(form).Length == 1));
+            CdxImage image = Thumbs(form)[0];
+            Assert.True(image.IsValid());
+            Assert.Equal(8, image.GetBpp());
+            Assert.Contains("Image is available.", _statusTexts);
+            xray.CloseDevice();
+        }
+
+        [Fact]
+        public void CruxcanAcquiresBehindItsSerialCheck()
+        {
+            XrayBase xray;
+            FormXray2 form = BehindTheCheck(ScanDevice.Cruxcan, out xray);
+            Assert.Equal(Macros.FUNCTION_SUCCESS, xray.OpenDevice());
+            Assert.True(PumpUntil(() => xray.IsOpen));
+            Assert.Equal(1, XrayCruxcan.request_image(0));
+
+            Assert.True(PumpUntil(() => Thumbs(form).Length == 1));
+            xray.CloseDevice();
+            CdxImage image = Thumbs(form)[0];
+            Assert.True(image.IsValid());
+            Assert.Equal(800, image.GetWidth());
+            Assert.Contains("Plate scan is connected.", _statusTexts);
+            Assert.Contains("Downloading 100%...", _statusTexts);
+        }
+
+        private class SerialCruxcan : XrayCruxcan
+        {
+            public string Serial;
+
+            public override string GetSerialNumber()
+            {
+                return Serial;
+            }
+        }
+
+        [Theory]
+        [InlineData("ABC-P01-123456", true)]
+        [InlineData("abc-p01x", true)]
+        [InlineData("CRX-X00-000001", false)]
+        [InlineData("ABCP01-12", false)]
+        [InlineData("ABC-P0", false)]
+        [InlineData("", false)]
+        public void CruxcanIsReadyOnlyWithALicensedSerial(string serial, bool ready)
+        {
+            SerialCruxcan cruxcan = new SerialCruxcan { Serial = serial };
+            bool? reported = null;
+            cruxcan.CheckSerial += (sn, valid) => reported = valid;
+
+            cruxcan.UpdateCruxcanStatus(SCANNER_STATUS.ss_ready);
+
+            Assert.True(cruxcan.IsOpen);
+            Assert.Equal(ready, cruxcan.IsReady);
+            Assert.Equal(ready, reported);
+        }
+
+        [Theory]
+        [InlineData(true, true)]
+        [InlineData(true, false)]
+        [InlineData(false, true)]
+        public void PlutoChoosesItsWorkFolderAndCalibrationSubset(bool with0002X, bool correctFolder)
+        {
+            XrayPluto pluto = new XrayPluto();
+            Form owner = new Form();
+            pluto.Hwnd = owner.Handle;
+            pluto.ConfigFile = PlutoConfig(with0002X);
+            pluto.LoadConfiguration();
+            string scanDir = with0002X ? pluto.Pluto0002XPath : pluto.Pluto0001XPath;
+            string serial = pluto.TestConnection(scanDir);
+            if (correctFolder)
+            {
+                Directory.CreateDirectory(Path.Combine(scanDir, "Correct", "Detector+" + serial + "+CorrectFile"));
+            }
+
+            Assert.Equal(1, pluto.OpenDevice());
+
+            Ini config = new Ini(Path.Combine(scanDir, "config.ini"));
+            Assert.Equal(correctFolder ? "Detector+" + serial + "+CorrectFile" : "Default", config.GetString("Calibration", "Cfg_DefaultSubset"));
+            Assert.Equal(serial, pluto.GetSerialNumber());
+            pluto.CloseDevice();
+            owner.Dispose();
+        }
+    }
+}
