@@ -12,6 +12,8 @@ using Xunit;
 
 namespace GalriTra.Tests.LanveZa
 {
+    using CdxImage = global::GalriTra.CdxImage;
+
     /// <summary>
     /// The Schick, Pluto and Cruxcan sensors through their SDK stand-ins: each is refused by its
     /// serial check from the start, and its acquisition is driven from behind the check.
