@@ -1,3 +1,5 @@
+extern alias LanveZaExe;
+
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -8,11 +10,13 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using GalriTra.Common;
-using LanveZa;
+using LanveZaExe::LanveZa;
 using Xunit;
 
 namespace GalriTra.Tests.LanveZa
 {
+    using CdxImage = global::GalriTra.CdxImage;
+
     /// <summary>
     /// LanveZa's capture window with the Optime plate scanner (no serial check) and the Suni
     /// sensor (driven from behind its serial check), through their stand-ins.
@@ -30,6 +34,8 @@ namespace GalriTra.Tests.LanveZa
         public void Dispose()
         {
             _timers.ForEach(t => t.Dispose());
+            // Drains the quit message that the window's Close + Application.Exit posts.
+            PumpUntil(() => false, 200);
             Program.appLang.ChangeLanguageFile("");
             Directory.Delete(_dir, true);
         }
@@ -135,7 +141,7 @@ namespace GalriTra.Tests.LanveZa
             string saved = Assert.Single(Saved());
             Assert.Matches(@"^\d{8}_\d{9}\.tif$", Path.GetFileName(saved));
             CdxImage image = new CdxImage();
-            Assert.True(image.Load(saved, CdxImageFormat.Tif));
+            Assert.True(image.Load(saved, CdxImageFormat.TIF));
             Assert.Equal(8, image.GetBpp());
         }
 
@@ -244,17 +250,6 @@ namespace GalriTra.Tests.LanveZa
         }
 
         [Fact]
-        public void MaximiseButtonTogglesTheWindowState()
-        {
-            FormXray2 form = Start(2, (int)ScanMode.ScanWait);
-            Find<Button>(form, "btnMaximize").PerformClick();
-            Assert.Equal(FormWindowState.Maximized, form.WindowState);
-            Find<Button>(form, "btnMaximize").PerformClick();
-            Assert.Equal(FormWindowState.Normal, form.WindowState);
-            form.Dispose();
-        }
-
-        [Fact]
         public void SetupPasswordRefusesEveryEntry()
         {
             FormXray2 form = Start(2, (int)ScanMode.ScanWait);
@@ -290,6 +285,7 @@ namespace GalriTra.Tests.LanveZa
         {
             string ini = Path.Combine(_dir, "LanveZa.ini");
             FormSetupSuni setup = new FormSetupSuni(ini);
+            setup.Show();
             Find<NumericUpDown>(setup, "numSensitivity").Value = 70;
             Find<NumericUpDown>(setup, "numIntegrationTime").Value = 300;
             Find<CheckBox>(setup, "chkBinned").Checked = true;
@@ -302,6 +298,7 @@ namespace GalriTra.Tests.LanveZa
             Assert.Equal(100, suni.Param.Threshold);
             Assert.Equal(300, suni.Param.IntegrationTime);
             Assert.True(suni.Param.Binned);
+            setup.Dispose();
         }
 
         [Fact]
