@@ -254,9 +254,17 @@ namespace LanveZa
             ManagementObjectCollection mocPnPDevice;
             // WMI queries all Plug and Play devices; vid and pid are compared without regard to
             // case against the four characters after VID_ and PID_.
-            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * From Win32_PnPEntity"))
+            try
             {
-                mocPnPDevice = searcher.Get();
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * From Win32_PnPEntity"))
+                {
+                    mocPnPDevice = searcher.Get();
+                }
+            }
+            catch (NotImplementedException)
+            {
+                // Mono has no WMI: no device is found.
+                return false;
             }
             foreach (ManagementObject mocPnPDevice2 in mocPnPDevice)
             {
