@@ -72,11 +72,11 @@ namespace CDRDATALib
             {
                 for (int x = 0; x < Width; x++)
                 {
-                    double v = levels * (0.85 - 0.2 * y / Height);
+                    double v = levels * (0.85 - 0.2 * x / Width);
                     for (int t = 0; t < 2; t++)
                     {
-                        double dx = (x - Width * (0.3 + 0.4 * t)) / (Width * 0.15);
-                        double dy = (y - Height * 0.55) / (Height * 0.4);
+                        double dx = (x - Width * 0.45) / (Width * 0.4);
+                        double dy = (y - Height * (0.3 + 0.4 * t)) / (Height * 0.17);
                         if (dx * dx + dy * dy < 1.0)
                         {
                             v -= levels * (0.45 - 0.25 * (dx * dx + dy * dy));

@@ -14,6 +14,8 @@ namespace CDRXrayLib
         public const int cdrErr_Waiting_For_Image = 8;
         public const int cdrErr_Reading_Sensor_Busy = 9;
 
+        private const string SimulatedSensorId = "CDR00000001";
+
         // Status polls spent waiting before the simulated exposure.
         private const int ExposeAfterPolls = 4;
 
@@ -34,7 +36,7 @@ namespace CDRXrayLib
 
         public bool Initialize()
         {
-            _sensorId = string.Format("CDR{0:X8}", Environment.MachineName.GetHashCode());
+            _sensorId = SimulatedSensorId;
             _status = cdrErr_Sensor_Init_Busy;
             _polls = 0;
             return true;

@@ -65,7 +65,7 @@ static void *connect_thread(void *arg)
     return NULL;
 }
 
-/* Transfers the held plate: a bright field with a darker tooth-like shape, 16 bits a pixel. */
+/* Transfers the held plate: a dark field with a brighter tooth-like shape, 16 bits a pixel. */
 static void *transfer_thread(void *arg)
 {
     (void)arg;
@@ -78,7 +78,7 @@ static void *transfer_thread(void *arg)
             double dx = (x - image.width * 0.5) / (image.width * 0.3);
             double dy = (y - image.height * 0.5) / (image.height * 0.4);
             double d = dx * dx + dy * dy;
-            double v = d < 1.0 ? 15000 + 20000 * d : 50000;
+            double v = d < 1.0 ? 45000 - 20000 * d : 8000;
             image.image_data[y * image.width + x] = (unsigned short)(v + rand() % 2000);
         }
         pct = (y + 1) * 100 / image.height;

@@ -1,3 +1,5 @@
+extern alias LanveZaExe;
+
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -7,7 +9,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using GalriTra.Common;
-using LanveZa;
+using LanveZaExe::LanveZa;
 using Xunit;
 
 namespace GalriTra.Tests.LanveZa
@@ -107,34 +109,32 @@ namespace GalriTra.Tests.LanveZa
             {
                 xray.ConfigFile = PlutoConfig();
             }
-            string serial = null;
-            xray.CheckSerial += (sn, valid) => serial = sn + ":" + valid;
-            int messages = 0;
+            List<string> messages = new List<string>();
             System.Windows.Forms.Timer dismiss = new System.Windows.Forms.Timer { Interval = 200 };
             dismiss.Tick += (s, e) =>
             {
-                foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
                 {
-                    if (open.GetType().Name == "MessageBoxForm")
+                    FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    if (text != null)
                     {
-                        messages++;
+                        messages.Add((string)text.GetValue(open));
                         open.Close();
                     }
                 }
             };
             dismiss.Start();
 
+            Control serial = form.Controls.Find("lblDetectorSN", true)[0];
             form.Show();
             Assert.True(PumpUntil(() => form.IsDisposed || !form.Visible));
             dismiss.Stop();
+            xray.StopDevice();
 
-            Assert.True(xray.IsOpen || sensor == ScanDevice.Cruxcan);
-            Assert.True(messages >= 1);
+            Assert.Contains(messages, m => m.StartsWith("The privilege to use CDX software does not exist"));
+            Assert.Equal(sensor == ScanDevice.Cruxcan ? "S/N: CRX-X00-000001" : sensor == ScanDevice.Pluto ? "S/N: P2X0000001" : "S/N: CDR00000001",
+                serial.Text);
             Assert.Empty(Thumbs(form));
-            if (sensor == ScanDevice.Cruxcan)
-            {
-                Assert.Equal("CRX-X00-000001:False", serial);
-            }
         }
 
         [Fact]
