@@ -125,6 +125,16 @@ namespace AxDSDLib
             return SoS_OK;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _plate.Dispose();
+                _readout.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private void RaiseStatus(int status)
         {
             if (StatusEvent != null) StatusEvent(this, new _DDsdEvents_StatusEventEvent(status));
