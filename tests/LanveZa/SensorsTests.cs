@@ -247,5 +247,24 @@ namespace GalriTra.Tests.LanveZa
             pluto.CloseDevice();
             owner.Dispose();
         }
+
+        [Fact]
+        public void PlutoSetupWritesTheSettingsXrayPlutoReads()
+        {
+            string ini = Path.Combine(_dir, "LanveZa.ini");
+            FormSetupPluto setup = new FormSetupPluto(ini);
+            setup.Show();
+            setup.Controls.Find("txtPluto0002X", true)[0].Text = _dir;
+            ((CheckBox)setup.Controls.Find("chkSaveOrgImage", true)[0]).Checked = true;
+            ((Button)setup.Controls.Find("btnOk", true)[0]).PerformClick();
+
+            Assert.Equal(DialogResult.OK, setup.DialogResult);
+            XrayPluto pluto = new XrayPluto();
+            pluto.ConfigFile = ini;
+            pluto.LoadConfiguration();
+            Assert.Equal(_dir, pluto.Pluto0002XPath);
+            Assert.Equal("", pluto.Pluto0001XPath);
+            Assert.True(pluto.SaveOrgImage);
+        }
     }
 }

@@ -80,8 +80,8 @@ namespace LanveZa
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            this.txtPluto0001X = AddFolder("txtPluto0001X", XrayPluto.PLUTO0001X_DEFAULT_NAME + " work folder", 12);
-            this.txtPluto0002X = AddFolder("txtPluto0002X", XrayPluto.PLUTO0002X_DEFAULT_NAME + " work folder", 40);
+            this.txtPluto0001X = AddFolder("txtPluto0001X", XrayPluto.PLUTO0001X_DEFAULT_NAME + " folder", 12);
+            this.txtPluto0002X = AddFolder("txtPluto0002X", XrayPluto.PLUTO0002X_DEFAULT_NAME + " folder", 40);
             this.chkSaveOrgImage = new CheckBox();
             this.chkSaveOrgImage.Location = new Point(12, 68);
             this.chkSaveOrgImage.Name = "chkSaveOrgImage";
