@@ -87,6 +87,7 @@ static void *transfer_thread(void *arg)
     }
     if (is_open && callbacks.image_rcv_done_event) callbacks.image_rcv_done_event(&image);
     free(image.image_data);
+    if (is_open) status = ss_ready;
     return NULL;
 }
 
