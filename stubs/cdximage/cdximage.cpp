@@ -146,16 +146,6 @@ EXPORT void cdx_copy(CCdxImage *dst, CCdxImage *src, bool, bool, bool)
     dst->ydpi = src->ydpi;
 }
 
-EXPORT bool cdx_transfer(CCdxImage *dst, CCdxImage *src)
-{
-    if (!dst || !src || src->img.empty()) return false;
-    dst->img = src->img;
-    dst->xdpi = src->xdpi;
-    dst->ydpi = src->ydpi;
-    src->img.release();
-    return true;
-}
-
 EXPORT bool cdx_destroy(CCdxImage *p)
 {
     if (!p) return false;
