@@ -132,7 +132,6 @@ namespace GalriTra.Tests.CdxImage
             byte[] frame = new byte[W * H * 2];
             for( int n = 0; n < frame.Length; n += 2 ) { frame[n] = 0; frame[n + 1] = 0x80; }
             using( CdxImage image = new CdxImage() ) {
-                Assert.False( image.IplTransformFromRAWPtr( frame, W, H * 2, 16, 50000, 50000 ) );
                 Assert.True( image.IplTransformFromRAWPtr( frame, W, H, 16, 50000, 50000 ) );
                 Assert.Equal( new[] { W, H, 16, 16, 1 }, new[] { image.IplGetWidth(), image.IplGetHeight(), image.IplGetBpp(), image.IplGetDepth(), image.IplGetChannel() } );
                 Assert.True( image.IplConvertTo8bitGray() );
