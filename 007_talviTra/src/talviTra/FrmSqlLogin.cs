@@ -44,14 +44,6 @@ namespace talviTra
             this.checkBoxAutoLogin.Checked = logininfo.AutoLogin;
         }
 
-        private void comboBoxAuthentication_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            // Windows authentication uses no user name or password.
-            bool sqlAuth = (this.comboBoxAuthentication.SelectedIndex == 0);
-            this.textBoxUserID.Enabled = sqlAuth;
-            this.textBoxPassword.Enabled = sqlAuth;
-        }
-
         private void buttonConnect_Click(object sender, EventArgs e)
         {
             this._logininfo.ServerName = this.textBoxServer.Text;
@@ -106,7 +98,6 @@ namespace talviTra
             this.comboBoxAuthentication.Location = new Point(130, 66);
             this.comboBoxAuthentication.Name = "comboBoxAuthentication";
             this.comboBoxAuthentication.Size = new Size(220, 21);
-            this.comboBoxAuthentication.SelectedIndexChanged += new EventHandler(this.comboBoxAuthentication_SelectedIndexChanged);
             this.labelUserID.AutoSize = true;
             this.labelUserID.Location = new Point(30, 96);
             this.labelUserID.Name = "labelUserID";
