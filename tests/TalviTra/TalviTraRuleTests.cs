@@ -7,10 +7,9 @@ namespace GalriTra.Tests.TalviTra
 {
     public class TalviTraRuleTests
     {
-        [Theory]
-        [InlineData(0, "User Id=sa;Password=pw;")]
-        [InlineData(1, "Trusted_Connection = Yes;")]
-        public void LoginBuildsConnectionStringForAuthentication(int authentication, string auth)
+        // SQL Server authentication's connection string is checked by the login job test.
+        [Fact]
+        public void LoginBuildsTrustedConnectionStringForWindowsAuthentication()
         {
             using (TalviTraServer db = new TalviTraServer(""))
             using (Dialogs d = new Dialogs())
@@ -18,10 +17,10 @@ namespace GalriTra.Tests.TalviTra
                 // The login alone, without the rest of the start.
                 FrmStatistics form = (FrmStatistics)FormatterServices.GetUninitializedObject(typeof(FrmStatistics));
                 System.GC.SuppressFinalize(form);
-                d.Expect<FrmSqlLogin>(f => TalviTraServer.Login(f, db.Server, authentication));
+                d.Expect<FrmSqlLogin>(f => TalviTraServer.Login(f, db.Server, 1));
                 d.Expect<FrmSqlLogin>(f => TalviTraServer.Find<System.Windows.Forms.Button>(f, "buttonCancel").PerformClick());
                 typeof(FrmStatistics).GetMethod("SQLLogin", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { false });
-                Assert.Equal("Data Source=" + db.Server + ";Initial Catalog=talviTra;" + auth, TalviTraServer.Field(form, "_connectionString"));
+                Assert.Equal("Data Source=" + db.Server + ";Initial Catalog=talviTra;Trusted_Connection = Yes;", TalviTraServer.Field(form, "_connectionString"));
             }
         }
     }
