@@ -1,10 +1,10 @@
 // Stands in for Microsoft SQL Server. A small TDS 7.x server on 127.0.0.1 that System.Data.SqlClient
-// logs in to (prelogin without encryption, login7 with an SQL or an integrated login) and whose SQL
-// batches and sp_executesql calls run on a SQLite database file. What the callers send gets SQL
-// Server's meaning: LEFT, RIGHT, SUBSTRING, + on strings, TOP, [bracketed] names, dbo. names,
-// sysobjects and information_schema.tables; results go back as int, bigint, float, nvarchar,
-// datetime or varbinary columns, errors as ERROR tokens.
-// Start: mono SqlServer.exe --port 14330 --db data.sqlite|folder [--user sa --password pw] [--integrated] [--catalog name]
+// logs in to (prelogin without encryption, login7 with an SQL login) and whose SQL batches and
+// sp_executesql calls (string parameters) run on a SQLite database file. What the callers send gets
+// SQL Server's meaning: LEFT, RIGHT, SUBSTRING, + on strings, dbo. names, sysobjects and
+// information_schema.tables; results go back as int, bigint, float, nvarchar, datetime or varbinary
+// columns, errors as ERROR tokens.
+// Start: mono SqlServer.exe --port 14330 --db data.sqlite|folder [--user sa --password pw] [--catalog name]
 // --db names one SQLite file, or a folder holding one file per catalog (name.sqlite; USE name switches).
 // With --port 0 it picks a free port; the first line it prints names the port it listens on.
 using System;
@@ -24,7 +24,6 @@ namespace SqlServerStandIn
     static class Program
     {
         internal static string DbFile, User, Password, Catalog;
-        internal static bool Integrated;
 
         static int Main(string[] args)
         {
@@ -38,11 +37,10 @@ namespace SqlServerStandIn
                     case "--user": User = args[++i]; break;
                     case "--password": Password = args[++i]; break;
                     case "--catalog": Catalog = args[++i]; break;
-                    case "--integrated": Integrated = true; break;
                     default: Console.Error.WriteLine("unknown argument " + args[i]); return 2;
                 }
             }
-            if (DbFile == null) { Console.Error.WriteLine("usage: SqlServer.exe --port N --db file.sqlite [--user U --password P] [--integrated] [--catalog NAME]"); return 2; }
+            if (DbFile == null) { Console.Error.WriteLine("usage: SqlServer.exe --port N --db file.sqlite [--user U --password P] [--catalog NAME]"); return 2; }
 
             SqliteFunction.RegisterFunction(typeof(TsqlPlus));
             SqliteFunction.RegisterFunction(typeof(TsqlLeft));
@@ -167,8 +165,7 @@ namespace SqlServerStandIn
             }
             string password = Encoding.Unicode.GetString(pw);
 
-            bool ok = integrated ? Program.Integrated
-                : Program.User != null && string.Equals(user, Program.User, StringComparison.OrdinalIgnoreCase) && password == Program.Password;
+            bool ok = !integrated && Program.User != null && string.Equals(user, Program.User, StringComparison.OrdinalIgnoreCase) && password == Program.Password;
             if (!ok)
             {
                 Send(Failure(0xFD, 18456, 14, "Login failed for user '" + (integrated ? "NT AUTHORITY\\ANONYMOUS LOGON" : user) + "'."));
@@ -304,7 +301,7 @@ namespace SqlServerStandIn
                 {
                     using (var cmd = new SqliteCommand(Tsql.Translate(statement), db))
                     {
-                        foreach (var a in args) cmd.Parameters.Add(new SqliteParameter(a.Key, Tds.ForSqlite(a.Value)));
+                        foreach (var a in args) cmd.Parameters.Add(new SqliteParameter(a.Key, a.Value));
                         using (var r = cmd.ExecuteReader())
                         {
                             if (r.FieldCount > 0)
@@ -511,84 +508,37 @@ namespace SqlServerStandIn
             return BitConverter.GetBytes((ulong)data.Length).Concat(BitConverter.GetBytes(data.Length)).Concat(data).Concat(new byte[4]).ToArray();
         }
 
-        /// <summary>Reads one RPC parameter value (TYPE_INFO then data) as a .NET value.</summary>
+        /// <summary>Reads one RPC parameter value (TYPE_INFO then data): the callers send strings only.</summary>
         public static object ReadValue(byte[] m, ref int p)
         {
             byte t = m[p++];
-            switch (t)
+            if (t != 0xE7 && t != 0xEF && t != 0xA7 && t != 0xAF)   // n/var/char
             {
-                case 0x26: case 0x68: case 0x6D: case 0x6F:   // INTN, BITN, FLTN, DATETIMN
-                {
-                    p++;
-                    int len = m[p++];
-                    int at = p;
-                    p += len;
-                    if (len == 0) return DBNull.Value;
-                    if (t == 0x68) return m[at] != 0;
-                    if (t == 0x6D) return len == 4 ? BitConverter.ToSingle(m, at) : BitConverter.ToDouble(m, at);
-                    if (t == 0x6F)
-                    {
-                        return len == 4 ? Epoch.AddDays(BitConverter.ToUInt16(m, at)).AddMinutes(BitConverter.ToUInt16(m, at + 2))
-                            : Epoch.AddDays(BitConverter.ToInt32(m, at)).AddTicks((long)Math.Round(BitConverter.ToUInt32(m, at + 4) * (TimeSpan.TicksPerSecond / 300.0)));
-                    }
-                    return len == 1 ? m[at] : len == 2 ? BitConverter.ToInt16(m, at) : len == 4 ? BitConverter.ToInt32(m, at) : (object)BitConverter.ToInt64(m, at);
-                }
-                case 0x6A: case 0x6C:   // DECIMALN, NUMERICN
-                {
-                    byte scale = m[p + 2];
-                    p += 3;
-                    int len = m[p++];
-                    int at = p;
-                    p += len;
-                    if (len == 0) return DBNull.Value;
-                    var part = new int[3];
-                    for (int i = 0; i < 3 && 4 * i + 4 < len; i++) part[i] = BitConverter.ToInt32(m, at + 1 + 4 * i);
-                    return new decimal(part[0], part[1], part[2], m[at] == 0, scale);
-                }
-                case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD:   // n/var/char, var/binary
-                {
-                    int max = BitConverter.ToUInt16(m, p);
-                    p += 2;
-                    if (t != 0xA5 && t != 0xAD) p += 5;   // collation
-                    byte[] data;
-                    if (max == 0xFFFF)
-                    {
-                        ulong total = BitConverter.ToUInt64(m, p);
-                        p += 8;
-                        if (total == ulong.MaxValue) return DBNull.Value;
-                        var plp = new MemoryStream();
-                        for (int chunk; (chunk = BitConverter.ToInt32(m, p)) != 0; p += chunk) { p += 4; plp.Write(m, p, chunk); }
-                        p += 4;
-                        data = plp.ToArray();
-                    }
-                    else
-                    {
-                        int len = BitConverter.ToUInt16(m, p);
-                        p += 2;
-                        if (len == 0xFFFF) return DBNull.Value;
-                        data = new byte[len];
-                        Buffer.BlockCopy(m, p, data, 0, len);
-                        p += len;
-                    }
-                    if (t == 0xA5 || t == 0xAD) return data;
-                    return t == 0xE7 || t == 0xEF ? Encoding.Unicode.GetString(data) : Encoding.Default.GetString(data);
-                }
-                default:
-                    throw new NotSupportedException("type 0x" + t.ToString("X2"));
+                throw new NotSupportedException("type 0x" + t.ToString("X2"));
             }
-        }
-
-        /// <summary>A parameter value as SQLite stores it (datetimes as 'yyyy-MM-dd HH:mm:ss[.fff]' text).</summary>
-        public static object ForSqlite(object v)
-        {
-            if (v is DateTime)
+            int max = BitConverter.ToUInt16(m, p);
+            p += 2 + 5;   // max length, collation
+            byte[] data;
+            if (max == 0xFFFF)
             {
-                var d = (DateTime)v;
-                return d.ToString(d.Millisecond == 0 ? "yyyy-MM-dd HH:mm:ss" : "yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+                ulong total = BitConverter.ToUInt64(m, p);
+                p += 8;
+                if (total == ulong.MaxValue) return DBNull.Value;
+                var plp = new MemoryStream();
+                for (int chunk; (chunk = BitConverter.ToInt32(m, p)) != 0; p += chunk) { p += 4; plp.Write(m, p, chunk); }
+                p += 4;
+                data = plp.ToArray();
             }
-            if (v is bool) return (bool)v ? 1L : 0L;
-            if (v is decimal) return (double)(decimal)v;
-            return v;
+            else
+            {
+                int len = BitConverter.ToUInt16(m, p);
+                p += 2;
+                if (len == 0xFFFF) return DBNull.Value;
+                data = new byte[len];
+                Buffer.BlockCopy(m, p, data, 0, len);
+                p += len;
+            }
+            return t == 0xE7 || t == 0xEF ? Encoding.Unicode.GetString(data) : Encoding.Default.GetString(data);
         }
 
         public static void MapError(Exception e, out int number, out string text)
@@ -690,7 +640,6 @@ namespace SqlServerStandIn
         public static string Translate(string statement)
         {
             var t = Tokenize(statement);
-            int limit = -1;
             for (int i = 0; i < t.Count; i++)
             {
                 string u = t[i].ToUpperInvariant(), next = At(t, Next(t, i));
@@ -698,13 +647,6 @@ namespace SqlServerStandIn
                 else if (u == "SUBSTRING" && next == "(") t[i] = "substr";
                 else if ((u == "DBO" || u == "[DBO]") && At(t, i + 1) == ".") t.RemoveRange(i--, 2);
                 else if (u == "INFORMATION_SCHEMA" && At(t, i + 1) == "." && IsWord(At(t, i + 2))) { t[i] = "information_schema_" + t[i + 2]; t.RemoveRange(i + 1, 2); }
-                else if (u == "TOP")
-                {
-                    int n = Next(t, i), end = n, top;
-                    string count = At(t, n);
-                    if (count == "(") { count = At(t, Next(t, n)); end = Next(t, Next(t, n)); }
-                    if (int.TryParse(count, out top)) { limit = top; t.RemoveRange(i, end - i + 1); }
-                }
             }
             // string + string is concatenation in T-SQL: a + b becomes tsql_plus(a, b), left to right
             for (int k = t.IndexOf("+"); k >= 0; k = t.IndexOf("+", k + 1))
@@ -724,8 +666,7 @@ namespace SqlServerStandIn
                 t.InsertRange(l, call);
                 k = l;
             }
-            string sql = string.Concat(t);
-            return limit >= 0 ? sql.TrimEnd() + " LIMIT " + limit : sql;
+            return string.Concat(t);
         }
     }
 
