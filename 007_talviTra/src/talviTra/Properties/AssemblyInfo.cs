@@ -1,7 +1,6 @@
 using System.Reflection;
 
 // Read by Help > Info.
-[assembly: AssemblyTitle("talviTra")]
 [assembly: AssemblyProduct("talviTra")]
 [assembly: AssemblyCompany("LanvoNix")]
 [assembly: AssemblyCopyright("Copyright © LanvoNix")]
