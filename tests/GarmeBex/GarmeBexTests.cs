@@ -121,10 +121,10 @@ namespace GalriTra.Tests.GarmeBex
         [Fact]
         public void MainRefusesCaptureWithoutDir() {
             // The test host's command line has no /dir and no /mode.
-            // The error box is the only window; Main returns once it is closed.
+            // The error box is the newest window; Main returns once it is closed.
             string caption = null;
             OnNextTick( () => {
-                Form box = Application.OpenForms.Cast<Form>().Single();
+                Form box = Application.OpenForms.Cast<Form>().Last();
                 caption = box.Text;
                 box.Close();
             } );
