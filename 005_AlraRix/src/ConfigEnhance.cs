@@ -204,6 +204,20 @@ namespace AlraRix
 
 			if (string.IsNullOrEmpty(LanveZaPath))
 				LanveZaPath = Application.StartupPath + "\\Xray\\LanveZa.exe";
+
+			// The "Common" section keeps the last image's source and base facts; missing keys
+			// become 0.
+			string section = "Common";
+			GetAcqType     = ini.GetInt(section, "GetAcqType", 0);
+			BorderLeft     = ini.GetInt(section, "BorderLeft", 0);
+			BorderTop      = ini.GetInt(section, "BorderTop", 0);
+			BorderRight    = ini.GetInt(section, "BorderRight", 0);
+			BorderBottom   = ini.GetInt(section, "BorderBottom", 0);
+			BaseWidth      = ini.GetInt(section, "BaseWidth", 0);
+			BaseHeight     = ini.GetInt(section, "BaseHeight", 0);
+			BaseBpp        = ini.GetInt(section, "BaseBpp", 0);
+			BaseDepth      = ini.GetInt(section, "BaseDepth", 0);
+			BaseChannel    = ini.GetInt(section, "BaseChannel", 0);
 		}
 
 		/// <summary>
@@ -223,6 +237,18 @@ namespace AlraRix
 			ini.WriteString("DEVICE", "SmartCephPath", SmartCephPath);
 
 			ini.WriteString("DEVICE", "LanveZaPath", LanveZaPath);
+
+			string section = "Common";
+			ini.WriteInt(section, "GetAcqType", GetAcqType);
+			ini.WriteInt(section, "BorderLeft", BorderLeft);
+			ini.WriteInt(section, "BorderTop", BorderTop);
+			ini.WriteInt(section, "BorderRight", BorderRight);
+			ini.WriteInt(section, "BorderBottom", BorderBottom);
+			ini.WriteInt(section, "BaseWidth", BaseWidth);
+			ini.WriteInt(section, "BaseHeight", BaseHeight);
+			ini.WriteInt(section, "BaseBpp", BaseBpp);
+			ini.WriteInt(section, "BaseDepth", BaseDepth);
+			ini.WriteInt(section, "BaseChannel", BaseChannel);
 		}
 
 		/// <summary>
@@ -377,6 +403,8 @@ namespace AlraRix
 			GalriTra.Common.Ini ini = new GalriTra.Common.Ini(iniFile);
 
 			ini.WriteInt(deviceName, "Version", versionNumber);
+			// The same number as DeviceType: 1 for the sensor, 2 for the others.
+			ini.WriteInt(deviceName, "DeviceType", versionNumber);
 
 
 			ini.WriteInt(deviceName, "GetAcqType", GetAcqType);

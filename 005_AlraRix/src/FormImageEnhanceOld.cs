@@ -1170,7 +1170,7 @@ namespace AlraRix
 
             // call decryption function
             CryptDll.Crypt32SetKey("LICENSE_KEY_PLACEHOLDER", (uint)"LICENSE_KEY_PLACEHOLDER".Length);
-            uint iRet = CryptDll.Crypt32DecryptData(seed, (uint)byteData.Length, ref decryptedData, ref decryptedDataSize);
+            int iRet = CryptDll.Crypt32DecryptData(seed, (uint)byteData.Length, ref decryptedData, ref decryptedDataSize);
             // A nonzero return means success. The output buffer is allocated by the library and
             // must be released with its own free call, not with Marshal.FreeHGlobal.
             if (iRet != 0)

@@ -363,7 +363,7 @@ namespace AlraRix
             procImage.Copy(ref _procImage);
             procImage.IplTransformFromCxImage();
             procImage.IplAdjustBrightnessAndContrast(ConfigData.Brightness, ConfigData.Contrast);
-            procImage.IplAdjustGamma2Ext((double)ConfigData.Gamma);
+            procImage.IplAdjustGamma2Ext(ConfigData.Gamma);
             procImage.IplTransformToCxImage();
             procImage.IplDestroy();
 
@@ -561,7 +561,7 @@ namespace AlraRix
             procImage.Copy(ref _procImage);
             procImage.IplTransformFromCxImage();
             procImage.IplAdjustBrightnessAndContrast(ConfigData.Brightness, ConfigData.Contrast);
-            procImage.IplAdjustGamma2Ext((double)ConfigData.Gamma);
+            procImage.IplAdjustGamma2Ext(ConfigData.Gamma);
             procImage.IplTransformToCxImage();
             procImage.IplDestroy();
 

@@ -7,7 +7,7 @@ namespace AlraRix
 	/// Structure for the hardware security key information.
 	/// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    public struct HardKeyInfo
+    public struct HardKeyInfo2
     {
 		/// <summary>
 		/// Pack = 1 puts the fields back to back with no padding, so the record marshals to exactly
