@@ -22,7 +22,7 @@ namespace LanveZa
         private void btnOk_Click(object sender, EventArgs e)
         {
             Program.logging.WriteLog("[WRN] Password - Wrong password.");
-            MessageBox.Show("Wrong password.", "Password", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            MessageBox.Show(Program.GetLanguageText("ERROR", "IDS_ERROR_PASSWORD", "Wrong password.", true), "Password", MessageBoxButtons.OK, MessageBoxIcon.Error);
             txtPassword.Text = "";
             txtPassword.Focus();
         }
