@@ -130,13 +130,8 @@ namespace GarmeBex
 
         private void btnCompare_Click(object sender, EventArgs e)
         {
+            // Compare is enabled only while 1 to 4 captures are selected.
             CtrlImage[] selected = CaptureImages().Where(c => c.Selected).ToArray();
-            if (selected.Length < 1 || selected.Length > 4)
-            {
-                MessageBox.Show(Program.GetLanguageText("IDD_CAPTURE", "IDS_SELECT_COMPARE", "Select 1 to 4 images to compare.", false),
-                    this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                return;
-            }
             using (var compare = new FormCompare(selected))
             {
                 compare.ShowDialog(this);
