@@ -1,8 +1,9 @@
 /* Stand-in for the Cruxcan plate scanner SDK (cruxcan_sdk.dll) that XrayCruxcan loads as
  * ..\cruxcan_sdk.dll (mapped to libcruxcan_sdk.so by a dllmap in LanveZa.exe.config).
  * No scanner is attached here: opening connects one simulated scanner, which reports
- * "waiting" then "ready" through the status callback and holds one scanned plate; request_image
- * transfers that plate as a generated 16-bit image with "transfer" status and progress callbacks.
+ * "waiting" then "ready" through the status callback; with acquire-after-scan set, a plate is
+ * scanned a moment later and pushed as a generated 16-bit image with "transfer" status and
+ * progress callbacks.
  * Its scanner information carries a device identifier whose labeler code is not a licensed one. */
 #include <pthread.h>
 #include <stdlib.h>
@@ -47,7 +48,8 @@ typedef struct {
 static CALLBACK_SET callbacks;
 static volatile int is_open = 0;
 static volatile int status = ss_disconnected;
-static long acquire_after_scan = 0;
+static volatile long acquire_after_scan = 0;
+static volatile long session = 0;
 
 static void set_status(int s)
 {
@@ -55,20 +57,9 @@ static void set_status(int s)
     if (is_open && callbacks.scanner_status_event) callbacks.scanner_status_event(s);
 }
 
-static void *connect_thread(void *arg)
+/* Transfers the scanned plate: a dark field with a brighter tooth-like shape, 16 bits a pixel. */
+static void transfer_plate(void)
 {
-    (void)arg;
-    usleep(300000);
-    set_status(ss_waiting);
-    usleep(500000);
-    set_status(ss_ready);
-    return NULL;
-}
-
-/* Transfers the held plate: a dark field with a brighter tooth-like shape, 16 bits a pixel. */
-static void *transfer_thread(void *arg)
-{
-    (void)arg;
     CRUXCAN_IMAGE image = { 0, 0, 1, 800, 1000, NULL };
     int x, y, pct;
     set_status(ss_transfer);
@@ -88,22 +79,28 @@ static void *transfer_thread(void *arg)
     if (is_open && callbacks.image_rcv_done_event) callbacks.image_rcv_done_event(&image);
     free(image.image_data);
     if (is_open) status = ss_ready;
-    return NULL;
 }
 
-static void start(void *(*fn)(void *))
+/* arg is the session of this open: a later close and open ends this scanner's plates. */
+static void *connect_thread(void *arg)
 {
-    pthread_t thread;
-    if (pthread_create(&thread, NULL, fn, NULL) == 0) pthread_detach(thread);
+    usleep(300000);
+    set_status(ss_waiting);
+    usleep(500000);
+    set_status(ss_ready);
+    usleep(1500000);
+    if (acquire_after_scan && is_open && session == (long)arg) transfer_plate();
+    return NULL;
 }
 
 int open_scanner_sdk(int hwnd, CALLBACK_SET *cb_set, const unsigned short *dir_path)
 {
+    pthread_t thread;
     (void)hwnd; (void)dir_path;
     if (cb_set == NULL) return 0;
     callbacks = *cb_set;
     is_open = 1;
-    start(connect_thread);
+    if (pthread_create(&thread, NULL, connect_thread, (void *)++session) == 0) pthread_detach(thread);
     return 1;
 }
 
@@ -116,13 +113,6 @@ void close_scanner_sdk(void)
 int set_acquire_after_scan(long push_image)
 {
     acquire_after_scan = push_image;
-    return 1;
-}
-
-int request_image(int index)
-{
-    if (!is_open || status != ss_ready || index != 0) return 0;
-    start(transfer_thread);
     return 1;
 }
 

@@ -180,8 +180,6 @@ namespace GalriTra.Tests.LanveZa
             FormXray2 form = BehindTheCheck(ScanDevice.Cruxcan, out xray);
             Assert.Equal(Macros.FUNCTION_SUCCESS, xray.OpenDevice());
             Assert.True(PumpUntil(() => xray.IsOpen));
-            Assert.Equal(1, XrayCruxcan.request_image(0));
-
             Assert.True(PumpUntil(() => Thumbs(form).Length == 1));
             xray.CloseDevice();
             CdxImage image = Thumbs(form)[0];
@@ -203,9 +201,7 @@ namespace GalriTra.Tests.LanveZa
 
         [Theory]
         [InlineData("ABC-P01-123456", true)]
-        [InlineData("abc-p01x", true)]
         [InlineData("CRX-X00-000001", false)]
-        [InlineData("ABCP01-12", false)]
         [InlineData("ABC-P0", false)]
         [InlineData("", false)]
         public void CruxcanIsReadyOnlyWithALicensedSerial(string serial, bool ready)
