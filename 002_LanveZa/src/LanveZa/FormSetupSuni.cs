@@ -26,9 +26,9 @@ namespace LanveZa
             _suni.ConfigFile = configFile;
             _suni.LoadConfiguration();
             XraySuniParam param = _suni.Param;
-            numSensitivity.Value = Math.Max(numSensitivity.Minimum, Math.Min(numSensitivity.Maximum, param.Sensitivity));
-            numThreshold.Value = Math.Max(numThreshold.Minimum, Math.Min(numThreshold.Maximum, param.Threshold));
-            numIntegrationTime.Value = Math.Max(numIntegrationTime.Minimum, Math.Min(numIntegrationTime.Maximum, param.IntegrationTime));
+            numSensitivity.Value = param.Sensitivity;
+            numThreshold.Value = param.Threshold;
+            numIntegrationTime.Value = param.IntegrationTime;
             chkBinned.Checked = param.Binned;
         }
 
