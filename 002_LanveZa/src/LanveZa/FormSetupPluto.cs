@@ -42,19 +42,6 @@ namespace LanveZa
             this.Close();
         }
 
-        private void btnBrowse_Click(object sender, EventArgs e)
-        {
-            TextBox txt = (TextBox)((Button)sender).Tag;
-            using (FolderBrowserDialog dlg = new FolderBrowserDialog())
-            {
-                dlg.SelectedPath = txt.Text;
-                if (dlg.ShowDialog(this) == DialogResult.OK)
-                {
-                    txt.Text = dlg.SelectedPath;
-                }
-            }
-        }
-
         private TextBox AddFolder(string name, string label, int top)
         {
             Label lbl = new Label();
@@ -64,16 +51,9 @@ namespace LanveZa
             TextBox txt = new TextBox();
             txt.Location = new Point(150, top);
             txt.Name = name;
-            txt.Size = new Size(260, 22);
-            Button btn = new Button();
-            btn.Location = new Point(416, top - 1);
-            btn.Size = new Size(30, 24);
-            btn.Tag = txt;
-            btn.Text = "...";
-            btn.Click += new EventHandler(this.btnBrowse_Click);
+            txt.Size = new Size(296, 22);
             this.Controls.Add(lbl);
             this.Controls.Add(txt);
-            this.Controls.Add(btn);
             return txt;
         }
 
