@@ -12,7 +12,7 @@ namespace GarmeBex
 {
     public delegate void CameraFrameHandler(Bitmap frame);
 
-    public class Camera : IDisposable
+    public class Camera
     {
         public const int FrameWidth = 640, FrameHeight = 480, FrameRate = 15;
 
@@ -54,11 +54,6 @@ namespace GarmeBex
             if (_timer != null) _timer.Dispose();
             _timer = null;
             SerialLog?.Invoke("Camera closed");
-        }
-
-        public void Dispose()
-        {
-            Close();
         }
 
         /// <summary>The handpiece's capture button.</summary>
