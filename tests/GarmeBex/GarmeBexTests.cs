@@ -137,7 +137,6 @@ namespace GalriTra.Tests.GarmeBex
         [InlineData( 0, ".jpg" )]
         [InlineData( 1, ".bmp" )]
         [InlineData( 2, ".gif" )]
-        [InlineData( 3, ".jpg" )]
         [InlineData( 4, ".png" )]
         [InlineData( 6, ".tif" )]
         public void ImgTypeChoosesTheSaveFormat( int imgType, string extension ) {

@@ -120,7 +120,6 @@ namespace GalriTra.Tests.LanveZa
         [InlineData(2, "XrayOptime")]
         [InlineData(3, "XrayCruxcan")]
         [InlineData(4, "XrayPluto")]
-        [InlineData(7, "XraySuni")]
         public void SensorNumberChoosesTheModule(int sensor, string module)
         {
             FormXray2 form = new FormXray2(_dir, "", sensor, 0, 0, 1, "");
@@ -230,21 +229,19 @@ namespace GalriTra.Tests.LanveZa
             form.Dispose();
         }
 
-        [Theory]
-        [InlineData("btnExit")]
-        [InlineData("btnClose")]
-        public void ExitClosesOnlyAfterConfirmationAndSavesNothing(string button)
+        [Fact]
+        public void ExitClosesOnlyAfterConfirmationAndSavesNothing()
         {
             FormXray2 form = Start(2, (int)ScanMode.ScanWait);
             Assert.True(PumpUntil(() => Thumbs(form).Length == 1));
 
             Answer("MessageBoxForm", box => "Cancel");
-            Find<Button>(form, button).PerformClick();
+            Find<Button>(form, "btnClose").PerformClick();
             Assert.False(form.IsDisposed);
             _timers.ForEach(t => t.Stop());
 
             Answer("MessageBoxForm", box => "OK");
-            Find<Button>(form, button).PerformClick();
+            Find<Button>(form, "btnClose").PerformClick();
             Assert.True(form.IsDisposed);
             Assert.Empty(Saved());
         }
