@@ -1019,7 +1019,7 @@ namespace LanveZa
 
         public void OnXrayUpdateStatus(string statusText, Color textColor, bool blinking = false, bool bWait = false)
         {
-            if (this.InvokeRequired)
+            if (this.InvokeRequired && this.IsHandleCreated)
             {
                 this.Invoke(new UpdateStatusEvent(OnXrayUpdateStatus),
                     new object[] { statusText, textColor, blinking, bWait });
