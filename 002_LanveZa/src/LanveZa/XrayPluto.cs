@@ -423,8 +423,8 @@ namespace LanveZa
                 image.IplTransformFromCxImage();
                 // Each flip flag maps to the mirror type named in its call. Flips are applied
                 // before rotation.
-                if (_defFlipHorz) image.IplGeometryMirror(CdxMirrorType.Vertical);
-                if (_defFlipVert) image.IplGeometryMirror(CdxMirrorType.Horizontal);
+                if (_defFlipHorz) image.IplGeometryMirror(CdxMirrorType.Horizontal);
+                if (_defFlipVert) image.IplGeometryMirror(CdxMirrorType.Vertical);
                 switch (_defRotate)
                 {
                     case 1: image.IplGeometryRotateRight(); break;
