@@ -19,10 +19,14 @@ namespace AlraRix
 	/// |															|
 	/// ========================================================
 	/// 
+	/// Holds all settings in memory: the "Common" section shared by all devices and one section per
+	/// device preset, named by the device key.
 	/// </summary>
 	public class ConfigEnhance
 	{
 
+		/// GetAcqType: 1 when the last image came from Acquire, 0 when loaded from a file. Base*: facts
+		/// of the last processed source image, recorded by ApplyImageProcessing and saved in "Common".
 		public int GetAcqType;
 		public int BaseWidth;
 		public int BaseHeight;
@@ -30,10 +34,12 @@ namespace AlraRix
 		public int BaseDepth;
 		public int BaseChannel;
 
+		/// Crop borders in pixels; the crop controls step them by 2.
 		public int BorderLeft;		/// left 보더 pixel 수
 		public int BorderTop;		/// Top 보더 pixel 수
 		public int BorderRight;	/// right 보더 pixel 수
 		public int BorderBottom;	/// bottom 보더 pixel 수
+		/// Level values in -255 to 255, matching the three level track bars; 0 means no change.
 		public int Brightness;
 		public int Contrast;
 		public int Gamma;
@@ -48,6 +54,7 @@ namespace AlraRix
 		public int MedianBlurSize;
 		public bool EnableHiContrast;
 
+		/// Odd kernel size, 1 + 2 * slider.
 		public int HiContrastSize;
 		public int HiContrastLevel;
 		public bool EnableHiLighting;
@@ -63,10 +70,12 @@ namespace AlraRix
 		public int SharpenFilterStrength;
 		public bool EnableFastNlMeans;
 		public int FastNlMeansStrength;
+		/// Odd template and search window sizes, 1 + 2 * slider.
 		public int FastNlMeansTemplateSize;
 		public int FastNlMeansSearchSize;
 		public bool EnableContrastEnhance; /// Enhanced the contrast of the digital image
 
+		/// Power of two from 2 to 64; the level is stored in real units, the slider holds ten times it.
 		public int ContrastEnhanceSize;
 		public float ContrastEnhanceLevel;
 		public bool EnableScale;
@@ -88,6 +97,7 @@ namespace AlraRix
 		public bool PreInvert;
 		public bool InvertZero;
 
+		/// Paths of the external capture programs; these are only changed through the device setup dialog.
 		public string CtPanoPath = "";
 		public string SmartPanoPath = "";
 		public string SmartCephPath = "";
@@ -238,6 +248,7 @@ namespace AlraRix
 
 			ini.WriteString("DEVICE", "LanveZaPath", LanveZaPath);
 
+			// The "Common" section only; device sections in the same file are left as they are.
 			string section = "Common";
 			ini.WriteInt(section, "GetAcqType", GetAcqType);
 			ini.WriteInt(section, "BorderLeft", BorderLeft);
@@ -307,6 +318,7 @@ namespace AlraRix
 			Invert = ini.GetBool(deviceName, "Invert", false);
 
 			EnableMedianBlur = ini.GetBool(deviceName, "MedianEnable", false);
+			// Missing keys take the defaults given here, which callers must map onto the track bar ranges.
 			// Load defaults differ from ClearAll: a missing size key gives 3 here, while ClearAll
 			// sets 0. A section written without these keys therefore loads sizes of 3, not the
 			// cleared values.
@@ -337,6 +349,7 @@ namespace AlraRix
 			SharpenFilterStrength = ini.GetInt(deviceName, "SharpenFilterStrength", 1);
 
 			EnableFastNlMeans = ini.GetBool(deviceName, "DenoisingEnable", false);
+			// Default 3 equals the strength slider's minimum.
 			FastNlMeansStrength = ini.GetInt(deviceName, "DenoisingStrength", 3);
 			// The file keeps the denoising template and search sizes under the generic names
 			// "DenoisingParam1" and "DenoisingParam2"; Save uses the same mapping, so renaming
@@ -403,7 +416,8 @@ namespace AlraRix
 			GalriTra.Common.Ini ini = new GalriTra.Common.Ini(iniFile);
 
 			ini.WriteInt(deviceName, "Version", versionNumber);
-			// The same number as DeviceType: 1 for the sensor, 2 for the others.
+			// Also written as DeviceType, 1 for the sensor and 2 for the others; the same method
+			// writes both the real ini and the temporary one for processing.
 			ini.WriteInt(deviceName, "DeviceType", versionNumber);
 
 
