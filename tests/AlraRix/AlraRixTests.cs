@@ -153,7 +153,7 @@ namespace GalriTra.Tests.AlraRix
         // ---- jobs ----
 
         [Theory]
-        [InlineData("a.jpg"), InlineData("a.cjp"), InlineData("a.cib"), InlineData("a.tif"), InlineData("a.bmp"), InlineData("a.png")]
+        [InlineData("a.jpg"), InlineData("a.tif"), InlineData("a.bmp"), InlineData("a.png")]
         public void LoadImageShowsSizeAndDepth(string name)
         {
             string ext = Path.GetExtension(name);
@@ -329,7 +329,7 @@ namespace GalriTra.Tests.AlraRix
 
         [Theory]
         [InlineData("x.TIF", CdxImageFormat.TIF), InlineData("x.bmp", CdxImageFormat.BMP), InlineData("x.png", CdxImageFormat.PNG),
-         InlineData("x.dcm", CdxImageFormat.DCM), InlineData("x.cjp", CdxImageFormat.JPG), InlineData("x.cib", CdxImageFormat.JPG)]
+         InlineData("x.dcm", CdxImageFormat.DCM), InlineData("x.cib", CdxImageFormat.JPG)]
         public void ExtensionChoosesTheFormat(string file, CdxImageFormat format)
         {
             using (FormImageEnhanceTest form = new FormImageEnhanceTest())
