@@ -40,7 +40,7 @@ namespace GalriTra.Tests.LanveZa
             Directory.Delete(_dir, true);
         }
 
-        private static XrayBase Sensor(FormXray2 form)
+        internal static XrayBase Sensor(FormXray2 form)
         {
             return (XrayBase)typeof(FormXray2).GetField("_xray", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
@@ -60,7 +60,7 @@ namespace GalriTra.Tests.LanveZa
             return (CdxImage)thumb.GetType().GetProperty("ProcImage").GetValue(thumb);
         }
 
-        private static bool PumpUntil(Func<bool> done, int timeoutMs = 15000)
+        internal static bool PumpUntil(Func<bool> done, int timeoutMs = 15000)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < timeoutMs)

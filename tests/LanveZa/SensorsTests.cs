@@ -2,11 +2,9 @@ extern alias LanveZaExe;
 
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using GalriTra.Common;
 using LanveZaExe::LanveZa;
@@ -33,22 +31,6 @@ namespace GalriTra.Tests.LanveZa
         public void Dispose()
         {
             Directory.Delete(_dir, true);
-        }
-
-        private static XrayBase Sensor(FormXray2 form)
-        {
-            return (XrayBase)typeof(FormXray2).GetField("_xray", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        private static bool PumpUntil(Func<bool> done, int timeoutMs = 20000)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < timeoutMs)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return done();
         }
 
         /// <summary>
@@ -84,7 +66,7 @@ namespace GalriTra.Tests.LanveZa
         private FormXray2 BehindTheCheck(ScanDevice sensor, out XrayBase xray)
         {
             FormXray2 form = new FormXray2(Path.Combine(_dir, "out"), "", (int)sensor, 0, 0, 1, "");
-            xray = Sensor(form);
+            xray = LanveZaTests.Sensor(form);
             xray.Hwnd = form.Handle;
             xray.ScanComplete += form.OnXrayScanComplete;
             xray.UpdateStatus += form.OnXrayUpdateStatus;
@@ -104,7 +86,7 @@ namespace GalriTra.Tests.LanveZa
         public void SerialCheckRefusesTheSensorAndClosesTheProgram(ScanDevice sensor)
         {
             FormXray2 form = new FormXray2(Path.Combine(_dir, "out"), "", (int)sensor, 0, 0, 1, "");
-            XrayBase xray = Sensor(form);
+            XrayBase xray = LanveZaTests.Sensor(form);
             if (sensor == ScanDevice.Pluto)
             {
                 xray.ConfigFile = PlutoConfig();
@@ -127,7 +109,7 @@ namespace GalriTra.Tests.LanveZa
 
             Control serial = form.Controls.Find("lblDetectorSN", true)[0];
             form.Show();
-            Assert.True(PumpUntil(() => form.IsDisposed || !form.Visible));
+            Assert.True(LanveZaTests.PumpUntil(() => form.IsDisposed || !form.Visible, 20000));
             dismiss.Stop();
             xray.StopDevice();
 
@@ -145,7 +127,7 @@ namespace GalriTra.Tests.LanveZa
             Assert.Equal(Define.ERROR_SUCCESS, xray.OpenDevice());
             xray.ScanDevice();
 
-            Assert.True(PumpUntil(() => Thumbs(form).Length == 1));
+            Assert.True(LanveZaTests.PumpUntil(() => Thumbs(form).Length == 1, 20000));
             xray.StopDevice();
             CdxImage image = Thumbs(form)[0];
             Assert.True(image.IsValid());
@@ -165,7 +147,7 @@ namespace GalriTra.Tests.LanveZa
             Assert.Equal(1, xray.ScanDevice());
             Assert.True(((XrayPluto)xray).SwTriggerOn());
 
-            Assert.True(PumpUntil(() => Thumbs(form).Length == 1));
+            Assert.True(LanveZaTests.PumpUntil(() => Thumbs(form).Length == 1, 20000));
             CdxImage image = Thumbs(form)[0];
             Assert.True(image.IsValid());
             Assert.Equal(8, image.GetBpp());
@@ -179,8 +161,8 @@ namespace GalriTra.Tests.LanveZa
             XrayBase xray;
             FormXray2 form = BehindTheCheck(ScanDevice.Cruxcan, out xray);
             Assert.Equal(Macros.FUNCTION_SUCCESS, xray.OpenDevice());
-            Assert.True(PumpUntil(() => xray.IsOpen));
-            Assert.True(PumpUntil(() => Thumbs(form).Length == 1));
+            Assert.True(LanveZaTests.PumpUntil(() => xray.IsOpen, 20000));
+            Assert.True(LanveZaTests.PumpUntil(() => Thumbs(form).Length == 1, 20000));
             xray.CloseDevice();
             CdxImage image = Thumbs(form)[0];
             Assert.True(image.IsValid());
