@@ -189,7 +189,7 @@ int GetPrivateProfileSection(const char *section, char *ret, unsigned int size, 
 int64_t WritePrivateProfileString(const char *section, const char *key, const char *val, const char *file) {
     Lines l = split_lines(file);
     char name[1024], k[1024], *up;
-    int in = 0, done = 0, sect_seen = 0, i, last_in = -1;
+    int in = 0, done = 0, sect_seen = 0, i;
     FILE *f;
     if (!section) { free_lines(&l); return 0; }
     up = unix_path(file);
@@ -219,9 +219,7 @@ int64_t WritePrivateProfileString(const char *section, const char *key, const ch
         fputs(line, f);
         if (!strchr(line, '\r')) fputc('\r', f);
         fputc('\n', f);
-        if (in) last_in = i;
     }
-    (void)last_in;
     if (key && val && !done) {
         if (!sect_seen) fprintf(f, "[%s]\r\n", section);
         fprintf(f, "%s=%s\r\n", key, val);
