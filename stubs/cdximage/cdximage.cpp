@@ -568,8 +568,37 @@ static bool XrayProcessing(CCdxImage *p, const char *iniFile, const char *sectio
         int size = (int)Num(k, "GaussSize", 3) | 1;
         cv::GaussianBlur(m, m, cv::Size(size, size), 0);
     }
+    // scale: down the Gaussian pyramid ScaleSize levels and back up, which keeps that scale's detail
+    if (On(k, "ScaleEnable"))
+    {
+        std::vector<cv::Size> sizes;
+        for (int i = 0; i < (int)Num(k, "ScaleSize", 1) && m.cols > 1 && m.rows > 1; i++)
+        {
+            sizes.push_back(m.size());
+            cv::pyrDown(m, m);
+        }
+        for (; !sizes.empty(); sizes.pop_back()) cv::pyrUp(m, m, sizes.back());
+    }
+    // sampling: one pixel in every SamplingSize + 1 kept each way, the ones between filled in linearly
+    if (On(k, "SamplingEnable"))
+    {
+        double f = 1.0 / (Num(k, "SamplingSize", 1) + 1);
+        cv::Mat s;
+        cv::resize(m, s, cv::Size(std::max(1, (int)(m.cols * f)), std::max(1, (int)(m.rows * f))), 0, 0, cv::INTER_NEAREST);
+        cv::resize(s, m, m.size(), 0, 0, cv::INTER_LINEAR);
+    }
     if (On(k, "ExtBlurEnable")) cdx_iplFilterBilateral(p, (int)Num(k, "ExtBlurSize", 3), Num(k, "ExtBlurSigma", 75), Num(k, "ExtBlurSigma", 75));
     if (On(k, "DeclEnable")) cdx_spcDeclouding(p, (int)Num(k, "DeclSize", 15), 0.7f, 0.1f, (float)Num(k, "DeclWeight", 0.1));
+    // T1, a soft threshold: 1 / (1 + e^(-T1Level * (x - c))) on grey 0..1, c mid-grey moved by T1Size / 510
+    if (On(k, "T1Enable"))
+    {
+        double mx = MaxOf(m), level = Num(k, "T1Level", 10), c = 0.5 + Num(k, "T1Size", 0) / 510.0;
+        cv::Mat f;
+        m.convertTo(f, CV_32F, -level / mx, level * c);
+        cv::exp(f, f);
+        f = mx / (1 + f);
+        f.convertTo(m, m.type());
+    }
     // high contrast: local detail against a size x size mean, raised by level / 2
     if (On(k, "HiContrastEnable"))
     {
@@ -580,6 +609,16 @@ static bool XrayProcessing(CCdxImage *p, const char *iniFile, const char *sectio
         f += (f - mean) * (Num(k, "HiContrastLevel", 1) / 2.0);
         f.convertTo(m, m.type());
     }
+    // high lighting: the lighting evened, the image minus its HiLightingSize Gaussian background plus its mean
+    if (On(k, "HiLightingEnable"))
+    {
+        int size = std::max(3, (int)Num(k, "HiLightingSize", 3) | 1);
+        cv::Mat f, back;
+        m.convertTo(f, CV_32F);
+        cv::GaussianBlur(f, back, cv::Size(size, size), 0);
+        f += cv::mean(back) - back;
+        f.convertTo(m, m.type());
+    }
     // contrast enhance: CLAHE, grid ContEnhanceSize, clip limit ContEnhanceLevel
     if (On(k, "ContEnhanceEnable"))
     {
@@ -587,6 +626,23 @@ static bool XrayProcessing(CCdxImage *p, const char *iniFile, const char *sectio
         cdx_iplAdjustAdaptiveHistogram(p, grid, grid, std::max(0.1, Num(k, "ContEnhanceLevel", 2)));
     }
     if (On(k, "SharpenHighEnable")) cdx_iplFilterUnsharpMask(p, Num(k, "SharpenHighEdge", 1), Num(k, "SharpenHighLevel", 1) * 10, 0);
+    // edge: the image minus its Laplacian of aperture SharpenEdgeSize (odd, up to 31), scaled as the 3 x 3 one
+    if (On(k, "SharpenEdgeEnable"))
+    {
+        int size = std::min(31, (int)Num(k, "SharpenEdgeSize", 3) | 1);
+        cv::Mat f, lap;
+        m.convertTo(f, CV_32F);
+        cv::Laplacian(f, lap, CV_32F, size, size > 1 ? std::pow(0.5, 2 * size - 4) : 1);
+        f -= lap;
+        f.convertTo(m, m.type());
+    }
+    // filter: a 3 x 3 sharpening kernel, centre 1 + 4 * SharpenFilterStrength, its four neighbours -strength
+    if (On(k, "SharpenFilterEnable"))
+    {
+        float s = (float)Num(k, "SharpenFilterStrength", 1);
+        cv::Mat kernel = (cv::Mat_<float>(3, 3) << 0, -s, 0, -s, 1 + 4 * s, -s, 0, -s, 0);
+        cv::filter2D(m, m, -1, kernel);
+    }
     // relief: the image plus its horizontal / vertical derivative times level / 2
     bool reliefHorz = k.count("reliefhorzenable") ? On(k, "ReliefHorzEnable") : On(k, "ReliefEnable");
     double reliefHorzLevel = k.count("reliefhorzlevel") ? Num(k, "ReliefHorzLevel", 1) : Num(k, "ReliefLevel", 1);
