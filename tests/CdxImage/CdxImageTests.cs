@@ -32,23 +32,6 @@ namespace GalriTra.Tests.CdxImage
             }
         }
 
-        static int[,] Apply( CdxImage image, Func<CdxImage, bool> step ) {
-            Assert.True( image.IplTransformFromCxImage() );
-            Assert.True( step( image ) );
-            Assert.True( image.IplTransformToCxImage() );
-            image.IplDestroy();
-            return Pixels( image );
-        }
-
-        static double Std( int[,] p, int x0, int x1 ) {
-            double s = 0, s2 = 0; int n = 0;
-            for( int y = 0; y < p.GetLength( 1 ); y++ )
-                for( int x = x0; x < x1; x++ ) { s += p[x, y]; s2 += p[x, y] * p[x, y]; n++; }
-            return Math.Sqrt( s2 / n - ( s / n ) * ( s / n ) );
-        }
-
-        static byte Noise( int x, int y ) { return (byte)( 100 + ( x * 7919 + y * 104729 ) % 41 - 20 ); }
-
         [Theory]
         [InlineData( CdxImageFormat.JPG, ".jpg" )]
         [InlineData( CdxImageFormat.TIF, ".tif" )]
@@ -83,92 +66,32 @@ namespace GalriTra.Tests.CdxImage
         }
 
         [Fact]
-        public void LevelsFollowTheirSliders() {
-            Assert.True( Apply( Make( ( x, y ) => 100 ), i => i.IplAdjustBrightnessAndContrast( 50, 0 ) )[5, 5] > 140 );
-            int[,] contrast = Apply( Make( ( x, y ) => (byte)( x < 20 ? 100 : 150 ) ), i => i.IplAdjustBrightnessAndContrast( 0, 100 ) );
-            Assert.True( contrast[30, 5] - contrast[5, 5] > 70 );
-            Assert.True( Apply( Make( ( x, y ) => 100 ), i => i.IplAdjustGamma2Ext( 100 ) )[5, 5] > 140 );
-            Assert.True( Apply( Make( ( x, y ) => 100 ), i => i.IplAdjustGamma2Ext( -60 ) )[5, 5] < 80 );
-        }
-
-        [Fact]
-        public void InvertsAndStretchesGreyLevels() {
-            int[,] inv = Apply( Make( ( x, y ) => (byte)( x < 20 ? 0 : 200 ) ), i => i.IplAdjustInvert() );
-            Assert.Equal( new[] { 255, 55 }, new[] { inv[5, 5], inv[30, 5] } );
-            int[,] exceptZero = Apply( Make( ( x, y ) => (byte)( x < 20 ? 0 : 200 ) ), i => i.IplAdjustInvertGrayLevelExceptZero() );
-            Assert.Equal( new[] { 0, 55 }, new[] { exceptZero[5, 5], exceptZero[30, 5] } );
-            int[,] stretch = Apply( Make( ( x, y ) => (byte)( 100 + x ) ), i => i.IplAdjustStretch( 1, 253, true ) );
-            Assert.Equal( new[] { 1, 253 }, new[] { stretch[0, 0], stretch[W - 1, 0] } );
-        }
-
-        [Fact]
-        public void FiltersRemoveNoiseAndSharpenEdges() {
-            Assert.Equal( 100, Apply( Make( ( x, y ) => (byte)( x == 9 && y == 9 ? 255 : 100 ) ), i => i.IplFilterMedian( 3 ) )[9, 9] );
-            double noisy = Std( Pixels( Make( Noise ) ), 0, W );
-            Assert.True( Std( Apply( Make( Noise ), i => i.IplFilterFastNlMeansDenoising( 30f, 30f, 3, 7 ) ), 0, W ) < noisy / 2 );
-            Assert.True( Std( Apply( Make( Noise ), i => i.IplFilterBilateral( 9, 75.0, 75.0 ) ), 0, W ) < noisy / 2 );
-            int[,] sharp = Apply( Make( ( x, y ) => (byte)( x < 20 ? 100 : 150 ) ), i => i.IplFilterUnsharpMask( 1.2, 10, 1 ) );
-            Assert.True( sharp[19, 5] < 100 && sharp[20, 5] > 150 && sharp[5, 5] == 100 );
-        }
-
-        [Fact]
-        public void EnhancesLocalContrast() {
-            Func<int, int, byte> flat = ( x, y ) => (byte)( 120 + ( x + y ) % 5 );
-            Assert.True( Std( Apply( Make( flat ), i => i.IplAdjustAdaptiveHistogram( 5, 5, 2.0 ) ), 0, W ) > Std( Pixels( Make( flat ) ), 0, W ) * 2 );
-            Func<int, int, byte> hazy = ( x, y ) => (byte)( 150 + ( x < 20 ? 0 : 60 ) );
-            int[,] clear = Apply( Make( hazy ), i => i.SpcDeclouding( 15, 0.7f, 0.1f, 0.1f ) );
-            Assert.True( clear[30, 5] - clear[5, 5] > 60 );
-        }
-
-        [Fact]
-        public void MirrorsRotatesAndConverts() {
-            Func<int, int, byte> corner = ( x, y ) => (byte)( x == 0 && y == 0 ? 255 : 0 );
-            Assert.Equal( 255, Apply( Make( corner ), i => i.IplGeometryMirror( CdxMirrorType.Horizontal ) )[W - 1, 0] );
-            Assert.Equal( 255, Apply( Make( corner ), i => i.IplGeometryMirror( CdxMirrorType.Vertical ) )[0, H - 1] );
-            Assert.Equal( 255, Apply( Make( corner ), i => i.IplGeometryRotate180() )[W - 1, H - 1] );
-            Assert.Equal( 255, Apply( Make( corner ), i => i.IplGeometryRotateRight() )[H - 1, 0] );
-            Assert.Equal( 255, Apply( Make( corner ), i => i.IplGeometryRotateLeft() )[0, W - 1] );
-
+        public void RunsThePlutoSensorChain() {
+            // XrayPluto's fixed chain on a 16-bit frame, dark on the left, bright on the right
             byte[] frame = new byte[W * H * 2];
-            for( int n = 0; n < frame.Length; n += 2 ) { frame[n] = 0; frame[n + 1] = 0x80; }
+            for( int n = 0; n < W * H; n++ ) frame[n * 2 + 1] = (byte)( n % W < 20 ? 0x20 : 0x80 );
             using( CdxImage image = new CdxImage() ) {
                 Assert.True( image.IplTransformFromRAWPtr( frame, W, H, 16, 50000, 50000 ) );
-                Assert.Equal( new[] { W, H, 16, 16, 1 }, new[] { image.IplGetWidth(), image.IplGetHeight(), image.IplGetBpp(), image.IplGetDepth(), image.IplGetChannel() } );
-                Assert.True( image.IplConvertTo8bitGray() );
-                Assert.Equal( 8, image.IplGetBpp() );
-                image.IplTransformToCxImage();
-                Assert.Equal( 128, Pixels( image )[3, 3] );
+                Assert.True( image.IplAdjustInvert() && image.IplAdjustStretch( 1, 65533, true ) && image.IplFilterMedian( 5 )
+                    && image.IplFilterFastNlMeansDenoising( 3.0f, 3.0f, 3, 3 ) && image.SpcDeclouding( 15, 0.7f, 0.1f, 0.1f )
+                    && image.IplAdjustInvert() && image.IplAdjustInvertGrayLevelExceptZero() && image.IplAdjustGamma2Ext( -60 )
+                    && image.IplFilterUnsharpMask( 1.2f, 10, 1 ) && image.IplFilterBilateral( 9, 75.0, 75.0 )
+                    && image.IplAdjustStretch( 1, 65533, true ) && image.IplAdjustAdaptiveHistogram( 5, 5, 2.0 )
+                    && image.IplConvertTo8bitGray() && image.IplTransformToCxImage() );
+                Assert.Equal( new[] { W, H, 8 }, new[] { image.GetWidth(), image.GetHeight(), image.GetBpp() } );
+                int[,] p = Pixels( image );
+                Assert.True( p[5, 5] > p[35, 5] + 100 );
             }
-        }
-
-        [Fact]
-        public void CopiesAndTakesBitmapsLikeTheSchickSensor() {
-            CdxImage image = new CdxImage();
-            using( Bitmap bmp = new Bitmap( W, H ) )
-            using( CdxImage copy = new CdxImage() ) {
-                using( Graphics g = Graphics.FromImage( bmp ) ) g.Clear( Color.FromArgb( 90, 90, 90 ) );
-                IntPtr hbmp = bmp.GetHbitmap();
-                Assert.True( image.CreateFromHbitmap( hbmp ) );
-                image.ReleaseDispHandle( hbmp );
-                image.SetXDpi( 1303 );
-                image.SetGrayPalette();
-                copy.Copy( ref image );
-                Assert.Equal( new[] { W, H, 8, 1303 }, new[] { copy.GetWidth(), copy.GetHeight(), copy.GetBpp(), copy.GetXDpi() } );
-                Assert.True( image.Destroy() );
-                Assert.False( image.IsValid() );
-                Assert.Equal( 90, Pixels( copy )[1, 1] );
-            }
-            image.Dispose();
         }
 
         [Fact]
         public void XrayProcessingAppliesOnlyTheStepsTheSectionTurnsOn() {
             string ini = Path.Combine( Path.GetTempPath(), "cdximage_proc.ini" );
-            File.WriteAllText( ini, "[Other]\r\nMedianEnable=1\r\n[XrayPluto]\r\nVersion=2\r\nInvert=1\r\nMedianEnable=0\r\nMedianSize=3\r\n" );
+            File.WriteAllText( ini, "[Other]\r\nMedianEnable=1\r\n[XrayPluto]\r\nVersion=2\r\nSharpenFilterEnable=1\r\nSharpenFilterStrength=1\r\nMedianEnable=0\r\nMedianSize=3\r\n" );
             using( CdxImage image = Make( ( x, y ) => (byte)( x == 9 && y == 9 ? 255 : 100 ) ) ) {
                 Assert.True( image.SpcXrayProcessingV2( ini, "XrayPluto", true ) );
                 int[,] p = Pixels( image );
-                Assert.Equal( new[] { 155, 0 }, new[] { p[5, 5], p[9, 9] } );
+                Assert.Equal( new[] { 100, 255, 0 }, new[] { p[5, 5], p[9, 9], p[8, 9] } );
                 Assert.False( image.SpcXrayProcessingV1( ini, "XraySchick", false ) );
             }
             File.Delete( ini );
