@@ -12,6 +12,8 @@ namespace ControlsExample
     /// </summary>
     class Program
     {
+        private static CtrlImage image;
+
         [STAThread]
         static void Main() {
             Bitmap picture = new Bitmap( 320, 240 );
@@ -21,15 +23,19 @@ namespace ControlsExample
             }
 
             Form form = new Form { Text = "GalriTra.Controls example", ClientSize = new Size( 640, 330 ) };
-            CtrlImage image = new CtrlImage { Bounds = new Rectangle( 10, 10, 400, 300 ), ImageNo = 1, ShowImageNo = true, ImageNoColor = Color.Yellow };
+            image = new CtrlImage { Bounds = new Rectangle( 10, 10, 400, 300 ), ImageNo = 1, ShowImageNo = true, ImageNoColor = Color.Yellow };
             image.SetImage( picture );
-            image.ImageSelected += ( no, selected ) => image.Selected = !selected;
+            image.ImageSelected += new CtrlImage.ImageSelectDelegate( image_ImageSelected );
             CtrlThumb thumb = new CtrlThumb { Bounds = new Rectangle( 430, 10, 190, 190 ), ImageNo = 2, ShowImageNo = true, SourceText = "Thumbnail" };
             thumb.SetImage( picture );
             CtrlStatus status = new CtrlStatus { Bounds = new Rectangle( 430, 220, 190, 40 ), StatusText = "Blinking status", StatusTextColor = Color.Red, BlinkingDelay = 500 };
             form.Controls.AddRange( new Control[] { image, thumb, status } );
             status.BlinkingMode = true;
             Application.Run( form );
+        }
+
+        private static void image_ImageSelected( int imageNo, bool selected ) {
+            image.Selected = !selected;
         }
     }
 }
