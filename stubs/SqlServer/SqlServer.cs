@@ -2,8 +2,8 @@
 // logs in to (prelogin without encryption, login7 with an SQL login) and whose SQL batches and
 // sp_executesql calls (string parameters) run on a SQLite database file. What the callers send gets
 // SQL Server's meaning: LEFT, RIGHT, SUBSTRING, + on strings, dbo. names, sysobjects and
-// information_schema.tables; results go back as int, bigint, float, nvarchar, datetime or varbinary
-// columns, errors as ERROR tokens.
+// information_schema.tables; results go back as int, bigint, float, nvarchar or datetime columns,
+// errors as ERROR tokens.
 // Start: mono SqlServer.exe --port 14330 --db data.sqlite|folder [--user sa --password pw] [--catalog name]
 // --db names one SQLite file, or a folder holding one file per catalog (name.sqlite; USE name switches).
 // With --port 0 it picks a free port; the first line it prints names the port it listens on.
@@ -440,7 +440,7 @@ namespace SqlServerStandIn
     /// <summary>TDS data types: reading RPC parameter values and writing column values.</summary>
     static class Tds
     {
-        public enum Col { Int, BigInt, Float, NVarChar, NVarCharMax, DateTime, VarBinary, VarBinaryMax }
+        public enum Col { Int, BigInt, Float, NVarChar, NVarCharMax, DateTime }
 
         static readonly DateTime Epoch = new DateTime(1900, 1, 1);
         static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
@@ -449,15 +449,13 @@ namespace SqlServerStandIn
         {
             string d = declared.ToUpperInvariant();
             var present = values.Where(v => v != null && !(v is DBNull)).ToList();
-            bool big = present.OfType<string>().Any(v => v.Length > 4000) || present.OfType<byte[]>().Any(v => v.Length > 8000);
+            bool big = present.OfType<string>().Any(v => v.Length > 4000);
             if (d.Contains("BIGINT")) return Col.BigInt;
             if (d.Contains("INT") && !d.Contains("POINT")) return present.All(v => !(v is long) || ((long)v >= int.MinValue && (long)v <= int.MaxValue)) ? Col.Int : Col.BigInt;
             if (d.Contains("CHAR") || d.Contains("TEXT") || d.Contains("CLOB")) return big ? Col.NVarCharMax : Col.NVarChar;
             if (d.Contains("DATE") || d.Contains("TIME")) return Col.DateTime;
             if (d.Contains("REAL") || d.Contains("FLOA") || d.Contains("DOUB") || d.Contains("DEC") || d.Contains("NUM") || d.Contains("MONEY")) return Col.Float;
-            if (d.Contains("BLOB") || d.Contains("BINARY") || d.Contains("IMAGE")) return big ? Col.VarBinaryMax : Col.VarBinary;
             if (present.Count == 0 || present.Any(v => v is string)) return big ? Col.NVarCharMax : Col.NVarChar;
-            if (present.Any(v => v is byte[])) return big ? Col.VarBinaryMax : Col.VarBinary;
             if (present.Any(v => v is double || v is decimal || v is float)) return Col.Float;
             if (present.Any(v => v is DateTime)) return Col.DateTime;
             return ColumnType("INT", present);
@@ -472,9 +470,7 @@ namespace SqlServerStandIn
                 case Col.Float: return new byte[] { 0x6D, 8 };
                 case Col.DateTime: return new byte[] { 0x6F, 8 };
                 case Col.NVarChar: return new byte[] { 0xE7, 0x40, 0x1F }.Concat(Collation).ToArray();   // nvarchar(4000)
-                case Col.NVarCharMax: return new byte[] { 0xE7, 0xFF, 0xFF }.Concat(Collation).ToArray();
-                case Col.VarBinary: return new byte[] { 0xA5, 0x40, 0x1F };
-                default: return new byte[] { 0xA5, 0xFF, 0xFF };
+                default: return new byte[] { 0xE7, 0xFF, 0xFF }.Concat(Collation).ToArray();   // nvarchar(max)
             }
         }
 
@@ -496,10 +492,8 @@ namespace SqlServerStandIn
                     return new byte[] { 8 }.Concat(BitConverter.GetBytes(days)).Concat(BitConverter.GetBytes((uint)ticks)).ToArray();
             }
             byte[] data = isNull ? null
-                : v is byte[] ? (byte[])v
-                : t == Col.VarBinary || t == Col.VarBinaryMax ? Encoding.UTF8.GetBytes(Convert.ToString(v, inv))
                 : Encoding.Unicode.GetBytes(v is DateTime ? ((DateTime)v).ToString("yyyy-MM-dd HH:mm:ss.fff", inv) : Convert.ToString(v, inv));
-            if (t == Col.NVarChar || t == Col.VarBinary)
+            if (t == Col.NVarChar)
             {
                 return data == null ? new byte[] { 0xFF, 0xFF } : BitConverter.GetBytes((ushort)data.Length).Concat(data).ToArray();
             }
