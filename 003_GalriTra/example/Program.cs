@@ -12,7 +12,8 @@ namespace DataExample
     /// <summary>
     /// Short example of GalriTra.Data: fills the product databases of a SQL Server (the stand-in) from
     /// data.sql, runs each DataManager's connection test and searches, and DataManagerCdx's folder, path,
-    /// thumbnail and ImageInfo.xml jobs on image files it makes.
+    /// thumbnail and ImageInfo.xml jobs on image files it makes. A manager whose connection test fails
+    /// (after the library's message box) is reported and skipped.
     /// Arguments: [server (127.0.0.1,14330)] [folder for the Cdx files] [user (sa)] [password (pw)]
     /// </summary>
     class Program
@@ -40,22 +41,51 @@ namespace DataExample
             }
         }
 
+        /// <summary>
+        /// Prints a manager's connection test; false when it failed.
+        /// </summary>
+        private static bool Connected(string manager, bool connected)
+        {
+            Console.WriteLine("{0} connection test: {1}", manager, connected ? "passed" : "failed, on to the next manager");
+            return connected;
+        }
+
         static void Main(string[] args)
         {
             _args = args;
             string dir = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "DataExample");
 
             string script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.sql"));
-            new SqlServerDB(Connection("master")).ExecuteNonQuery(script, false);
-            Console.WriteLine("data.sql ran on {0}", Connection("master"));
+            try
+            {
+                new SqlServerDB(Connection("master")).ExecuteNonQuery(script, false);
+                Console.WriteLine("data.sql ran on {0}", Connection("master"));
+            }
+            catch (InvalidOperationException ex)
+            {
+                Console.WriteLine("data.sql did not run: {0}", ex.Message);
+            }
 
+            Cdx(dir);
+            Dance(dir);
+            Dentian();
+            Dubunae();
+            Sidexis();
+            Console.WriteLine("Vixwin: its database is Access (OleDb), which mono does not implement; not run here.");
+        }
+
+        private static void Cdx(string dir)
+        {
             // Cdx on SQL Server: patients, the data folders, image and CT paths, a thumbnail, ImageInfo.xml
             DataManagerCdx cdx = new DataManagerCdx();
             cdx.DatabaseType = CdxDatabaseType.MSSQL;
             cdx.ConnectionString = Connection("cdx");
             cdx.ImageDataPath = Path.Combine(dir, "ImageData");
             cdx.CtDataPath = Path.Combine(dir, "CtData");
-            Console.WriteLine("Cdx connection test: {0}", cdx.ConnectionTest());
+            if (!Connected("Cdx", cdx.ConnectionTest()))
+            {
+                return;
+            }
             Print("Cdx patients, women by name descending", cdx.SearchPatient("strSex = 'F'", "strPatientName DESC"));
             Console.WriteLine("Cdx data folders of Kim 1001: {0}  {1}  {2}",
                 DataManagerCdx.GetCdxDataFolder(CdxSaveType.CDX_CHART_NAME, "1001", "Kim"),
@@ -84,40 +114,62 @@ namespace DataExample
             Console.WriteLine("Cdx ImageInfo.xml made: {0}", cdx.CreateImageInfoXml("1001"));
             Console.WriteLine(File.ReadAllText(Path.Combine(cdx.ImageDataPath, "Kim1001", "ImageInfo.xml")));
             Print("Cdx patient table after the UPDATE of strDirectory", cdx.SearchPatientTable());
+        }
 
+        private static void Dance(string dir)
+        {
             DataManagerDance dance = new DataManagerDance();
             dance.ConnectionString = Connection("dance");
             dance.ImageDataPath = Path.Combine(dir, "Dance");
-            Console.WriteLine("Dance connection test: {0}", dance.ConnectionTest());
+            if (!Connected("Dance", dance.ConnectionTest()))
+            {
+                return;
+            }
             Console.WriteLine("Dance table IMG2011 exists: {0}, IMG1999 exists: {1}, schema of patient: {2}",
                 dance.IsTableExist("IMG2011"), dance.IsTableExist("IMG1999"), dance.GetTableSchema("patient"));
             Print("Dance patients, men by name", dance.SearchPatient("sex = 'M'", "name ASC"));
             Print("Dance images of 2011", dance.SearchImageTable("2011"));
             Console.WriteLine("Dance image path: {0}", dance.GetImagePath("D100", "Choi", "20110304123456"));
+        }
 
+        private static void Dentian()
+        {
             DataManagerDentian dentian = new DataManagerDentian();
             dentian.ConnectionString = Connection("dentian");
-            Console.WriteLine("Dentian connection test: {0}", dentian.ConnectionTest());
+            if (!Connected("Dentian", dentian.ConnectionTest()))
+            {
+                return;
+            }
             Print("Dentian patients, women by birth", dentian.SearchPatient("Sex = 'F'", "Birth ASC"));
+        }
 
+        private static void Dubunae()
+        {
             DataManagerDubunae dubunae = new DataManagerDubunae();
             dubunae.ConnectionString = Connection("dubunae");
-            Console.WriteLine("Dubunae connection test: {0}", dubunae.ConnectionTest());
+            if (!Connected("Dubunae", dubunae.ConnectionTest()))
+            {
+                return;
+            }
             Print("Dubunae patients, last visit in 2011 by name", dubunae.SearchPatient("LAST_VISIT_DATE >= '2011-01-01'", "PNT_NAME"));
             Print("Dubunae images of P001", dubunae.SearchImage("P001"));
             Print("Dubunae CT patients", dubunae.SearchCtPatient());
             Print("Dubunae CT images of P002", dubunae.SearchCtImage("P002"));
             dubunae.DatabaseType = DubunaeDatabaseType.Hanaro;
             Print("Dubunae (Hanaro) patients", dubunae.SearchPatient());
+        }
 
+        private static void Sidexis()
+        {
             DataManagerSidexis sidexis = new DataManagerSidexis();
             sidexis.DatabaseType = CdxDatabaseType.MSSQL;
             sidexis.ConnectionString = Connection("sidexis");
-            Console.WriteLine("Sidexis connection test: {0}", sidexis.ConnectionTest());
+            if (!Connected("Sidexis", sidexis.ConnectionTest()))
+            {
+                return;
+            }
             Print("Sidexis patients", sidexis.SearchPatient());
             Print("Sidexis images of patient 1 (parameter @patientIndex)", sidexis.SearchImage("1"));
-
-            Console.WriteLine("Vixwin: its database is Access (OleDb), which mono does not implement; not run here.");
         }
     }
 }
