@@ -128,7 +128,7 @@ namespace GalriTra.Tests.TalviTra
         }
 
         [Fact]
-        public void LanguageSwitchKeepsTextsAndSetting()
+        public void LanguageSwitchShowsKoreanTextsAndBack()
         {
             using (TalviTraServer db = new TalviTraServer(Rows))
             using (FrmStatistics form = db.Open())
@@ -136,11 +136,14 @@ namespace GalriTra.Tests.TalviTra
                 TalviTraServer.Menu(form, "koreanToolStripMenuItem").PerformClick();
                 Assert.Equal("KOREAN", talviTra.Properties.Settings.Default.Language);
                 Assert.Equal("ko-KR", Thread.CurrentThread.CurrentUICulture.Name);
+                Assert.Equal("파일", TalviTraServer.Menu(form, "fileToolStripMenuItem").Text);
+                Assert.Equal("촬영 유형", TalviTraServer.Find<DataGridView>(form, "dataGridViewMain").Columns[0].HeaderText);
+                Assert.Equal("검색", TalviTraServer.Find<Button>(form, "buttonSearch").Text);
+                TalviTraServer.Menu(form, "englishToolStripMenuItem").PerformClick();
+                Assert.Equal("ENGLISH", talviTra.Properties.Settings.Default.Language);
                 Assert.Equal("File", TalviTraServer.Menu(form, "fileToolStripMenuItem").Text);
                 Assert.Equal("Scan Type", TalviTraServer.Find<DataGridView>(form, "dataGridViewMain").Columns[0].HeaderText);
                 Assert.Equal("Search", TalviTraServer.Find<Button>(form, "buttonSearch").Text);
-                TalviTraServer.Menu(form, "englishToolStripMenuItem").PerformClick();
-                Assert.Equal("ENGLISH", talviTra.Properties.Settings.Default.Language);
             }
         }
 
@@ -179,7 +182,7 @@ namespace GalriTra.Tests.TalviTra
             using (Dialogs d = new Dialogs())
             {
                 TalviTraServer.Menu(form, "infoToolStripMenuItem").PerformClick();
-                Assert.Equal(new[] { "talviTra 1.0.0.0\n\nLanvoNix Copyright © LanvoNix" }, d.Messages);
+                Assert.Equal(new[] { "talviTra 1.0.0.0\n\nGalriTra Copyright © GalriTra" }, d.Messages);
             }
         }
     }
