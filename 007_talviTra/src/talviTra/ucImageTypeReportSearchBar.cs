@@ -1,7 +1,6 @@
 namespace talviTra
 {
     using System;
-    using System.Drawing;
     using System.Reflection;
     using System.Resources;
     using System.Windows.Forms;
@@ -21,21 +20,12 @@ namespace talviTra
     /// <summary>
     /// The bar above the report grid: start and end date, scan type, model and the Search button.
     /// </summary>
-    public class ucImageTypeReportSearchBar : UserControl
+    public partial class ucImageTypeReportSearchBar : UserControl
     {
         public delegate void SearchClickedHandler(ucImageTypeReportSearchBarArgs e);
 
         public event SearchClickedHandler SearchClickedEvent;
 
-        private Label labelStDate;
-        private Label labelEndDate;
-        private Label labelScanType;
-        private Label labelModelName;
-        private DateTimePicker dateTimePickerSt;
-        private DateTimePicker dateTimePickerEnd;
-        private ComboBox comboBoxScanType;
-        private ComboBox comboBoxModelName;
-        private Button buttonSearch;
         private ResourceManager m_ResourceManager = new ResourceManager("talviTra.ucImageTypeReportSearchBar", Assembly.GetExecutingAssembly());
 
         public ucImageTypeReportSearchBar()
@@ -84,59 +74,6 @@ namespace talviTra
                 args.ModelName = this.comboBoxModelName.SelectedItem as string;
                 this.SearchClickedEvent(args);
             }
-        }
-
-        private void InitializeComponent()
-        {
-            this.labelStDate = new Label();
-            this.dateTimePickerSt = new DateTimePicker();
-            this.labelEndDate = new Label();
-            this.dateTimePickerEnd = new DateTimePicker();
-            this.labelScanType = new Label();
-            this.comboBoxScanType = new ComboBox();
-            this.labelModelName = new Label();
-            this.comboBoxModelName = new ComboBox();
-            this.buttonSearch = new Button();
-            base.SuspendLayout();
-            this.labelStDate.AutoSize = true;
-            this.labelStDate.Location = new Point(6, 11);
-            this.labelStDate.Name = "labelStDate";
-            this.dateTimePickerSt.Format = DateTimePickerFormat.Short;
-            this.dateTimePickerSt.Location = new Point(72, 7);
-            this.dateTimePickerSt.Name = "dateTimePickerSt";
-            this.dateTimePickerSt.Size = new Size(110, 21);
-            this.dateTimePickerSt.Value = DateTime.Today.AddMonths(-1);
-            this.labelEndDate.AutoSize = true;
-            this.labelEndDate.Location = new Point(196, 11);
-            this.labelEndDate.Name = "labelEndDate";
-            this.dateTimePickerEnd.Format = DateTimePickerFormat.Short;
-            this.dateTimePickerEnd.Location = new Point(256, 7);
-            this.dateTimePickerEnd.Name = "dateTimePickerEnd";
-            this.dateTimePickerEnd.Size = new Size(110, 21);
-            this.dateTimePickerEnd.Value = DateTime.Today;
-            this.labelScanType.AutoSize = true;
-            this.labelScanType.Location = new Point(380, 11);
-            this.labelScanType.Name = "labelScanType";
-            this.comboBoxScanType.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.comboBoxScanType.Location = new Point(446, 7);
-            this.comboBoxScanType.Name = "comboBoxScanType";
-            this.comboBoxScanType.Size = new Size(100, 21);
-            this.labelModelName.AutoSize = true;
-            this.labelModelName.Location = new Point(560, 11);
-            this.labelModelName.Name = "labelModelName";
-            this.comboBoxModelName.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.comboBoxModelName.Location = new Point(606, 7);
-            this.comboBoxModelName.Name = "comboBoxModelName";
-            this.comboBoxModelName.Size = new Size(220, 21);
-            this.buttonSearch.Location = new Point(840, 5);
-            this.buttonSearch.Name = "buttonSearch";
-            this.buttonSearch.Size = new Size(90, 25);
-            this.buttonSearch.Click += new EventHandler(this.buttonSearch_Click);
-            base.Controls.AddRange(new Control[] { this.labelStDate, this.dateTimePickerSt, this.labelEndDate, this.dateTimePickerEnd, this.labelScanType, this.comboBoxScanType, this.labelModelName, this.comboBoxModelName, this.buttonSearch });
-            base.Name = "ucImageTypeReportSearchBar";
-            base.Size = new Size(940, 36);
-            base.ResumeLayout(false);
-            base.PerformLayout();
         }
     }
 }
