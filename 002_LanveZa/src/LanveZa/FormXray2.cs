@@ -761,6 +761,12 @@ namespace LanveZa
             }
 
             int status = _xray.AuthDevice();
+            // A refusal the sensor reported through CheckSerial has already shown its message and
+            // closed the form; a second message box would take the quit that ends the program.
+            if (this.IsDisposed)
+            {
+                return false;
+            }
             if (status == (int)AuthResult.Failure)
             {
                 log.WriteLog("[ERR] Main::Load - Sensor authentication failed: #{0}", serialNo);
