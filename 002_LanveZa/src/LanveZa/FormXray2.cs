@@ -127,6 +127,10 @@ namespace LanveZa
             this.lblTitle.MouseDown += new MouseEventHandler(title_MouseDown);
             this.lblPatientInfo.MouseDown += new MouseEventHandler(title_MouseDown);
             this.picLogo.MouseDown += new MouseEventHandler(title_MouseDown);
+            this.panelTitle.MouseDoubleClick += new MouseEventHandler(title_MouseDoubleClick);
+            this.lblTitle.MouseDoubleClick += new MouseEventHandler(title_MouseDoubleClick);
+            this.lblPatientInfo.MouseDoubleClick += new MouseEventHandler(title_MouseDoubleClick);
+            this.picLogo.MouseDoubleClick += new MouseEventHandler(title_MouseDoubleClick);
 
             // Release 모드에서는 비활성
             this.btnSelectDevice.Visible = false;
