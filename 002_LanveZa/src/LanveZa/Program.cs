@@ -156,8 +156,8 @@ namespace LanveZa
             string sPath1 = Path.GetDirectoryName(Application.StartupPath);
             string langPath = sPath1 + @"\Language\cdx_eng.lng";
             // Cases are matched on the primary language ID, not the full LCID, so 1031 maps to
-            // 0x07.
-            int LCID = Win32api.PrimaryLangId(langMode);
+            // 0x07. The two Chinese LCIDs share the primary ID 0x04 and are matched in full.
+            int LCID = (langMode == 0x0804 || langMode == 0x0404) ? langMode : Win32api.PrimaryLangId(langMode);
             switch (LCID)
             {
                 case 0x07:  // Deutsch - LCID:1031
@@ -191,8 +191,6 @@ namespace LanveZa
                 case 0x1F: // TURKISH - LCID:1055
                     langPath = sPath1 + @"\Language\cdx_tur.lng";
                     break;
-                // These two cases use full LCID values; a primary-ID result can match them only if
-                // PrimaryLangId returns those values unchanged.
                 case 0x0804: // Chinese - LCID:2052
                     langPath = sPath1 + @"\Language\cdx_chs.lng";
                     break;
