@@ -1,8 +1,9 @@
-// Stand-in for the iRay detector SDK's C# wrapper (iDetector.Detector over FpdSys.dll), with the
+// Stand-in for the Pluto detector SDK's C# wrapper (iDetector.Detector over FpdSys.dll), with the
 // constants its callers use. No detector is attached here: a work folder that holds the SDK's
-// config.ini connects to one simulated software-trigger detector, which records its serial and
-// connection in that config.ini and answers a software trigger with a generated 16-bit frame
-// through the callback (event 1001).
+// config.ini connects to one simulated hardware-trigger detector, which records its serial and
+// connection in that config.ini. 2.5 s after it connects (XrayPluto.ScanDevice reports ready 1 s
+// after it starts) its exposure comes by itself: the exposure enable and prohibit events
+// (1005, 1004), then a generated 16-bit frame through the callback (event 1001).
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -70,6 +71,7 @@ namespace iDetector
         private string _workDir;
         private SdkCallbackEventHandler _callback;
         private bool _connected;
+        private int _session;
         private int _calOption;
 
         private Ini ConfigIni
@@ -108,6 +110,8 @@ namespace iDetector
                     ConfigIni.WriteString("System", "Cfg_SN", SerialNumber);
                     ConfigIni.WriteString("Connection", "Cfg_USBConnStr", "USB:" + SerialNumber);
                     _connected = true;
+                    int session = ++_session;
+                    new Thread(() => Expose(session)) { IsBackground = true }.Start();
                     break;
                 case iDetConstValue.iDET_CMD_TYPE.Cmd_Disconnect:
                     _connected = false;
@@ -124,21 +128,11 @@ namespace iDetector
         }
 
         /// <summary>
-        /// Starts a command without waiting; the software trigger's frame follows through the
-        /// callback.
+        /// Starts a command without waiting. A hardware-trigger detector takes no software trigger.
         /// </summary>
         public int Invoke(int cmd)
         {
-            if (cmd != (int)iDetConstValue.iDET_CMD_TYPE.Cmd_SoftwareTrigger)
-            {
-                return (int)iDetTask.Result.IDet_InvalidCommand;
-            }
-            if (!_connected)
-            {
-                return (int)iDetTask.Result.IDet_NotConnected;
-            }
-            new Thread(() => { Notify(7, cmd, 0, IntPtr.Zero); DeliverFrame(); Notify(4, cmd, 0, IntPtr.Zero); }).Start();
-            return (int)iDetTask.Result.IDet_Succeed;
+            return (int)iDetTask.Result.IDet_InvalidCommand;
         }
 
         public int GetAttr(int attr, ref AttrResult result)
@@ -147,13 +141,13 @@ namespace iDetector
             switch ((iDetConstValue.iDET_ATTR)attr)
             {
                 case iDetConstValue.iDET_ATTR.Det_Name: result.strVal = "Pluto"; break;
-                case iDetConstValue.iDET_ATTR.Det_Desc: result.strVal = "Software-trigger detector (stand-in)"; break;
+                case iDetConstValue.iDET_ATTR.Det_Desc: result.strVal = "Hardware-trigger detector (stand-in)"; break;
                 case iDetConstValue.iDET_ATTR.Det_Width: result.nVal = FrameWidth; break;
                 case iDetConstValue.iDET_ATTR.Det_Height: result.nVal = FrameHeight; break;
                 case iDetConstValue.iDET_ATTR.Det_BitDepth: result.nVal = 16; break;
                 case iDetConstValue.iDET_ATTR.Det_ID: result.strVal = "0002X"; break;
                 case iDetConstValue.iDET_ATTR.Det_SerialNumber: result.strVal = _connected ? SerialNumber : ""; break;
-                case iDetConstValue.iDET_ATTR.Det_WorkMode: result.nVal = (int)iDetConstValue.iDET_WORK_MODE.Srv_Software; break;
+                case iDetConstValue.iDET_ATTR.Det_WorkMode: result.nVal = (int)iDetConstValue.iDET_WORK_MODE.Srv_Hardware; break;
                 case iDetConstValue.iDET_ATTR.Det_CurCalFilePath:
                     result.strVal = Path.Combine(Path.Combine(_workDir, "Correct"), ConfigIni.GetString("Calibration", "Cfg_DefaultSubset", "Default"));
                     break;
@@ -183,6 +177,19 @@ namespace iDetector
             {
                 callback(eventId, 0, "", param1, 0, ptrLen, ptr);
             }
+        }
+
+        /// <summary>
+        /// The exposure of one connection, unless it has been disconnected by then.
+        /// </summary>
+        private void Expose(int session)
+        {
+            Thread.Sleep(2500);
+            if (!_connected || session != _session) return;
+            Notify(1005, 0, 0, IntPtr.Zero);
+            Thread.Sleep(200);
+            Notify(1004, 0, 0, IntPtr.Zero);
+            DeliverFrame();
         }
 
         /// <summary>

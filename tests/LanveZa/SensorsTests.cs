@@ -145,7 +145,6 @@ namespace GalriTra.Tests.LanveZa
             FormXray2 form = BehindTheCheck(ScanDevice.Pluto, out xray);
             Assert.Equal(1, xray.OpenDevice());
             Assert.Equal(1, xray.ScanDevice());
-            Assert.True(((XrayPluto)xray).SwTriggerOn());
 
             Assert.True(LanveZaTests.PumpUntil(() => Thumbs(form).Length == 1, 20000));
             CdxImage image = Thumbs(form)[0];
