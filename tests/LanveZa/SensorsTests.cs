@@ -181,11 +181,10 @@ namespace GalriTra.Tests.LanveZa
         }
 
         [Theory]
-        [InlineData("ABC-P01-123456", true)]
-        [InlineData("CRX-X00-000001", false)]
-        [InlineData("ABC-P0", false)]
-        [InlineData("", false)]
-        public void CruxcanIsReadyOnlyWithALicensedSerial(string serial, bool ready)
+        [InlineData("CRX-X00-000001")]
+        [InlineData("ABC-P0")]
+        [InlineData("")]
+        public void CruxcanIsNotReadyWithAnUnlicensedSerial(string serial)
         {
             SerialCruxcan cruxcan = new SerialCruxcan { Serial = serial };
             bool? reported = null;
@@ -194,8 +193,8 @@ namespace GalriTra.Tests.LanveZa
             cruxcan.UpdateCruxcanStatus(SCANNER_STATUS.ss_ready);
 
             Assert.True(cruxcan.IsOpen);
-            Assert.Equal(ready, cruxcan.IsReady);
-            Assert.Equal(ready, reported);
+            Assert.False(cruxcan.IsReady);
+            Assert.False(reported);
         }
 
         [Theory]

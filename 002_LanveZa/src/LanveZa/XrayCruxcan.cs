@@ -317,7 +317,8 @@ namespace LanveZa
         }
         /// <summary>
         /// The S/N is built from the device identifier in the scanner information: model, labeler
-        /// code and product number, e.g. "ABC-P01-123456". Empty when the scanner does not answer.
+        /// code and product number joined by hyphens (3, 3 and 6 characters). Empty when the
+        /// scanner does not answer.
         /// </summary>
         public override unsafe string GetSerialNumber()
         {
