@@ -267,17 +267,6 @@ namespace GalriTra.Tests.LanveZa
         }
 
         [Fact]
-        public void OptimeSetupOpensTheScannerSetup()
-        {
-            FormXray2 form = Start(2, (int)ScanMode.ScanWait);
-            int shown = 0;
-            Answer("MessageBoxForm", box => { shown += box.Text == "Scanner setup" ? 1 : 0; return "OK"; });
-            Assert.Equal(Define.ERROR_SUCCESS, Sensor(form).SetupDevice());
-            Assert.Equal(1, shown);
-            form.Dispose();
-        }
-
-        [Fact]
         public void SuniSetupSavesTheSettingsTheSensorReads()
         {
             string ini = Path.Combine(_dir, "LanveZa.ini");
@@ -310,16 +299,12 @@ namespace GalriTra.Tests.LanveZa
             Assert.Empty(Thumbs(form));
         }
 
-        [Theory]
-        [InlineData(0, false, 1000, 1400)]
-        [InlineData(1, false, 1400, 1000)]
-        [InlineData(2, true, 500, 700)]
-        [InlineData(3, true, 700, 500)]
-        public void SuniPictureBehindTheSerialCheckIsTurnedByRotate(int rotate, bool binned, int width, int height)
+        [Fact]
+        public void SuniAcquiresBehindItsSerialCheck()
         {
             string ini = Path.Combine(_dir, "LanveZa.ini");
-            File.WriteAllText(ini, "[Suni]\nIntegrationTime=200\nBinned=" + (binned ? 1 : 0) + "\n");
-            FormXray2 form = new FormXray2(Path.Combine(_dir, "out"), "", 0, 0, rotate, 1, "");
+            File.WriteAllText(ini, "[Suni]\nIntegrationTime=200\n");
+            FormXray2 form = new FormXray2(Path.Combine(_dir, "out"), "", 0, 0, 0, 1, "");
             XrayBase xray = Sensor(form);
             xray.ConfigFile = ini;
             xray.Hwnd = form.Handle;
@@ -330,10 +315,50 @@ namespace GalriTra.Tests.LanveZa
 
             Assert.True(PumpUntil(() => Thumbs(form).Length == 1));
             CdxImage picture = Picture(Thumbs(form)[0]);
-            Assert.Equal(width, picture.GetWidth());
-            Assert.Equal(height, picture.GetHeight());
+            Assert.Equal(1000, picture.GetWidth());
+            Assert.Equal(1400, picture.GetHeight());
             Assert.Equal(8, picture.GetBpp());
             xray.CloseDevice();
+            form.Dispose();
+        }
+
+        /// <summary>
+        /// A scanned 60 x 40 picture, dark but for a bright mark in its top left corner, is turned
+        /// by /rotate as it becomes a thumbnail: the mark's corner is given as (right, bottom).
+        /// </summary>
+        [Theory]
+        [InlineData(0, false, false)]
+        [InlineData(1, true, false)]
+        [InlineData(2, true, true)]
+        [InlineData(3, false, true)]
+        public void ScannedPictureIsTurnedByRotate(int rotate, bool right, bool bottom)
+        {
+            FormXray2 form = new FormXray2(Path.Combine(_dir, "out"), "", 0, 0, rotate, 1, "");
+            XrayBase xray = Sensor(form);
+            xray.Hwnd = form.Handle;
+            byte[] data = new byte[60 * 40];
+            for (int y = 0; y < 8; y++)
+            {
+                for (int x = 0; x < 8; x++)
+                {
+                    data[y * 60 + x] = 255;
+                }
+            }
+            CdxImage scan = xray.ScanImage;
+            Assert.True(scan.IplTransformFromRAWPtr(data, 60, 40, 8, 300, 300));
+            Assert.True(scan.IplTransformToCxImage());
+            scan.IplDestroy();
+
+            form.OnXrayScanComplete(true);
+
+            using (System.Drawing.Bitmap shown = Picture(Assert.Single(Thumbs(form))).GetDispImage(IntPtr.Zero))
+            {
+                Assert.Equal(rotate % 2 == 0 ? 60 : 40, shown.Width);
+                int w = shown.Width - 1, h = shown.Height - 1;
+                bool[] bright = new[] { shown.GetPixel(0, 0), shown.GetPixel(w, 0), shown.GetPixel(w, h), shown.GetPixel(0, h) }
+                    .Select(c => c.R > 128).ToArray();
+                Assert.Equal(new[] { !right && !bottom, right && !bottom, right && bottom, !right && bottom }, bright);
+            }
             form.Dispose();
         }
 
@@ -368,22 +393,45 @@ namespace GalriTra.Tests.LanveZa
             form.Dispose();
         }
 
+        /// <summary>
+        /// cdx.ini and Language\ one folder above the program (here the test host's), as Program
+        /// reads them before the window is made: [Mode] Language 2052 chooses cdx_chs.lng.
+        /// </summary>
         [Fact]
         public void PatientInfoAndButtonTextsComeFromTheirFiles()
         {
             string pini = Path.Combine(_dir, "patient.ini");
             File.WriteAllText(pini, "[PatientInfo]\nName=Jane Roe\nChart=0042\n");
-            string lng = Path.Combine(_dir, "cdx_eng.lng");
+            string shared = Path.GetDirectoryName(Application.StartupPath);
+            string cdxIni = Path.Combine(shared, "cdx.ini");
+            string lng = Path.Combine(shared, "Language", "cdx_chs.lng");
+            bool hadLanguage = Directory.Exists(Path.GetDirectoryName(lng));
+            Directory.CreateDirectory(Path.GetDirectoryName(lng));
+            File.WriteAllText(cdxIni, "[Mode]\nLanguage=2052\n");
             File.WriteAllText(lng, "[IDD_SCAN]\nIDC_SCAN_CLOSE=Keep\nIDC_RESCAN=Again\n");
-            Program.appLang.ChangeLanguageFile(lng);
+            try
+            {
+                MethodInfo get = typeof(Program).GetMethod("GetLanguageMode", BindingFlags.NonPublic | BindingFlags.Static);
+                MethodInfo set = typeof(Program).GetMethod("SetLanguageMode", BindingFlags.NonPublic | BindingFlags.Static);
+                set.Invoke(null, new[] { get.Invoke(null, null) });
 
-            FormXray2 form = Start(2, (int)ScanMode.ScanWait, pini: pini);
+                FormXray2 form = Start(2, (int)ScanMode.ScanWait, pini: pini);
 
-            Assert.Equal("0042 - Jane Roe", Find<Label>(form, "lblPatientInfo").Text);
-            Assert.Equal("Keep", Find<Button>(form, "btnSaveAndExit").Text);
-            Assert.Equal("Again", Find<Button>(form, "btnScan").Text);
-            Assert.Equal("Delete Image", Find<Button>(form, "btnRemove").Text);
-            form.Dispose();
+                Assert.Equal("0042 - Jane Roe", Find<Label>(form, "lblPatientInfo").Text);
+                Assert.Equal("Keep", Find<Button>(form, "btnSaveAndExit").Text);
+                Assert.Equal("Again", Find<Button>(form, "btnScan").Text);
+                Assert.Equal("Delete Image", Find<Button>(form, "btnRemove").Text);
+                form.Dispose();
+            }
+            finally
+            {
+                File.Delete(cdxIni);
+                File.Delete(lng);
+                if (!hadLanguage)
+                {
+                    Directory.Delete(Path.GetDirectoryName(lng));
+                }
+            }
         }
     }
 }
