@@ -83,7 +83,7 @@ namespace LanveZa
 
             Log log = Program.logging;
             _sensor = new SuniSensor.Sensor();
-            _sensor.ImageReady += OnImageReady;
+            _sensor.ImageReady += new SuniSensor.ImageReadyHandler(OnImageReady);
             _isOpen = _sensor.Open();
             log.WriteLog("[INF] Suni::OpenDevice - Open result: {0}", _isOpen.ToString());
 
