@@ -2,8 +2,10 @@
 // constants its callers use. No detector is attached here: a work folder that holds the SDK's
 // config.ini connects to one simulated hardware-trigger detector, which records its serial and
 // connection in that config.ini. 2.5 s after it connects (XrayPluto.ScanDevice reports ready 1 s
-// after it starts) its exposure comes by itself: the exposure enable and prohibit events
-// (1005, 1004), then a generated 16-bit frame through the callback (event 1001).
+// after it starts), once no dialog of the program is open (the operator exposes when the station
+// shows ready, not over a message such as a licence refusal), its exposure comes by itself: the
+// exposure enable and prohibit events (1005, 1004), then a generated 16-bit frame through the
+// callback (event 1001).
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -185,11 +187,31 @@ namespace iDetector
         private void Expose(int session)
         {
             Thread.Sleep(2500);
+            while (DialogOpen() && _connected && session == _session) Thread.Sleep(100);
             if (!_connected || session != _session) return;
             Notify(1005, 0, 0, IntPtr.Zero);
             Thread.Sleep(200);
             Notify(1004, 0, 0, IntPtr.Zero);
             DeliverFrame();
+        }
+
+        /// <summary>
+        /// Whether the program shows a modal dialog (a message box among them).
+        /// </summary>
+        private static bool DialogOpen()
+        {
+            try
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    if (form.Modal) return true;
+                }
+                return false;
+            }
+            catch (InvalidOperationException)
+            {
+                return true;
+            }
         }
 
         /// <summary>
