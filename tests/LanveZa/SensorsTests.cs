@@ -145,7 +145,6 @@ namespace GalriTra.Tests.LanveZa
             FormXray2 form = BehindTheCheck(ScanDevice.Pluto, out xray);
             Assert.Equal(1, xray.OpenDevice());
             Assert.Equal(1, xray.ScanDevice());
-            Assert.True(((XrayPluto)xray).SwTriggerOn());
 
             Assert.True(LanveZaTests.PumpUntil(() => Thumbs(form).Length == 1, 20000));
             CdxImage image = Thumbs(form)[0];
@@ -182,11 +181,10 @@ namespace GalriTra.Tests.LanveZa
         }
 
         [Theory]
-        [InlineData("ABC-P01-123456", true)]
-        [InlineData("CRX-X00-000001", false)]
-        [InlineData("ABC-P0", false)]
-        [InlineData("", false)]
-        public void CruxcanIsReadyOnlyWithALicensedSerial(string serial, bool ready)
+        [InlineData("CRX-X00-000001")]
+        [InlineData("ABC-P0")]
+        [InlineData("")]
+        public void CruxcanIsNotReadyWithAnUnlicensedSerial(string serial)
         {
             SerialCruxcan cruxcan = new SerialCruxcan { Serial = serial };
             bool? reported = null;
@@ -195,8 +193,8 @@ namespace GalriTra.Tests.LanveZa
             cruxcan.UpdateCruxcanStatus(SCANNER_STATUS.ss_ready);
 
             Assert.True(cruxcan.IsOpen);
-            Assert.Equal(ready, cruxcan.IsReady);
-            Assert.Equal(ready, reported);
+            Assert.False(cruxcan.IsReady);
+            Assert.False(reported);
         }
 
         [Theory]

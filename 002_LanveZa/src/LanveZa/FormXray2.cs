@@ -127,6 +127,10 @@ namespace LanveZa
             this.lblTitle.MouseDown += new MouseEventHandler(title_MouseDown);
             this.lblPatientInfo.MouseDown += new MouseEventHandler(title_MouseDown);
             this.picLogo.MouseDown += new MouseEventHandler(title_MouseDown);
+            this.panelTitle.MouseDoubleClick += new MouseEventHandler(title_MouseDoubleClick);
+            this.lblTitle.MouseDoubleClick += new MouseEventHandler(title_MouseDoubleClick);
+            this.lblPatientInfo.MouseDoubleClick += new MouseEventHandler(title_MouseDoubleClick);
+            this.picLogo.MouseDoubleClick += new MouseEventHandler(title_MouseDoubleClick);
 
             // Release 모드에서는 비활성
             this.btnSelectDevice.Visible = false;
@@ -761,6 +765,12 @@ namespace LanveZa
             }
 
             int status = _xray.AuthDevice();
+            // A refusal the sensor reported through CheckSerial has already shown its message and
+            // closed the form; a second message box would take the quit that ends the program.
+            if (this.IsDisposed)
+            {
+                return false;
+            }
             if (status == (int)AuthResult.Failure)
             {
                 log.WriteLog("[ERR] Main::Load - Sensor authentication failed: #{0}", serialNo);
