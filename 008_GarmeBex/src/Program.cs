@@ -107,8 +107,9 @@ namespace GarmeBex
             string filename = iniPath + @"\Language\cdx_eng.lng";
 
             // The primary language id is used for most cases, so every regional variant of a
-            // language shares one file.
-            switch (GalriTra.Common.Win32api.PrimaryLangId(langMode))
+            // language shares one file. The two Chinese ids share the primary id 4 and are
+            // matched in full.
+            switch ((langMode == 2052 || langMode == 1028) ? langMode : GalriTra.Common.Win32api.PrimaryLangId(langMode))
             {
                 case GalriTra.Common.Win32api.LANG_GERMAN:
                     filename = iniPath + @"\Language\cdx_deu.lng";
@@ -134,8 +135,6 @@ namespace GarmeBex
                 case GalriTra.Common.Win32api.LANG_TURKISH:
                     filename = iniPath + @"\Language\cdx_tur.lng";
                     break;
-                // The Chinese cases compare full language ids, which only match if PrimaryLangId
-                // passes these values through.
                 case 2052:  //.Simplified Chinese
                     filename = iniPath + @"\Language\cdx_chs.lng";
                     break;
