@@ -5,6 +5,8 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -40,7 +42,7 @@ namespace GarmeBex
             ButtonPressed += PressButton;
             if (_serialThread == null)
             {
-                _serialThread = new Thread(() => { while (Console.In.ReadLine() != null) ButtonPressed?.Invoke(); }) { IsBackground = true };
+                _serialThread = new Thread(ReadSerialLine) { IsBackground = true };
                 _serialThread.Start();
             }
             SerialLog?.Invoke("Camera opened (stand-in)");
@@ -54,6 +56,31 @@ namespace GarmeBex
             if (_timer != null) _timer.Dispose();
             _timer = null;
             SerialLog?.Invoke("Camera closed");
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct PollFd { public int Fd; public short Events, Revents; }
+
+        [DllImport("libc")]
+        private static extern int poll(ref PollFd fd, uint count, int timeoutMs);
+
+        /// <summary>
+        /// Each line on standard input presses the button. The thread waits in poll with a timeout,
+        /// never in a read of an open, silent pipe: mono at exit could not always interrupt such a
+        /// read, and the waiting thread kept the program alive after its window closed.
+        /// </summary>
+        private static void ReadSerialLine()
+        {
+            Stream stdin = Console.OpenStandardInput();
+            byte[] buffer = new byte[256];
+            PollFd fd = new PollFd { Fd = 0, Events = 1 };   // POLLIN
+            for (int n = 1; n > 0; )
+            {
+                if (poll(ref fd, 1, 200) <= 0) continue;
+                n = stdin.Read(buffer, 0, buffer.Length);
+                for (int i = 0; i < n; i++)
+                    if (buffer[i] == '\n') ButtonPressed?.Invoke();
+            }
         }
 
         /// <summary>The handpiece's capture button.</summary>
