@@ -5,12 +5,11 @@ using System.Windows.Forms;
 namespace GarmeBex
 {
     /// <summary>
-    /// Shows the camera's live picture and records it to filename between Start and Stop; with no
-    /// filename the user picks the file when recording starts.
+    /// Shows the camera's live picture and records it to filename between Start and Stop.
     /// </summary>
     public partial class FormRecord : Form
     {
-        private string _filename;
+        private readonly string _filename;
         private readonly string _iniInfoFile;
         private readonly Camera _camera = new Camera();
 
@@ -63,14 +62,6 @@ namespace GarmeBex
             }
             else
             {
-                if (string.IsNullOrEmpty(_filename))
-                {
-                    using (var dlg = new SaveFileDialog { Filter = "AVI (*.avi)|*.avi", DefaultExt = "avi" })
-                    {
-                        if (dlg.ShowDialog(this) != DialogResult.OK) return;
-                        _filename = dlg.FileName;
-                    }
-                }
                 _camera.StartRecord(_filename);
                 Program.logging.WriteLog(string.Format("[INF] Record::Start - {0}", _filename));
             }
