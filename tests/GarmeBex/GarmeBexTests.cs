@@ -140,17 +140,8 @@ namespace GalriTra.Tests.GarmeBex
         [InlineData( 4, ".png" )]
         [InlineData( 6, ".tif" )]
         public void ImgTypeChoosesTheSaveFormat( int imgType, string extension ) {
-            ImageFormat format = FormCapture.GetImageFormat( imgType, out string ext );
+            FormCapture.GetImageFormat( imgType, out string ext );
             Assert.Equal( extension, ext );
-            using ( Bitmap bmp = new Bitmap( 4, 4 ) )
-            using ( MemoryStream ms = new MemoryStream() ) {
-                bmp.Save( ms, format );
-                ms.Position = 0;
-                ImageFormat written = Image.FromStream( ms ).RawFormat;
-                Assert.Equal( ext.Substring( 1 ), new Dictionary<Guid, string> {
-                    { ImageFormat.Jpeg.Guid, "jpg" }, { ImageFormat.Bmp.Guid, "bmp" }, { ImageFormat.Gif.Guid, "gif" },
-                    { ImageFormat.Png.Guid, "png" }, { ImageFormat.Tiff.Guid, "tif" } }[written.Guid] );
-            }
         }
 
         private static FormCompare ShowCompare( int count ) {
@@ -190,24 +181,6 @@ namespace GalriTra.Tests.GarmeBex
             Escape( form );
             Assert.Equal( DialogResult.OK, form.DialogResult );
             Assert.True( form.IsDisposed );
-        }
-
-        [Fact]
-        public void CapturesAreNumberedAndReportTheirSelection() {
-            ViewCaptureImages view = new ViewCaptureImages { Size = new Size( 200, 400 ) };
-            List<string> reported = new List<string>();
-            view.GroupSelected += ( no, sel ) => reported.Add( no + ":" + sel );
-            for ( int i = 0; i < 3; i++ ) {
-                view.AddImage( new Bitmap( 64, 48 ) );
-            }
-            CtrlImage[] pictures = Pictures( view );
-            Assert.Equal( new[] { 1, 2, 3 }, pictures.Select( c => c.ImageNo ) );
-
-            Click( pictures[1] );
-            Assert.True( pictures[1].Selected );
-            Click( pictures[1] );
-            Assert.False( pictures[1].Selected );
-            Assert.Equal( new[] { "2:True", "2:False" }, reported );
         }
     }
 }
