@@ -141,7 +141,8 @@ namespace GarmeBex
         private void btnOK_Click(object sender, EventArgs e)
         {
             Log log = Program.logging;
-            ImageFormat format = GetImageFormat(_imgType, out string extension);
+            string extension;
+            ImageFormat format = GetImageFormat(_imgType, out extension);
 
             if (!Directory.Exists(_workDir))
             {

@@ -132,8 +132,7 @@ namespace GarmeBex
             _imageList.Add(img);
             img.ImageNo = _imageList.Count;
             img.ShowImageNo = true;
-            // A click toggles the selection, which the view reports by number.
-            img.ImageSelected += (no, selected) => { img.Selected = !selected; if (GroupSelected != null) GroupSelected(no, img.Selected); };
+            img.ImageSelected += new CtrlImage.ImageSelectDelegate(img_ImageSelected);
             Controls.Add(img);
 
             ResumeLayout();
@@ -141,6 +140,14 @@ namespace GarmeBex
             // capture stays visible.
             RepositionImages();
             ScrollControlIntoView(img);
+        }
+
+        // A click toggles the selection, which the view reports by number.
+        private void img_ImageSelected(int imageNo, bool selected)
+        {
+            CtrlImage img = _imageList[imageNo - 1];
+            img.Selected = !selected;
+            if (GroupSelected != null) GroupSelected(imageNo, img.Selected);
         }
     }
 }
