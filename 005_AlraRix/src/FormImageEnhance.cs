@@ -213,12 +213,12 @@ namespace AlraRix
             }
             btnAcquire.Enabled = enableAcquire;
 
-            // The controls are cleared before the device section is loaded, but SetParameters is
-            // not called here. The controls are only refilled from ConfigData on the next image
-            // load or import.
+            // The controls are cleared before the device section is loaded, then refilled from it,
+            // so Apply and Save work on the selected device's preset.
             ClearParameters();
 
             ConfigData.LoadDeviceSetting(Path.Combine(Application.StartupPath, _iniFile), _selectedDevice);
+            SetParameters();
         }
 
         private void btnImportDevice_Click(object sender, EventArgs e)

@@ -10,6 +10,7 @@ using GalriTra.Common;
 using Xunit;
 using ConfigEnhance = AlraRix.ConfigEnhance;
 using FormDeviceSetup = AlraRix.FormDeviceSetup;
+using FormImageEnhance = AlraRix.FormImageEnhance;
 using FormImageEnhanceTest = AlraRix.FormImageEnhanceTest;
 
 namespace GalriTra.Tests.AlraRix
@@ -173,6 +174,27 @@ namespace GalriTra.Tests.AlraRix
             Get<ComboBox>(form, "cbDeviceModel").SelectedIndex = 6;
             Assert.Equal("XrayCruxcan", Get<string>(form, "_selectedDevice"));
             Assert.False(Get<Button>(form, "btnAcquire").Enabled);
+        }
+
+        [Fact]
+        public void DeviceChangeShowsItsPresetInFormImageEnhance()
+        {
+            new Ini(_ini).WriteInt("CephSmartLa", "Brightness", 40);
+            new Ini(_ini).WriteInt("CephSmartLa", "MedianEnable", 1);
+            using (FormImageEnhance form = new FormImageEnhance())
+            {
+                IntPtr handle = form.Handle;
+                ComboBox devices = Get<ComboBox>(form, "cbDeviceModel");
+                devices.Items.AddRange(new object[] { "Schick Sensor", "CT Panorama", "Smart Panorama", "Smart Cephalo [Lateral]",
+                    "Smart Cephalo [PA/AP]", "Smart Cephalo [Carpus]", "Cruxcan Scanner", "Pluto Sensor" });
+                devices.SelectedIndex = 0;
+                Answer(() => Click(form, "btnImageLoad_Click"), "Open", MakePicture("a.png", ImageFormat.Png));
+                devices.SelectedIndex = 3;
+                Click(form, "btnProcApply_Click");
+                Assert.Equal(40, Get<TrackBar>(form, "trackBrightness").Value);
+                Assert.True(Get<CheckBox>(form, "chkMedian").Checked);
+                Assert.Equal(40, form.ConfigData.Brightness);
+            }
         }
 
         [Theory]
