@@ -445,6 +445,8 @@ namespace AlraRix
                 CdxImageFormat imageFmt = GetCdxImageFormat(sfd.FileName);
                 tempImage.Save(sfd.FileName, imageFmt);
             }
+            tempImage.Destroy();
+            tempImage.Dispose();
         }
 
         private void btnAdjustReset_Click(object sender, EventArgs e)

@@ -410,6 +410,8 @@ namespace AlraRix
                 CdxImageFormat imageFormat = GetCdxImageFormat(dlg.FileName);
                 saveImage.Save(dlg.FileName, imageFormat);
             }
+            saveImage.Destroy();
+            saveImage.Dispose();
         }
 
         private void btnAdjustReset_Click(object sender, EventArgs e)

@@ -377,6 +377,8 @@ namespace AlraRix
                 CdxImageFormat outputType = GetCdxImageFormat(saveDialog.FileName);
                 procImage.Save(saveDialog.FileName, outputType);
             }
+            procImage.Destroy();
+            procImage.Dispose();
         }
 
         private void btnAdjustReset_Click(object sender, EventArgs e)
