@@ -302,6 +302,7 @@ namespace AlraRix
                 ConfigData.SmartCephPath = form.SmartCephPath;
                 ConfigData.LanveZaPath = form.LanveZaPath;
             }
+            form.Dispose();
         }
 
         private void btnAcquire_Click(object sender, EventArgs e)

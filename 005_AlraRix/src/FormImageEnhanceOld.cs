@@ -264,6 +264,7 @@ namespace AlraRix
                 ConfigData.SmartPanoPath = dlg.SmartPanoPath;
                 ConfigData.SmartCephPath = dlg.SmartCephPath;
             }
+            dlg.Dispose();
         }
 
         private void btnAcquire_Click(object sender, EventArgs e)

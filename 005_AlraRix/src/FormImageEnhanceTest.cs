@@ -252,6 +252,7 @@ namespace AlraRix
                 ConfigData.SmartPanoPath = formDeviceSetup.SmartPanoPath;
                 ConfigData.SmartCephPath = formDeviceSetup.SmartCephPath;
             }
+            formDeviceSetup.Dispose();
         }
 
         /// <summary>
