@@ -77,17 +77,19 @@ namespace AlraRix
                 selPath = Path.GetDirectoryName(path);
             }
             
-            OpenFileDialog openDialog = new OpenFileDialog();
-            openDialog.InitialDirectory = selPath;
-            openDialog.DefaultExt = ".exe";
-            openDialog.Filter = "Executable Files(*.exe)|*.exe";
-            openDialog.CheckFileExists = true;
-            openDialog.CheckPathExists = true;
-
-            if (openDialog.ShowDialog() == DialogResult.OK)
+            using (OpenFileDialog openDialog = new OpenFileDialog())
             {
-                path = openDialog.FileName;
-                return true;
+                openDialog.InitialDirectory = selPath;
+                openDialog.DefaultExt = ".exe";
+                openDialog.Filter = "Executable Files(*.exe)|*.exe";
+                openDialog.CheckFileExists = true;
+                openDialog.CheckPathExists = true;
+
+                if (openDialog.ShowDialog() == DialogResult.OK)
+                {
+                    path = openDialog.FileName;
+                    return true;
+                }
             }
             return false;
         }
