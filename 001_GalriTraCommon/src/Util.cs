@@ -43,15 +43,15 @@ namespace GalriTra.Common
                 return false;
             }
 
-            // 判断远程共享目录
-            DriveInfo info = new DriveInfo( path );
-            if ( info.DriveType == DriveType.Network ) {
+            // 判断共享目录 (before DriveInfo, which rejects a UNC path)
+            Uri uri = new Uri( path );
+            if ( uri.IsUnc ) {
                 return true;
             }
 
-            // 判断共享目录
-            Uri uri = new Uri( path );
-            if ( uri.IsUnc ) {
+            // 判断远程共享目录
+            DriveInfo info = new DriveInfo( path );
+            if ( info.DriveType == DriveType.Network ) {
                 return true;
             }
             return false;

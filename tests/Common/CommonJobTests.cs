@@ -76,6 +76,11 @@ namespace GalriTra.Tests.Common
         }
 
         [Fact]
+        public void IsRemotePathTakesAUncShare() {
+            Assert.True( Util.IsRemotePath( @"\\server\share" ) );
+        }
+
+        [Fact]
         public void FitRectCentresTheFittedSize() {
             Assert.Equal( new Rectangle( 10, 35, 100, 50 ), Util.FitRect( new Rectangle( 0, 0, 400, 200 ), new Rectangle( 10, 10, 100, 100 ) ) );
             Assert.Equal( new Rectangle( 25, 0, 50, 100 ), Util.FitRect( new Rectangle( 0, 0, 100, 100 ), 0.5f ) );
