@@ -29,6 +29,10 @@ namespace GalriTra.Common
                 // Splitting at most into three parts keeps later '=' or ':' inside the value, so
                 // "/path=C:\x" gives name "path" and value "C:\x".
                 Parts = Spliter.Split(Txt, 3);
+                // A bare name=value or name:value token has no empty part before its name, so it
+                // is split again as /name=value.
+                if (Parts.Length > 1 && Parts[0].Length > 0)
+                    Parts = Spliter.Split("/" + Txt, 3);
                 switch (Parts.Length)
                 {
                     case 1:

@@ -17,6 +17,14 @@ namespace GalriTra.Tests.Common
         }
 
         [Fact]
+        public void ParsesBareNameValue() {
+            Arguments args = new Arguments( new[] { "dir=C:\\work", "sensor:2", "/proc" } );
+            Assert.Equal( "C:\\work", args["dir"] );
+            Assert.Equal( "2", args["sensor"] );
+            Assert.Equal( "true", args["proc"] );
+        }
+
+        [Fact]
         public void FirstOccurrenceWins() {
             Arguments args = new Arguments( new[] { "/mode=1", "/mode=0", "/dir", "'a b'", "/dir=x" } );
             Assert.Equal( "1", args["mode"] );
