@@ -1,9 +1,9 @@
 using System;
-using System.Runtime.InteropServices;    //[StructLayout(LayoutKind.Sequential, Pack = 1)]需要引用的名称空间
+using System.Runtime.InteropServices;    //[StructLayout(LayoutKind.Sequential)]需要引用的名称空间
 
 namespace GalriTra.Common
 {
-    [StructLayout(LayoutKind.Sequential, Pack = 1)]        //声明该结构为连续空间
+    [StructLayout(LayoutKind.Sequential)]        //声明该结构为连续空间
 	public struct SECURITY_ATTRIBUTES                      //SECURITY_ATTRIBUTES（安全属性）结构体
 	{
         /// <summary>

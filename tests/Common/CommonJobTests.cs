@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using GalriTra.Common;
@@ -78,6 +79,11 @@ namespace GalriTra.Tests.Common
         [Fact]
         public void IsRemotePathTakesAUncShare() {
             Assert.True( Util.IsRemotePath( @"\\server\share" ) );
+        }
+
+        [Fact]
+        public void SecurityAttributesPointerIsAligned() {
+            Assert.Equal( IntPtr.Size, Marshal.OffsetOf( typeof( SECURITY_ATTRIBUTES ), "lpSecurityDescriptor" ).ToInt32() );
         }
 
         [Fact]
