@@ -130,12 +130,9 @@ namespace GalriTra.Common
             PROCESS_INFORMATION pi = new PROCESS_INFORMATION();
 
             si.cb = ( uint )Marshal.SizeOf( si );
-            // Only a show value of 10 is passed to the new process; any other value leaves the
-            // default window behaviour.
-            if ( cmdShow == 10 ) {
-                si.dwFlags = ( uint )Win32api.STARTF_USESHOWWINDOW;
-                si.wShowWindow = ( short )cmdShow;
-            }
+            // Every show value, e.g. SW_HIDE 0 or SW_SHOWDEFAULT 10, is passed to the new process.
+            si.dwFlags = ( uint )Win32api.STARTF_USESHOWWINDOW;
+            si.wShowWindow = ( short )cmdShow;
 
             bool func = Win32api.CreateProcess( appPath, cmdLine, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi );
             if ( !func ) {
@@ -179,10 +176,8 @@ namespace GalriTra.Common
             PROCESS_INFORMATION pi = new PROCESS_INFORMATION();
 
             si.cb = ( uint )Marshal.SizeOf( si );
-            if ( cmdShow == 10 ) {
-                si.dwFlags = ( uint )Win32api.STARTF_USESHOWWINDOW;
-                si.wShowWindow = ( short )cmdShow;
-            }
+            si.dwFlags = ( uint )Win32api.STARTF_USESHOWWINDOW;
+            si.wShowWindow = ( short )cmdShow;
 
             bool func = Win32api.CreateProcess( appPath, cmdLine, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi );
             if ( !func ) {
