@@ -30,7 +30,7 @@ namespace GalriTra.Common
         private static extern int GetPrivateProfileInt(string section, string key, int ndef, string filePath);
 
         [DllImport("kernel32")]
-        private static extern long WritePrivateProfileString(string section, string key, string val, string filePath);
+        private static extern int WritePrivateProfileString(string section, string key, string val, string filePath);
 		#endregion
 
         #region 属性
