@@ -169,7 +169,7 @@ namespace GalriTra.Common
                 zip.ZipError += new EventHandler<Ionic.Zip.ZipErrorEventArgs>(ZipCompress_Error);
                 // DoNotOverwrite leaves an existing file in place and skips that entry.
                 Ionic.Zip.ExtractExistingFileAction type = isOverwrite ? Ionic.Zip.ExtractExistingFileAction.OverwriteSilently : Ionic.Zip.ExtractExistingFileAction.DoNotOverwrite;
-                zip.ExtractAll(dstDir, type);
+                zip.ExtractAll(baseFull, type);
             }
         }
 
