@@ -95,6 +95,7 @@ namespace GalriTra.Common
                 // Blocks the calling thread, including the UI thread, until the child exits.
                 pcontrol.WaitForExit();
             }
+            pcontrol.Dispose();
             return func;
         }
 
@@ -121,6 +122,7 @@ namespace GalriTra.Common
                 // Exit code is only read when waiting; otherwise it stays 0.
                 exitCode = pcontrol.ExitCode;
             }
+            pcontrol.Dispose();
             return func;
         }
 
