@@ -171,7 +171,7 @@ namespace GalriTra
         // for getting handle 
         public unsafe void ReleaseDispHandle(System.IntPtr hbmp)
         {
-            if (hbmp.Equals(null) == false)
+            if (hbmp != IntPtr.Zero)
             {
                 DeleteObject(hbmp.ToPointer());
             }
@@ -197,7 +197,7 @@ namespace GalriTra
             if (w != 0 && h != 0)
                 bmp.SetResolution(w, h);
 
-            if (handle.Equals(null) == false)
+            if (handle != IntPtr.Zero)
             {
                 // The handle came from GetDispHandle and is used only for the copy above, so it is
                 // released here to avoid leaking a GDI object on every display call.
@@ -224,7 +224,7 @@ namespace GalriTra
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool CreateFromHbitmap(System.IntPtr hbmp)
         {
-            if (hbmp.Equals(null) == false)
+            if (hbmp != IntPtr.Zero)
             {
                 // The 0 and false arguments are fixed defaults. Callers cannot choose them through
                 // this wrapper.
