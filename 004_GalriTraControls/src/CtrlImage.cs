@@ -19,8 +19,8 @@ namespace GalriTra.Controls
 
         /// <summary>
         /// Owned by this control. SetImage and SetImagePath dispose the previous bitmap before
-        /// replacing it. SourceImage hands out this same instance, so disposing it outside leaves
-        /// the control holding a disposed bitmap.
+        /// replacing it, and Dispose disposes it. SourceImage hands out this same instance, so
+        /// disposing it outside leaves the control holding a disposed bitmap.
         /// </summary>
         private Bitmap _image;
         private string _imagePath = "";
@@ -289,13 +289,14 @@ namespace GalriTra.Controls
             // client area.
             Rectangle bound = new Rectangle(1, 1, ClientRectangle.Width - 2, ClientRectangle.Height - 2);
             g.DrawRectangle(pen, bound);
+            pen.Dispose();
 
             // 番号表示
             if (_showImageNo)
             {
-                // Size follows height: 240 px tall gives 20 pt. Below 12 px this is 0, which Font
-                // rejects.
-                int fontSize = (ClientRectangle.Height / 12);
+                // Size follows height: 240 px tall gives 20 pt. Below 12 px it stays 1, as Font
+                // rejects 0.
+                int fontSize = Math.Max(1, ClientRectangle.Height / 12);
                 Font font = new Font("Tahoma", fontSize);
                 SolidBrush sb = new SolidBrush(Color.Black);
                 int height = (int) font.GetHeight(e.Graphics);
@@ -306,6 +307,9 @@ namespace GalriTra.Controls
                 SolidBrush sb2 = new SolidBrush(_imageNoColor);
                 PointF pt2 = new PointF(ClientRectangle.Width - (height + 5), ClientRectangle.Height - (height + 5));
                 g.DrawString(_imageNo.ToString(), font, sb2, pt2);
+                font.Dispose();
+                sb.Dispose();
+                sb2.Dispose();
             }
 
             // Called last so Paint subscribers draw over the frame and number.
@@ -329,6 +333,12 @@ namespace GalriTra.Controls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            // The owned bitmap goes with the control.
+            if (disposing && ImageExist)
+            {
+                _image.Dispose();
+                _image = null;
             }
             base.Dispose(disposing);
         }
