@@ -192,18 +192,20 @@ namespace GalriTra.Controls
                 bound = new Rectangle(fitRect.Left + 1, fitRect.Top + 1, fitRect.Width - 2, fitRect.Height - 2);
             }
             g.DrawRectangle(pen, bound);
+            pen.Dispose();
 
             // No表示
             if (_showImageNo)
             {
-                // Size follows width: 150 px gives 9 pt. Below 16 px this is 0, which Font
-                // rejects.
-                int fontSize = (picImage.Width / 16);
+                // Size follows width: 150 px gives 9 pt. Below 16 px it stays 1, as Font rejects 0.
+                int fontSize = Math.Max(1, picImage.Width / 16);
                 Font font = new Font("Tahoma", fontSize);
                 SolidBrush sb2 = new SolidBrush(Color.White);
                 // Uses the point size as a rough pixel margin from the bottom-right corner.
                 PointF pt = new PointF(picImage.Width - (fontSize + 8), picImage.Height - (fontSize + 8));
                 g.DrawString(_imageNo.ToString(), font, sb2, pt);
+                font.Dispose();
+                sb2.Dispose();
             }
         }
         /// <summary>
@@ -238,6 +240,12 @@ namespace GalriTra.Controls
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            // The picture's image is owned, as SetImage disposes it too.
+            if (disposing && ImageExist)
+            {
+                picImage.Image.Dispose();
+                picImage.Image = null;
             }
             base.Dispose(disposing);
         }
