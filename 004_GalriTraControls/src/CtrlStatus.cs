@@ -101,6 +101,12 @@ namespace GalriTra.Controls
             {
                 components.Dispose();
             }
+            // The blinking timer stops with the control.
+            if (disposing)
+            {
+                _timer.Stop();
+                _timer.Dispose();
+            }
             base.Dispose(disposing);
         }
 
