@@ -43,15 +43,15 @@ namespace GalriTra.Common
                 return false;
             }
 
-            // 判断远程共享目录
-            DriveInfo info = new DriveInfo( path );
-            if ( info.DriveType == DriveType.Network ) {
+            // 判断共享目录 (before DriveInfo, which rejects a UNC path)
+            Uri uri = new Uri( path );
+            if ( uri.IsUnc ) {
                 return true;
             }
 
-            // 判断共享目录
-            Uri uri = new Uri( path );
-            if ( uri.IsUnc ) {
+            // 判断远程共享目录
+            DriveInfo info = new DriveInfo( path );
+            if ( info.DriveType == DriveType.Network ) {
                 return true;
             }
             return false;
@@ -95,6 +95,7 @@ namespace GalriTra.Common
                 // Blocks the calling thread, including the UI thread, until the child exits.
                 pcontrol.WaitForExit();
             }
+            pcontrol.Dispose();
             return func;
         }
 
@@ -121,6 +122,7 @@ namespace GalriTra.Common
                 // Exit code is only read when waiting; otherwise it stays 0.
                 exitCode = pcontrol.ExitCode;
             }
+            pcontrol.Dispose();
             return func;
         }
 
@@ -130,12 +132,9 @@ namespace GalriTra.Common
             PROCESS_INFORMATION pi = new PROCESS_INFORMATION();
 
             si.cb = ( uint )Marshal.SizeOf( si );
-            // Only a show value of 10 is passed to the new process; any other value leaves the
-            // default window behaviour.
-            if ( cmdShow == 10 ) {
-                si.dwFlags = ( uint )Win32api.STARTF_USESHOWWINDOW;
-                si.wShowWindow = ( short )cmdShow;
-            }
+            // Every show value, e.g. SW_HIDE 0 or SW_SHOWDEFAULT 10, is passed to the new process.
+            si.dwFlags = ( uint )Win32api.STARTF_USESHOWWINDOW;
+            si.wShowWindow = ( short )cmdShow;
 
             bool func = Win32api.CreateProcess( appPath, cmdLine, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi );
             if ( !func ) {
@@ -179,10 +178,8 @@ namespace GalriTra.Common
             PROCESS_INFORMATION pi = new PROCESS_INFORMATION();
 
             si.cb = ( uint )Marshal.SizeOf( si );
-            if ( cmdShow == 10 ) {
-                si.dwFlags = ( uint )Win32api.STARTF_USESHOWWINDOW;
-                si.wShowWindow = ( short )cmdShow;
-            }
+            si.dwFlags = ( uint )Win32api.STARTF_USESHOWWINDOW;
+            si.wShowWindow = ( short )cmdShow;
 
             bool func = Win32api.CreateProcess( appPath, cmdLine, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi );
             if ( !func ) {

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using GalriTra.Common;
@@ -73,6 +74,16 @@ namespace GalriTra.Tests.Common
             Assert.Equal( 3, exitCode );
             Assert.True( Util.RunExec( "/bin/sh", "-c \"exit 4\"", out exitCode ) );
             Assert.Equal( 4, exitCode );
+        }
+
+        [Fact]
+        public void IsRemotePathTakesAUncShare() {
+            Assert.True( Util.IsRemotePath( @"\\server\share" ) );
+        }
+
+        [Fact]
+        public void SecurityAttributesPointerIsAligned() {
+            Assert.Equal( IntPtr.Size, Marshal.OffsetOf( typeof( SECURITY_ATTRIBUTES ), "lpSecurityDescriptor" ).ToInt32() );
         }
 
         [Fact]
