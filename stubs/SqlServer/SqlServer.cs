@@ -3,7 +3,7 @@
 // sp_executesql calls (string parameters) run on a SQLite database file. What the callers send gets
 // SQL Server's meaning: LEFT, RIGHT, SUBSTRING, + on strings, dbo. names, sysobjects and
 // information_schema.tables; results go back as int, bigint, float, nvarchar or datetime columns,
-// errors as ERROR tokens.
+// errors as ERROR tokens. Transactions (begin, commit, rollback) are SQLite's.
 // Start: mono SqlServer.exe --port 14330 --db data.sqlite|folder [--user sa --password pw] [--catalog name]
 // --db names one SQLite file, or a folder holding one file per catalog (name.sqlite; USE name switches).
 // With --port 0 it picks a free port; the first line it prints names the port it listens on.
@@ -83,6 +83,7 @@ namespace SqlServerStandIn
                     else if (db == null) break;
                     else if (type == 0x01) Send(Batch(msg));
                     else if (type == 0x03) Send(Rpc(msg));
+                    else if (type == 0x0E) Send(Transaction(msg));
                     else if (type == 0x06) { var w = new Tokens(tds72); w.Done(0xFD, 0x0020, 0, 0); Send(w.ToArray()); }   // attention: acknowledged
                     else Send(Failure(0xFD, 40000, 16, "The stand-in does not support TDS packet type " + type + "."));
                 }
@@ -274,6 +275,35 @@ namespace SqlServerStandIn
                 return Failure(0xFE, 214, 16, "Procedure expects parameter '@statement' of type 'ntext/nchar/nvarchar'.");
             }
             return Execute((string)args[0].Value, args.Skip(2).ToList(), true);
+        }
+
+        /// <summary>
+        /// A transaction manager request (SqlConnection.BeginTransaction, SqlTransaction.Commit and Rollback):
+        /// BEGIN, COMMIT or ROLLBACK on the SQLite connection, answered by the ENVCHANGE the client expects.
+        /// A statement that fails inside the transaction leaves it open, as on SQL Server.
+        /// </summary>
+        byte[] Transaction(byte[] m)
+        {
+            int p = tds72 ? BitConverter.ToInt32(m, 0) : 0;
+            int request = BitConverter.ToUInt16(m, p);
+            string sql = request == 5 ? "BEGIN" : request == 7 ? "COMMIT" : request == 8 ? "ROLLBACK" : null;
+            if (sql == null) return Failure(0xFD, 40000, 16, "The stand-in does not support transaction manager request " + request + ".");
+            try
+            {
+                using (var cmd = new SqliteCommand(sql, db)) cmd.ExecuteNonQuery();
+            }
+            catch (Exception e)
+            {
+                int number; string text;
+                Tds.MapError(e, out number, out text);
+                return Failure(0xFD, number, 16, text);
+            }
+            var descriptor = new byte[] { 8, 1, 0, 0, 0, 0, 0, 0, 0 };   // the one transaction of this session
+            var w = new Tokens(tds72);
+            if (request == 5) w.EnvChange(8, descriptor, new byte[] { 0 });
+            else w.EnvChange((byte)(request == 7 ? 9 : 10), new byte[] { 0 }, descriptor);
+            w.Done(0xFD, 0, 0, 0);
+            return w.ToArray();
         }
 
         /// <summary>Runs each statement of a batch; an error ends the batch, as a statement-level error in a procedure would.</summary>
