@@ -1,3 +1,4 @@
+extern alias GalriTraData;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -7,7 +8,8 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Xml;
-using GalriTra.Data;
+using GalriTraData::GalriTra.Data;
+using GalriTraData::Helper;
 using Xunit;
 
 namespace GalriTra.Tests.Data
@@ -217,6 +219,32 @@ namespace GalriTra.Tests.Data
             DataTable dt = dubunae.SearchPatient();
             Assert.Equal(new[] { "H001" }, Column(dt, "PNT_ID"));
             Assert.True(dt.Columns.Contains("REGISTRATION_DATE"));
+        }
+
+        [Fact]
+        public void HelperOnTheCallersTransactionLeavesItToTheCaller()
+        {
+            using (SqlConnection connection = new SqlConnection(_sql.Connection("tx")))
+            {
+                connection.Open();
+                new SqlCommand("CREATE TABLE kept (n int)", connection).ExecuteNonQuery();
+
+                // Disposing the helper leaves the caller's connection open for the commit
+                SqlTransaction transaction = connection.BeginTransaction();
+                using (SqlServerDB db = new SqlServerDB(transaction))
+                {
+                    db.ExecuteNonQuery("INSERT INTO kept VALUES (1)", false);
+                }
+                transaction.Commit();
+
+                // A failing command leaves it open too, so the caller rolls its work back
+                transaction = connection.BeginTransaction();
+                SqlServerDB helper = new SqlServerDB(transaction);
+                helper.ExecuteNonQuery("INSERT INTO kept VALUES (2)", false);
+                Assert.Throws<SqlException>(() => helper.ExecuteNonQuery("INSERT INTO missing VALUES (3)", false));
+                transaction.Rollback();
+                Assert.Equal(1, Convert.ToInt32(new SqlCommand("SELECT COUNT(*) FROM kept", connection).ExecuteScalar()));
+            }
         }
 
         [Fact]

@@ -315,7 +315,10 @@ namespace Helper
             }
             catch (Exception ex)
             {
-                this.CloseConnection();
+                if (!this.transactionSupport)
+                {
+                    this.CloseConnection();
+                }
                 throw ex;
             }
         }
@@ -339,7 +342,10 @@ namespace Helper
             }
             catch (Exception ex)
             {
-                this.CloseConnection();
+                if (!this.transactionSupport)
+                {
+                    this.CloseConnection();
+                }
                 throw ex;
             }
             finally
@@ -376,7 +382,10 @@ namespace Helper
             }
             catch (Exception ex)
             {
-                this.CloseConnection();
+                if (!this.transactionSupport)
+                {
+                    this.CloseConnection();
+                }
                 throw ex;
             }
             finally
@@ -416,7 +425,10 @@ namespace Helper
             }
             catch (Exception ex)
             {
-                this.CloseConnection();
+                if (!this.transactionSupport)
+                {
+                    this.CloseConnection();
+                }
                 throw ex;
             }
             finally
@@ -477,7 +489,10 @@ namespace Helper
             }
             catch (Exception ex)
             {
-                this.CloseConnection();
+                if (!this.transactionSupport)
+                {
+                    this.CloseConnection();
+                }
                 throw ex;
             }
             finally
@@ -507,7 +522,8 @@ namespace Helper
             {
                 this.cmd.Dispose();
             }
-            if ((this.conn != null))
+            // A helper on the caller's transaction leaves the caller's connection to the caller
+            if ((this.conn != null) && !this.transactionSupport)
             {
                 this.conn.Dispose();
             }
