@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -61,7 +62,7 @@ namespace DataExample
                 new SqlServerDB(Connection("master")).ExecuteNonQuery(script, false);
                 Console.WriteLine("data.sql ran on {0}", Connection("master"));
             }
-            catch (InvalidOperationException ex)
+            catch (SqlException ex)
             {
                 Console.WriteLine("data.sql did not run: {0}", ex.Message);
             }

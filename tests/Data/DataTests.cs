@@ -10,6 +10,7 @@ using System.Linq;
 using System.Xml;
 using GalriTraData::GalriTra.Data;
 using GalriTraData::Helper;
+using GalriTra.Tests.TalviTra;
 using Xunit;
 
 namespace GalriTra.Tests.Data
@@ -219,6 +220,17 @@ namespace GalriTra.Tests.Data
             DataTable dt = dubunae.SearchPatient();
             Assert.Equal(new[] { "H001" }, Column(dt, "PNT_ID"));
             Assert.True(dt.Columns.Contains("REGISTRATION_DATE"));
+        }
+
+        [Fact]
+        public void FailedOpenIsShownAndThrownToTheCaller()
+        {
+            using (Dialogs d = new Dialogs())
+            {
+                SqlServerDB db = new SqlServerDB(_sql.Connection("cdx").Replace("Password=pw", "Password=wrong"));
+                Assert.Equal(18456, Assert.Throws<SqlException>(() => db.ExecuteScalar("SELECT COUNT(*) FROM patient", false)).Number);
+                Assert.StartsWith("Login failed for user 'sa'.", Assert.Single(d.Messages));
+            }
         }
 
         [Fact]

@@ -69,7 +69,7 @@ namespace Helper
         }
 
         /// <summary>
-        /// Opens database connection
+        /// Opens database connection; a failure is shown and then thrown to the caller
         /// </summary>
         public void OpenConnection()
         {
@@ -82,6 +82,7 @@ namespace Helper
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message);
+                    throw;
                 }
             }
         }

@@ -179,11 +179,19 @@ namespace talviTra
       // Appended without a separator, so the connection string passed in must already end with
       // ';'; both builders in this form do.
       SqlServerDB _dbhelper = new SqlServerDB(connectionString + "Connection Timeout=5");
-      _dbhelper.OpenConnection();
+      try
+      {
+        _dbhelper.OpenConnection();
+      }
+      catch (Exception)
+      {
+        // OpenConnection has shown the error and thrown it; the connection stays Closed.
+      }
 
       // Failure is detected from the connection state staying Closed after OpenConnection.
       if (_dbhelper.Connection.State == System.Data.ConnectionState.Closed)
       {
+        _dbhelper.Dispose();
         if(isShowMsg)
         {
           System.Windows.Forms.MessageBox.Show("Connection Fail");
@@ -192,6 +200,7 @@ namespace talviTra
       }
       else
       {
+        _dbhelper.Dispose();
         if(isShowMsg)
         {
           System.Windows.Forms.MessageBox.Show("Connection Success");
