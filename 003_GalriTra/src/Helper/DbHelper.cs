@@ -282,7 +282,7 @@ namespace Helper
         /// </summary>
         public object GetParameterValue(string paramName)
         {
-            if (cmd.Parameters[paramName] != null)
+            if (cmd.Parameters.Contains(paramName))
             {
                 return ((IDataParameter)cmd.Parameters[paramName]).Value;
             }
