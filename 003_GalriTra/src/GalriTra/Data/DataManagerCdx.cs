@@ -325,61 +325,61 @@ namespace GalriTra.Data
             Log clog = new Log(true);
             try
             {
-                FileStream fs = File.Open(imagePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-
-                //특정 상황에 빈 파일(size=0)이 만들어져 이미지 변환에러가 발생하므로 처리
-                if (fs.Length == 0)
+                using (FileStream fs = File.Open(imagePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    fs.Close();
-                    return false;
+                    //특정 상황에 빈 파일(size=0)이 만들어져 이미지 변환에러가 발생하므로 처리
+                    if (fs.Length == 0)
+                    {
+                        return false;
+                    }
+
+                    // The image reads from its stream while it lives, so the stream is closed after the image
+                    using (Image orgImg = Image.FromStream(fs, true))
+                    {
+                        if (orgImg == null)
+                        {
+                            return false;
+                        }
+
+                        if (orgImg.Width < 4 || orgImg.Height < 4)
+                        {
+                            return false;
+                        }
+
+                        ImageCodecInfo imageCoderInfo = GetEncoderInfo("image/jpeg");
+
+                        System.Drawing.Imaging.Encoder qualityEncoder = System.Drawing.Imaging.Encoder.Quality;
+                        using (EncoderParameters encoderParameters = new EncoderParameters(1))
+                        {
+                            EncoderParameter qualityParameter = new EncoderParameter(qualityEncoder, quality);
+                            encoderParameters.Param[0] = qualityParameter;
+
+                            int dWidth;
+                            int dHeight;
+                            if (orgImg.Width > orgImg.Height)
+                            {
+                                dWidth = thumbSize;
+                                dHeight = thumbSize * orgImg.Height / orgImg.Width;
+                            }
+                            else
+                            {
+                                dWidth = thumbSize * orgImg.Width / orgImg.Height;
+                                dHeight = thumbSize;
+                            }
+
+                            //Image.GetThumbnailImage 는 Image 에서 지원한다
+                            //Bitmap.GetThumbnailImage 와 같은 역할임
+                            using (Image thumb = orgImg.GetThumbnailImage(dWidth, dHeight, () => false, IntPtr.Zero))
+                            // A FileStream takes the backslash path on mono too (MONO_IOMAP); Save(string) would not
+                            using (FileStream thumbStream = File.Create(thumbPath))
+                            {
+                                thumb.Save(thumbStream, imageCoderInfo, encoderParameters);
+                            }
+
+                            qualityParameter.Dispose();
+                        }
+                    }
                 }
-
-                Image orgImg = Image.FromStream(fs, true);
-                fs.Close();
-
-                if (orgImg == null)
-                {
-                    return false;
-                }
-
-                if (orgImg.Width < 4 || orgImg.Height < 4)
-                {
-                    return false;
-                }
-
-                ImageCodecInfo imageCoderInfo = GetEncoderInfo("image/jpeg");
-
-                System.Drawing.Imaging.Encoder qualityEncoder = System.Drawing.Imaging.Encoder.Quality;
-                EncoderParameters encoderParameters = new EncoderParameters(1);
-                EncoderParameter qualityParameter = new EncoderParameter(qualityEncoder, quality);
-                encoderParameters.Param[0] = qualityParameter;
-
-                int dWidth;
-                int dHeight;
-                if (orgImg.Width > orgImg.Height)
-                {
-                    dWidth = thumbSize;
-                    dHeight = thumbSize * orgImg.Height / orgImg.Width;
-                }
-                else
-                {
-                    dWidth = thumbSize * orgImg.Width / orgImg.Height;
-                    dHeight = thumbSize;
-                }
-
-                //Image.GetThumbnailImage 는 Image 에서 지원한다
-                //Bitmap.GetThumbnailImage 와 같은 역할임
-                Image thumb = orgImg.GetThumbnailImage(dWidth, dHeight, () => false, IntPtr.Zero);
-                // A FileStream takes the backslash path on mono too (MONO_IOMAP); Save(string) would not
-                using (FileStream thumbStream = File.Create(thumbPath))
-                {
-                    thumb.Save(thumbStream, imageCoderInfo, encoderParameters);
-                }
-
-                orgImg.Dispose();
-                thumb.Dispose();
-                qualityParameter.Dispose();
-                encoderParameters.Dispose();
             }
             catch (Exception ex)
             {
