@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Xml;
 using GalriTraData::GalriTra.Data;
 using GalriTraData::Helper;
@@ -155,6 +156,25 @@ namespace GalriTra.Tests.Data
             Assert.Equal("3", xml.SelectSingleNode("//CT/Image/@Fms").Value);
             Assert.Equal("1", xml.SelectSingleNode("//CT/Image/Capture/Image/@CTType").Value);
             Assert.Equal("", cdx.AddImageToXml(xml, "", "Kim"));
+        }
+
+        [Fact]
+        public void ThumbnailsAreMadeForJpegsAndDicomImagesAreListedWithout()
+        {
+            DataManagerCdx cdx = Cdx("dicom");
+            cdx.MakeThumbnail = true;
+            string dir = Path.Combine(cdx.ImageDataPath, "Kim1001");
+            Directory.CreateDirectory(dir);
+            Jpeg(Path.Combine(dir, "Kim_p01_20110304_101010000.jpg"), 100, 50);
+            // a DICOM file: 128-byte preamble and the DICM prefix
+            File.WriteAllBytes(Path.Combine(dir, "Kim_p02_20110304_101010000.dcm"), new byte[128].Concat(Encoding.ASCII.GetBytes("DICM")).ToArray());
+            XmlDocument xml = new XmlDocument();
+            xml.LoadXml("<ImageInfo/>");
+
+            Assert.Equal("0000000000020000000000000000", cdx.AddImageToXml(xml, "Kim1001", "Kim"));
+            Assert.Equal("2", xml.SelectSingleNode("//PANO/Image[@FileName='20110304_101010000.dcm']/@Fms").Value);
+            Assert.True(File.Exists(Path.Combine(dir, "Kim_p01_20110304_101010000.cti")));
+            Assert.False(File.Exists(Path.Combine(dir, "Kim_p02_20110304_101010000.cti")));
         }
 
         [Theory]

@@ -552,7 +552,8 @@ namespace GalriTra.Data
                     continue;
                 }
 
-                if (MakeThumbnail)
+                // A DICOM image is listed without a thumbnail: the image decoder cannot read it
+                if (MakeThumbnail && extension != ".dcm")
                 {
                     bool rtn = MakeThumbnailImage(fi.FullName, ThumbnailSize, ThumbnailQuality);
                     if (rtn == false)
