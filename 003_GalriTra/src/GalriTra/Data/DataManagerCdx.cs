@@ -123,6 +123,7 @@ namespace GalriTra.Data
             }
             catch (Exception ex)
             {
+                connection.Dispose();
                 MessageBox.Show(ex.Message);
                 return false;
             }

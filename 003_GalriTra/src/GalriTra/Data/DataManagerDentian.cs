@@ -62,6 +62,7 @@ namespace GalriTra.Data
             }
             catch (Exception ex)
             {
+                connection.Dispose();
                 MessageBox.Show(ex.Message);
                 return false;
             }
@@ -150,6 +151,7 @@ namespace GalriTra.Data
             }
             catch (Exception ex)
             {
+                connection.Dispose();
                 MessageBox.Show(ex.Message);
                 return false;
             }

@@ -102,6 +102,7 @@ namespace GalriTra.Data
             }
             catch (Exception ex)
             {
+                conn.Dispose();
                 MessageBox.Show(ex.Message);
                 return false;
             }
