@@ -138,12 +138,13 @@ namespace talviTra
 
                 // The reader holds strings, so studydate_t is read as text and each year appears
                 // as a four-character string.
-                DbDataReader reader = (DbDataReader)db.ExecuteDataReader(strQuery, false);
-                while (reader.Read())
+                using (DbDataReader reader = (DbDataReader)db.ExecuteDataReader(strQuery, false))
                 {
-                    comboBoxYearSelect.Items.Add(reader.GetString(0));
+                    while (reader.Read())
+                    {
+                        comboBoxYearSelect.Items.Add(reader.GetString(0));
+                    }
                 }
-                reader.Close();
                 db.CloseConnection();
                 db.Dispose();
             }
@@ -342,20 +343,22 @@ namespace talviTra
                 else
                     db = new SqlServerDB(_connectionString);
 
-                DbDataReader reader = (DbDataReader)db.ExecuteDataReader(strQuery, false);
                 // The same open reader supplies both the X values (modality) and the Y values
                 // (count). It is read once, so it must be closed before the next query runs on the
                 // same connection.
-                chartScanTypeCount.Series["Series1"].Points.DataBindXY(reader, "modality_t", reader, "cnt");
-                reader.Close();
+                using (DbDataReader reader = (DbDataReader)db.ExecuteDataReader(strQuery, false))
+                {
+                    chartScanTypeCount.Series["Series1"].Points.DataBindXY(reader, "modality_t", reader, "cnt");
+                }
                 
                 // The same filter is used as for the modality pie, grouped this time by model
                 // name, so both pies cover the same set of images.
                 strQuery = "SELECT manufacutrermodelnm_t, count(index_n) as cnt FROM imageinfo where studydate_t like '" + comboBoxYearSelect.Text + "%' group by manufacutrermodelnm_t  order by manufacutrermodelnm_t ; ";
                 // The second query reuses the connection opened for the first one.
-                reader = (DbDataReader)db.ExecuteDataReader(strQuery, false);
-                chartModelNameCount.Series["Series1"].Points.DataBindXY(reader, "manufacutrermodelnm_t", reader, "cnt");
-                reader.Close();
+                using (DbDataReader reader = (DbDataReader)db.ExecuteDataReader(strQuery, false))
+                {
+                    chartModelNameCount.Series["Series1"].Points.DataBindXY(reader, "manufacutrermodelnm_t", reader, "cnt");
+                }
 
                 db.CloseConnection();
                 db.Dispose();

@@ -549,6 +549,7 @@ namespace talviTra
 
       dt2 = dbHelper.ExecuteDataTable(_query2, false);
       dt = dbHelper.ExecuteDataTable(_query, false);
+      dbHelper.Dispose();
       ucImageTypeReportGridView1.dtDetail = dt2;
       ucImageTypeReportGridView1.UpdateMainDataGridView(CalcTotal(dt));
     }

@@ -101,11 +101,12 @@ namespace talviTra
         private void dataGridViewDetail_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
             DataGridView view = (DataGridView)sender;
-            // A new brush is created on every row paint and is not disposed here.
-            SolidBrush brush = new SolidBrush(view.RowHeadersDefaultCellStyle.ForeColor);
-            // Draws a 1-based row number in the row header, offset 20 px right and 4 px down from
-            // the row's top-left corner; row index 0 shows as "1".
-            e.Graphics.DrawString((e.RowIndex + 1).ToString(CultureInfo.CurrentUICulture), view.Font, brush, (float)(e.RowBounds.Location.X + 20), (float)(e.RowBounds.Location.Y + 4));
+            using (SolidBrush brush = new SolidBrush(view.RowHeadersDefaultCellStyle.ForeColor))
+            {
+                // Draws a 1-based row number in the row header, offset 20 px right and 4 px down from
+                // the row's top-left corner; row index 0 shows as "1".
+                e.Graphics.DrawString((e.RowIndex + 1).ToString(CultureInfo.CurrentUICulture), view.Font, brush, (float)(e.RowBounds.Location.X + 20), (float)(e.RowBounds.Location.Y + 4));
+            }
         }
 
         private void dataGridViewDetail_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
@@ -161,6 +162,11 @@ namespace talviTra
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+            if (disposing)
+            {
+                this.strip1.Dispose();
+                this.strip2.Dispose();
             }
             base.Dispose(disposing);
         }
