@@ -1,3 +1,4 @@
+extern alias GalriTraData;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -6,8 +7,11 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Xml;
-using GalriTra.Data;
+using GalriTraData::GalriTra.Data;
+using GalriTraData::Helper;
+using GalriTra.Tests.TalviTra;
 using Xunit;
 
 namespace GalriTra.Tests.Data
@@ -154,6 +158,25 @@ namespace GalriTra.Tests.Data
             Assert.Equal("", cdx.AddImageToXml(xml, "", "Kim"));
         }
 
+        [Fact]
+        public void ThumbnailsAreMadeForJpegsAndDicomImagesAreListedWithout()
+        {
+            DataManagerCdx cdx = Cdx("dicom");
+            cdx.MakeThumbnail = true;
+            string dir = Path.Combine(cdx.ImageDataPath, "Kim1001");
+            Directory.CreateDirectory(dir);
+            Jpeg(Path.Combine(dir, "Kim_p01_20110304_101010000.jpg"), 100, 50);
+            // a DICOM file: 128-byte preamble and the DICM prefix
+            File.WriteAllBytes(Path.Combine(dir, "Kim_p02_20110304_101010000.dcm"), new byte[128].Concat(Encoding.ASCII.GetBytes("DICM")).ToArray());
+            XmlDocument xml = new XmlDocument();
+            xml.LoadXml("<ImageInfo/>");
+
+            Assert.Equal("0000000000020000000000000000", cdx.AddImageToXml(xml, "Kim1001", "Kim"));
+            Assert.Equal("2", xml.SelectSingleNode("//PANO/Image[@FileName='20110304_101010000.dcm']/@Fms").Value);
+            Assert.True(File.Exists(Path.Combine(dir, "Kim_p01_20110304_101010000.cti")));
+            Assert.False(File.Exists(Path.Combine(dir, "Kim_p02_20110304_101010000.cti")));
+        }
+
         [Theory]
         [InlineData(CdxSaveType.CDX_CHART_NAME, "1234", @"Kim1234\")]
         [InlineData(CdxSaveType.CDX_IMAGEDATA, "1234", @"ImageData\34\Kim1234\")]
@@ -217,6 +240,43 @@ namespace GalriTra.Tests.Data
             DataTable dt = dubunae.SearchPatient();
             Assert.Equal(new[] { "H001" }, Column(dt, "PNT_ID"));
             Assert.True(dt.Columns.Contains("REGISTRATION_DATE"));
+        }
+
+        [Fact]
+        public void FailedOpenIsShownAndThrownToTheCaller()
+        {
+            using (Dialogs d = new Dialogs())
+            {
+                SqlServerDB db = new SqlServerDB(_sql.Connection("cdx").Replace("Password=pw", "Password=wrong"));
+                Assert.Equal(18456, Assert.Throws<SqlException>(() => db.ExecuteScalar("SELECT COUNT(*) FROM patient", false)).Number);
+                Assert.StartsWith("Login failed for user 'sa'.", Assert.Single(d.Messages));
+            }
+        }
+
+        [Fact]
+        public void HelperOnTheCallersTransactionLeavesItToTheCaller()
+        {
+            using (SqlConnection connection = new SqlConnection(_sql.Connection("tx")))
+            {
+                connection.Open();
+                new SqlCommand("CREATE TABLE kept (n int)", connection).ExecuteNonQuery();
+
+                // Disposing the helper leaves the caller's connection open for the commit
+                SqlTransaction transaction = connection.BeginTransaction();
+                using (SqlServerDB db = new SqlServerDB(transaction))
+                {
+                    db.ExecuteNonQuery("INSERT INTO kept VALUES (1)", false);
+                }
+                transaction.Commit();
+
+                // A failing command leaves it open too, so the caller rolls its work back
+                transaction = connection.BeginTransaction();
+                SqlServerDB helper = new SqlServerDB(transaction);
+                helper.ExecuteNonQuery("INSERT INTO kept VALUES (2)", false);
+                Assert.Throws<SqlException>(() => helper.ExecuteNonQuery("INSERT INTO missing VALUES (3)", false));
+                transaction.Rollback();
+                Assert.Equal(1, Convert.ToInt32(new SqlCommand("SELECT COUNT(*) FROM kept", connection).ExecuteScalar()));
+            }
         }
 
         [Fact]

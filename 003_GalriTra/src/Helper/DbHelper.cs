@@ -69,7 +69,7 @@ namespace Helper
         }
 
         /// <summary>
-        /// Opens database connection
+        /// Opens database connection; a failure is shown and then thrown to the caller
         /// </summary>
         public void OpenConnection()
         {
@@ -82,6 +82,7 @@ namespace Helper
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message);
+                    throw;
                 }
             }
         }
@@ -281,7 +282,7 @@ namespace Helper
         /// </summary>
         public object GetParameterValue(string paramName)
         {
-            if (cmd.Parameters[paramName] != null)
+            if (cmd.Parameters.Contains(paramName))
             {
                 return ((IDataParameter)cmd.Parameters[paramName]).Value;
             }
@@ -315,7 +316,10 @@ namespace Helper
             }
             catch (Exception ex)
             {
-                this.CloseConnection();
+                if (!this.transactionSupport)
+                {
+                    this.CloseConnection();
+                }
                 throw ex;
             }
         }
@@ -339,7 +343,10 @@ namespace Helper
             }
             catch (Exception ex)
             {
-                this.CloseConnection();
+                if (!this.transactionSupport)
+                {
+                    this.CloseConnection();
+                }
                 throw ex;
             }
             finally
@@ -376,7 +383,10 @@ namespace Helper
             }
             catch (Exception ex)
             {
-                this.CloseConnection();
+                if (!this.transactionSupport)
+                {
+                    this.CloseConnection();
+                }
                 throw ex;
             }
             finally
@@ -416,7 +426,10 @@ namespace Helper
             }
             catch (Exception ex)
             {
-                this.CloseConnection();
+                if (!this.transactionSupport)
+                {
+                    this.CloseConnection();
+                }
                 throw ex;
             }
             finally
@@ -477,7 +490,10 @@ namespace Helper
             }
             catch (Exception ex)
             {
-                this.CloseConnection();
+                if (!this.transactionSupport)
+                {
+                    this.CloseConnection();
+                }
                 throw ex;
             }
             finally
@@ -507,7 +523,8 @@ namespace Helper
             {
                 this.cmd.Dispose();
             }
-            if ((this.conn != null))
+            // A helper on the caller's transaction leaves the caller's connection to the caller
+            if ((this.conn != null) && !this.transactionSupport)
             {
                 this.conn.Dispose();
             }
