@@ -16,7 +16,8 @@ namespace GalriTra.Tests.LanveZa
 
     /// <summary>
     /// The Schick, Pluto and Cruxcan sensors through their SDK stand-ins: each is refused by its
-    /// serial check from the start, and its acquisition is driven from behind the check.
+    /// serial check from the start, and its acquisition is driven from behind the check. The
+    /// Optime scanner's scan without an opened control.
     /// </summary>
     public class SensorsTests : IDisposable
     {
@@ -168,6 +169,20 @@ namespace GalriTra.Tests.LanveZa
             Assert.Equal(800, image.GetWidth());
             Assert.Contains("Plate scan is connected.", _statusTexts);
             Assert.Contains("Downloading 100%...", _statusTexts);
+        }
+
+        [Fact]
+        public void OptimeScanFailsBeforeOpenAndAfterClose()
+        {
+            XrayOptime optime = new XrayOptime();
+            Assert.Equal(Define.ERROR_FAILURE, optime.ScanDevice());
+
+            Form owner = new Form();
+            optime.Hwnd = owner.Handle;
+            Assert.Equal(Define.ERROR_SUCCESS, optime.OpenDevice());
+            optime.CloseDevice();
+            Assert.Equal(Define.ERROR_FAILURE, optime.ScanDevice());
+            owner.Dispose();
         }
 
         private class SerialCruxcan : XrayCruxcan

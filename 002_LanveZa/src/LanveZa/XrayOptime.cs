@@ -270,11 +270,16 @@ namespace LanveZa
 
         /// <summary>
         /// Scanning is driven by the plate-inserted status event, so this only re-arms the image
-        /// store when not already ready.
+        /// store when not already ready. Without an opened control it fails.
         /// </summary>
         public override int ScanDevice()
         {
             Program.logging.WriteLog("[INF] Optime::ScanDevice - Scan start.");
+
+            if (null == _acqCtrlClass)
+            {
+                return Define.ERROR_FAILURE;
+            }
 
             if (!_isReady)
             {
@@ -282,14 +287,7 @@ namespace LanveZa
             }
             _isReady = true;
 
-            if (null == _acqCtrlClass)
-            {
-                return Define.ERROR_FAILURE;
-            }
-            else
-            {
-                return Define.ERROR_SUCCESS;
-            }
+            return Define.ERROR_SUCCESS;
         }
 
         public override int StopDevice()
