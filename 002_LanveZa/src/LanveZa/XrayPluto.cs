@@ -28,6 +28,7 @@ namespace LanveZa
         private string                          _pluto0002xPath = "";
         private string                          _plutoProductNo = "";
         private string                          _plutoSearalNo = "";
+        private Thread                          _closeThread = null;
 
         /// <summary>
         /// Waited on together by WaitNextAcq, which returns 0 when this is signalled and 1 when the
@@ -132,6 +133,9 @@ namespace LanveZa
 
             Log log = Program.logging;
             log.WriteLog("[INF] Pluto::OpenDevice - Start.");
+            // A close still disconnecting on its thread finishes first, so it cannot dispose and
+            // null the detector built below.
+            if (_closeThread != null) _closeThread.Join();
             try
             {
                 // Both variants' config files are reset before probing, so a stale serial or USB
@@ -282,7 +286,7 @@ namespace LanveZa
 
         /// <summary>
         /// The disconnect and dispose run on a separate thread and can take up to 30 s. This method
-        /// returns, and _isOpen is cleared, before that work finishes.
+        /// returns, and _isOpen is cleared, before that work finishes; OpenDevice waits for it.
         /// </summary>
         public override int CloseDevice()
         {
@@ -293,8 +297,8 @@ namespace LanveZa
             Cursor cursor = ctrl.Cursor;
             ctrl.Cursor = Cursors.WaitCursor;
 
-            Thread thread = new System.Threading.Thread(new ThreadStart(CloseDeviceThread));
-            thread.Start();
+            _closeThread = new System.Threading.Thread(new ThreadStart(CloseDeviceThread));
+            _closeThread.Start();
 
             ctrl.Cursor = cursor;
 
