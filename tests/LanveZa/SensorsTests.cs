@@ -172,6 +172,21 @@ namespace GalriTra.Tests.LanveZa
         }
 
         [Fact]
+        public unsafe void CruxcanReportsAFailedConversionAsAFailedScan()
+        {
+            XrayCruxcan cruxcan = new XrayCruxcan();
+            bool? reported = null;
+            cruxcan.ScanComplete += success => reported = success;
+            ushort pixel = 0;
+            CRUXCAN_IMAGE received = new CRUXCAN_IMAGE { width = 0, height = 1, image_data = &pixel };
+
+            cruxcan.UpdateCruxcanImage(&received);
+
+            Assert.False(reported);
+            Assert.False(cruxcan.ExistScanImage);
+        }
+
+        [Fact]
         public void OptimeScanFailsBeforeOpenAndAfterClose()
         {
             XrayOptime optime = new XrayOptime();

@@ -397,9 +397,10 @@ namespace LanveZa
 
                 logging.WriteLog("[INF] Cruxcan::UpdateImage - Image info. width: {0}, height: {1}, pixel size: {2:F6}", width, height, pixelSize);
 	            // The image is built with the 16-bit depth and the DPI above; when this fails
-	            // nothing is copied into _cdximage, yet the log line and ScanComplete below still
-	            // report success.
-	            if(newImage.IplTransformFromRAWPtr(buffer, width, height, 16, dpi, dpi))
+	            // nothing is copied into _cdximage, and the log line and ScanComplete below report
+	            // the failure.
+	            bool result = newImage.IplTransformFromRAWPtr(buffer, width, height, 16, dpi, dpi);
+	            if(result)
 	            {
 		            newImage.IplTransformToCxImage();
 		            newImage.IplDestroy();
@@ -410,8 +411,8 @@ namespace LanveZa
 		            _cdximage.Copy(ref newImage);
 	            }
 
-                logging.WriteLog("[INF] Cruxcan::Notification - Acquire image result: True");
-                if (this.ScanComplete != null)  this.ScanComplete(/*success*/true);
+                logging.WriteLog("[INF] Cruxcan::Notification - Acquire image result: {0}", result.ToString());
+                if (this.ScanComplete != null)  this.ScanComplete(/*success*/result);
             }
             catch (Exception e)
             {
