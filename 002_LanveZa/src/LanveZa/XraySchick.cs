@@ -444,7 +444,12 @@ namespace LanveZa
                 catch (Exception ex)
                 {
                     log.WriteLog("[ERR] Schick::AcquireImage - Acquire image result: False");
+                    // The poll is held while the box is open, so its ticks cannot start another
+                    // acquisition and another box; it runs on once the box is closed.
+                    bool polling = _timer.Enabled;
+                    _timer.Stop();
                     MessageBox.Show(ex.Message);
+                    _timer.Enabled = polling;
                 }
                 
                 parentCtrl.Cursor = curPrevious;
