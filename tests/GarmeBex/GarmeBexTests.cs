@@ -133,6 +133,40 @@ namespace GalriTra.Tests.GarmeBex
             Assert.Equal( "CdxCaputre", caption );
         }
 
+        /// <summary>
+        /// cdx.ini beside the program (here the test host) and Language\ one folder above it, as
+        /// Program reads them: [Mode] Language 1028 chooses cdx_cht.lng.
+        /// </summary>
+        [Fact]
+        public void ChineseLanguageIdChoosesItsFile() {
+            string cdxIni = Path.Combine( Application.StartupPath, "cdx.ini" );
+            string lng = Path.Combine( Path.GetDirectoryName( Application.StartupPath ), "Language", "cdx_cht.lng" );
+            string oldIni = File.Exists( cdxIni ) ? File.ReadAllText( cdxIni ) : null;
+            bool hadLanguage = Directory.Exists( Path.GetDirectoryName( lng ) );
+            Directory.CreateDirectory( Path.GetDirectoryName( lng ) );
+            File.WriteAllText( cdxIni, "[Mode]\nLanguage=1028\n" );
+            File.WriteAllText( lng, "[IDD_CAPTURE]\nIDC_COMPARE=Side by side\n" );
+            Type program = typeof( FormCapture ).Assembly.GetType( "GarmeBex.Program" );
+            MethodInfo set = program.GetMethod( "SetLanguageMode", Any );
+            try {
+                set.Invoke( null, new[] { program.GetMethod( "GetLanguageMode", Any ).Invoke( null, null ) } );
+                Assert.Equal( "Side by side", program.GetMethod( "GetLanguageText", Any ).Invoke( null, new object[] { "IDD_CAPTURE", "IDC_COMPARE", "Compare", false } ) );
+            }
+            finally {
+                set.Invoke( null, new object[] { 9 } );
+                File.Delete( lng );
+                if ( !hadLanguage ) {
+                    Directory.Delete( Path.GetDirectoryName( lng ) );
+                }
+                if ( oldIni == null ) {
+                    File.Delete( cdxIni );
+                }
+                else {
+                    File.WriteAllText( cdxIni, oldIni );
+                }
+            }
+        }
+
         [Theory]
         [InlineData( 0, ".jpg" )]
         [InlineData( 1, ".bmp" )]
