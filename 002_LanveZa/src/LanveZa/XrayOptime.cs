@@ -229,6 +229,8 @@ namespace LanveZa
                 UpdateStatus(warning, Color.Red, true, false);
             }
 
+            // Disposing the control also takes it off the parent form.
+            _acqCtrlClass.Dispose();
             _acqCtrlClass = null;
 
             _isOpen = false;
@@ -424,7 +426,8 @@ namespace LanveZa
                 log.WriteLog(string.Format("[INF] Optime::EndOfImage - Image file: {0}", filePath));
 
                 CdxImage image = new CdxImage();
-                if (image.Load((String)filePath, CdxImageFormat.BMP))
+                bool result = image.Load((String)filePath, CdxImageFormat.BMP);
+                if (result)
                 {
                     // DefaultImageProc already applies the mirror, rotation and gray steps. The
                     // block below applies the same transforms a second time to the same image.
@@ -464,13 +467,12 @@ namespace LanveZa
                 }
 
                 log.WriteLog("[INF] Optime::EndOfImage - Acquire image result: {0}",
-                    (e.scanStatus == SoS_OK).ToString());
+                    result.ToString());
 
-                // ScanComplete(true) is raised whenever the scan status is OK, even if loading the
-                // BMP failed.
+                // ScanComplete reports whether the BMP was loaded.
                 if (ScanComplete != null)
                 {
-                    ScanComplete(true);
+                    ScanComplete(result);
                 }
             }
             else
