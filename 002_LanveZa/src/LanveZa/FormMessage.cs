@@ -46,8 +46,8 @@ namespace LanveZa
         }
 
         /// <summary>
-        /// The finalizer stops and disposes the timer because the timer is created directly and
-        /// never added to components, so Dispose(bool) does not release it.
+        /// The timer is created directly and never added to components, so Dispose(bool) and the
+        /// finalizer release it themselves.
         /// </summary>
         ~FormMessage()
         {
@@ -82,6 +82,11 @@ namespace LanveZa
                 _timer.Interval = this.BlinkingDelay;
                 _timer.Start();
             }
+            else
+            {
+                // Blinking may stop while the label is hidden, so it is shown again.
+                lblMessage.Visible = true;
+            }
         }
 
         /// <summary>
@@ -95,12 +100,14 @@ namespace LanveZa
             Graphics g = e.Graphics;
 
             // 윈도우 테두리를 그린다.
-            Pen pen = new Pen(Color.Black, 1f);
-            // Width and height are reduced by one because DrawRectangle includes the right and
-            // bottom edges; a 478x160 client area gives a 477x159 rectangle that stays inside the
-            // window.
-            Rectangle rc = new Rectangle(this.ClientRectangle.Left, this.ClientRectangle.Top, this.ClientRectangle.Width - 1, this.ClientRectangle.Height - 1);
-            g.DrawRectangle(pen, rc);
+            using (Pen pen = new Pen(Color.Black, 1f))
+            {
+                // Width and height are reduced by one because DrawRectangle includes the right and
+                // bottom edges; a 478x160 client area gives a 477x159 rectangle that stays inside
+                // the window.
+                Rectangle rc = new Rectangle(this.ClientRectangle.Left, this.ClientRectangle.Top, this.ClientRectangle.Width - 1, this.ClientRectangle.Height - 1);
+                g.DrawRectangle(pen, rc);
+            }
 
             // 기본적으로는 윈도우를 칠하고 배경 이미지를 올린다.
             base.OnPaint(e);
@@ -134,8 +141,8 @@ namespace LanveZa
 
         private void OnTimerEvent(object sender, EventArgs e)
         {
-            // Toggles the label only while the form is shown; if blinking stops mid-cycle, the
-            // label can be left hidden.
+            // Toggles the label only while the form is shown; RunBlinking shows it again when
+            // blinking stops mid-cycle.
             if (this.Visible == true)
             {
                 _isBlinking = !_isBlinking;
@@ -253,6 +260,10 @@ namespace LanveZa
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                _timer.Dispose();
             }
             base.Dispose(disposing);
         }
