@@ -10,6 +10,10 @@ namespace GalriTra.Controls
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                _timer.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -230,7 +230,6 @@ namespace GalriTra.Controls
         private void picImage_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Pen p = new Pen(Selected ? Color.Red : Color.DarkGray, 2f);
             // The 2-pixel pen is inset by 1 so the border stays inside the box: a 150x133 box
             // gives (1,1,148,131).
             Rectangle rt = new Rectangle(1, 1, picImage.Size.Width - 2, picImage.Size.Height - 2);
@@ -244,20 +243,25 @@ namespace GalriTra.Controls
 
                 rt = new Rectangle(rtFit.Left + 1, rtFit.Top + 1, rtFit.Width - 2, rtFit.Height - 2);
             }
-            g.DrawRectangle(p, rt);
+            using (Pen p = new Pen(Selected ? Color.Red : Color.DarkGray, 2f))
+            {
+                g.DrawRectangle(p, rt);
+            }
 
             if (_showImageNo)
             {
                 // The font size scales with width. A 150 px box gives 9, drawn at (133,116). A box
                 // narrower than 16 px gives 0, which the Font constructor rejects.
                 int fl = picImage.Width / 16;
-                Font fo = new Font("Tahoma", fl);
-                SolidBrush b = new SolidBrush(Color.White);
                 PointF pt = new PointF(
                     (float)(picImage.Width - (fl + 8)),
                     (float)(picImage.Height - (fl + 8)));
         
-                g.DrawString(_imageNo.ToString(), fo, b, pt);
+                using (Font fo = new Font("Tahoma", fl))
+                using (SolidBrush b = new SolidBrush(Color.White))
+                {
+                    g.DrawString(_imageNo.ToString(), fo, b, pt);
+                }
             }
         }
 
