@@ -184,7 +184,6 @@ namespace LanveZa
 		{
 			Graphics g = e.Graphics;
 
-			Pen Border = new Pen(Color.Black, 1);
 			Rectangle recBounds = new Rectangle(
 				this.ClientRectangle.Left,
 				this.ClientRectangle.Top,
@@ -192,7 +191,10 @@ namespace LanveZa
 				this.ClientRectangle.Height - 1);
 			// The width and height are reduced by one so the right and bottom edges of the border
 			// fall inside the client area.
-			g.DrawRectangle(Border, recBounds);
+			using (Pen Border = new Pen(Color.Black, 1))
+			{
+				g.DrawRectangle(Border, recBounds);
+			}
 
 			base.OnPaint(e);
 		}
@@ -280,6 +282,7 @@ namespace LanveZa
 					// control list has changed, and selection moves to the last remaining
 					// thumbnail.
 					this.flpanelImages.Controls.Remove(control);
+					control.Dispose();
 					Control[] targets = this.flpanelImages.Controls.Find(typeof(CtrlThumb).Name, false);
 					if (targets.Length > 0)
 					{

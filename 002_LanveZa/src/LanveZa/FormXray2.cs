@@ -303,12 +303,14 @@ namespace LanveZa
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;      // Get graphics object
-            Pen p = new Pen(Color.Black, 1);
             Rectangle rc = new Rectangle(this.ClientRectangle.Left,
                 this.ClientRectangle.Top,
                 this.ClientRectangle.Width - 1,
                 this.ClientRectangle.Height - 1);
-            g.DrawRectangle(p, rc);
+            using (Pen p = new Pen(Color.Black, 1))
+            {
+                g.DrawRectangle(p, rc);
+            }
 
             base.OnPaint(e);
         }
@@ -404,9 +406,12 @@ namespace LanveZa
             // leaves everything unchanged.
             if (_sensorType != (int)ScanDevice.Cruxcan)
             {
-                if (new FormPassword().ShowDialog() != DialogResult.OK)
+                using (FormPassword password = new FormPassword())
                 {
-                    return;
+                    if (password.ShowDialog() != DialogResult.OK)
+                    {
+                        return;
+                    }
                 }
             }
 
@@ -417,30 +422,36 @@ namespace LanveZa
             // DLL인식이 늦기 때문에 셋업창 종료하면 바로 프로그램 종료하고 재실행 시킴
             if (_xray.CtrlName == "XraySuni")
             {
-                if (new FormSetupSuni(_xray.ConfigFile).ShowDialog() == DialogResult.OK)
+                using (FormSetupSuni setup = new FormSetupSuni(_xray.ConfigFile))
                 {
-                    string message = "Capture program shall be re-started to change set up.\nShut down capture program.";
-                    message = Program.GetLanguageText("STRING_DEFINE", "IDS_MSG_SETUP_IS_MODIFIED", message, true);
-                    MessageBox.Show(message, "LanveZa", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    if (_xray.StopDevice() != -1)
+                    if (setup.ShowDialog() == DialogResult.OK)
                     {
-                        Close();
-                        Application.Exit();
+                        string message = "Capture program shall be re-started to change set up.\nShut down capture program.";
+                        message = Program.GetLanguageText("STRING_DEFINE", "IDS_MSG_SETUP_IS_MODIFIED", message, true);
+                        MessageBox.Show(message, "LanveZa", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        if (_xray.StopDevice() != -1)
+                        {
+                            Close();
+                            Application.Exit();
+                        }
                     }
                 }
             }
             // PLUTO
             else if (_xray.CtrlName == "XrayPluto")
             {
-                if (new FormSetupPluto(_xray.ConfigFile).ShowDialog() == DialogResult.OK)
+                using (FormSetupPluto setup = new FormSetupPluto(_xray.ConfigFile))
                 {
-                    string message = "Capture program shall be re-started to change set up.\nShut down capture program.";
-                    message = Program.GetLanguageText("STRING_DEFINE", "IDS_MSG_SETUP_IS_MODIFIED", message, true);
-                    MessageBox.Show(message, "LanveZa", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    if (_xray.StopDevice() != -1)
+                    if (setup.ShowDialog() == DialogResult.OK)
                     {
-                        Close();
-                        Application.Exit();
+                        string message = "Capture program shall be re-started to change set up.\nShut down capture program.";
+                        message = Program.GetLanguageText("STRING_DEFINE", "IDS_MSG_SETUP_IS_MODIFIED", message, true);
+                        MessageBox.Show(message, "LanveZa", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        if (_xray.StopDevice() != -1)
+                        {
+                            Close();
+                            Application.Exit();
+                        }
                     }
                 }
             }
@@ -479,6 +490,7 @@ namespace LanveZa
                 {
                     log.WriteLog(string.Format("[INF] Main::Remove - Remove {0}:{1}", ctlThumb.ImageNo, ctlThumb.DispDateTime.ToString()));
                     this.flpanelImages.Controls.Remove(ctlControl);
+                    ctlControl.Dispose();
 
                     // 마지막 이미지 선택
                     Control[] controls2 = this.flpanelImages.Controls.Find("CtrlThumb", false);
