@@ -128,9 +128,9 @@ namespace talviTra
             // The first four characters of studydate_t are taken as the year. Descending order
             // puts the newest year at index 0.
             String strQuery = "select distinct left(studydate_t, 4) from imageinfo order by left(studydate_t, 4) desc";
+            DbHelper db = null;
             try
             {
-                DbHelper db;
                 if (_DatabaseType == Helper.DATABASETYPE.MDB)
                     db = new AccessDB(_connectionString);
                 else
@@ -150,6 +150,7 @@ namespace talviTra
             }
             catch (Exception e)
             {
+                if (db != null) db.Dispose();
                 MessageBox.Show("Error:" + e);
             }
 
@@ -335,9 +336,9 @@ namespace talviTra
             // LIKE 'yyyy%' matches every date string that starts with the selected year. Rows come
             // one per modality, in alphabetical order.
             String strQuery = "SELECT modality_t, count(index_n) as cnt FROM imageinfo where studydate_t like '" + comboBoxYearSelect.Text + "%' group by modality_t  order by modality_t ; ";
+            DbHelper db = null;
             try
             {
-                DbHelper db;
                 if (_DatabaseType == Helper.DATABASETYPE.MDB)
                     db = new AccessDB(_connectionString);
                 else
@@ -367,6 +368,7 @@ namespace talviTra
             }
             catch (Exception e)
             {
+                if (db != null) db.Dispose();
                 MessageBox.Show("Error:" + e);
                 return;
             }
@@ -431,9 +433,9 @@ namespace talviTra
             
             // Every modality in the table gets a row, even one with no images in the selected
             // year. Such a row yields twelve zero points.
+            DbHelper db = null;
             try
             {
-                DbHelper db;
                 if (_DatabaseType == Helper.DATABASETYPE.MDB)
                     db = new AccessDB(_connectionString);
                 else
@@ -474,6 +476,7 @@ namespace talviTra
             }
             catch (Exception e)
             {
+                if (db != null) db.Dispose();
                 MessageBox.Show("Error:" + e);
                 return;
             }

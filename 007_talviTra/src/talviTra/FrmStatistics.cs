@@ -102,9 +102,9 @@ namespace talviTra
 
         _connectionString = "Data Source=" + _LoginInfo.ServerName + ";Initial Catalog=" + _LoginInfo.DBName + ";" + auth;
 
-        // If the stored credentials are rejected and the login dialog is cancelled, the flag makes
-        // the Load handler exit the application.
-        if (!SQLLogin(false))
+        // A stored login is tried first. If it is rejected and the login dialog is cancelled, the
+        // flag makes the Load handler exit the application.
+        if (!SQLLogin(!string.IsNullOrEmpty(_LoginInfo.ServerName)))
         {
           isCancelLogin = true;
         }
