@@ -266,34 +266,40 @@ namespace LanveZa
                 // Mono has no WMI: no device is found.
                 return false;
             }
-            foreach (ManagementObject mocPnPDevice2 in mocPnPDevice)
+            using (mocPnPDevice)
             {
-                // Entries whose deviceid is null make ToString throw here.
-                var deviceId = mocPnPDevice2["deviceid"].ToString();
-                int idx = deviceId.IndexOf("VID_");
-                if (idx != -1)
+                foreach (ManagementObject mocPnPDevice2 in mocPnPDevice)
                 {
-                    // Taking four characters after VID_ throws if the ID ends early; the same
-                    // holds for PID_. If an ID has VID_ but no PID_, idxp is -1 and the PID is
-                    // read from the start of the string instead.
-                    string VID = deviceId.Substring(idx + 4).Substring(0, 4);
-                    int idxp = deviceId.IndexOf("PID_");
-                    string PID = deviceId.Substring(idxp + 4).Substring(0, 4);
-                    var cmpvid = String.Compare(vid, VID, true);
-                    var cmppid = String.Compare(pid, PID, true);
-                    if (cmpvid == 0)
+                    using (mocPnPDevice2)
                     {
-                        // An empty pid matches any device with the given vendor ID; for example,
-                        // vid "1234" with pid "" matches every VID_1234 device.
-                        if (String.IsNullOrEmpty(pid))
+                        // Entries whose deviceid is null make ToString throw here.
+                        var deviceId = mocPnPDevice2["deviceid"].ToString();
+                        int idx = deviceId.IndexOf("VID_");
+                        if (idx != -1)
                         {
-                            return true;
-                        }
-                        else
-                        {
-                            if (cmppid == 0)
+                            // Taking four characters after VID_ throws if the ID ends early; the same
+                            // holds for PID_. If an ID has VID_ but no PID_, idxp is -1 and the PID is
+                            // read from the start of the string instead.
+                            string VID = deviceId.Substring(idx + 4).Substring(0, 4);
+                            int idxp = deviceId.IndexOf("PID_");
+                            string PID = deviceId.Substring(idxp + 4).Substring(0, 4);
+                            var cmpvid = String.Compare(vid, VID, true);
+                            var cmppid = String.Compare(pid, PID, true);
+                            if (cmpvid == 0)
                             {
-                                return true;
+                                // An empty pid matches any device with the given vendor ID; for example,
+                                // vid "1234" with pid "" matches every VID_1234 device.
+                                if (String.IsNullOrEmpty(pid))
+                                {
+                                    return true;
+                                }
+                                else
+                                {
+                                    if (cmppid == 0)
+                                    {
+                                        return true;
+                                    }
+                                }
                             }
                         }
                     }

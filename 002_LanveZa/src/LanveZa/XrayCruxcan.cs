@@ -83,6 +83,7 @@ namespace LanveZa
         private bool _isAuth = false;
         private SCANNER_STATUS _scannerStatus;
         public CALLBACK_SET CallBackSet;
+        private IntPtr _cbSet = IntPtr.Zero;
         #endregion
         #region Function
         public static string GetSecialFolderPath(int folderType)
@@ -123,7 +124,7 @@ namespace LanveZa
         {
             // Opening again closes the current session first, so only one SDK session is ever
             // open.
-            if (this.IsOpen)  this.CloseDevice();
+            if (this.IsOpen || _cbSet != IntPtr.Zero)  this.CloseDevice();
             Control ctrl = Control.FromHandle(this.Hwnd);
             // The handle has to belong to a WinForms control, because the wait cursor is shown on
             // it; otherwise opening fails before anything is set up.
@@ -157,7 +158,7 @@ namespace LanveZa
 
                 // The callback table is marshalled into unmanaged memory before open_scanner_sdk
                 // is called; the delegates themselves stay referenced through the CallBackSet
-                // field of this instance.
+                // field of this instance. An open session keeps the table until CloseDevice.
                 IntPtr cb_set = Marshal.AllocHGlobal(Marshal.SizeOf(CallBackSet));
                 Marshal.StructureToPtr(CallBackSet, cb_set, false);
                 // The window handle is narrowed to 32 bits, and the temp folder is passed as a
@@ -166,9 +167,11 @@ namespace LanveZa
 
                 if (openResult)
                 {
+                    _cbSet = cb_set;
                     // Set Acquire-After-Scan
                     set_acquire_after_scan(1L);
                 }
+                else Marshal.FreeHGlobal(cb_set);
             }
             catch (Exception e)
             {
@@ -182,7 +185,7 @@ namespace LanveZa
         }
         public override int CloseDevice()
         {
-            if (!IsOpen)  return Macros.FUNCTION_FAIL;
+            if (!IsOpen && _cbSet == IntPtr.Zero)  return Macros.FUNCTION_FAIL;
             Control ctrl = Control.FromHandle(this.Hwnd);
             if (ctrl == null)  return Macros.FUNCTION_FAIL;
 
@@ -192,6 +195,8 @@ namespace LanveZa
 
             close_scanner_sdk();
             _isOpen = false;
+            Marshal.FreeHGlobal(_cbSet);
+            _cbSet = IntPtr.Zero;
 
             logging.WriteLog("[INF] Cruxcan::ClsoeDevice - Close.");
             ctrl.Cursor = preCursor;
@@ -341,8 +346,8 @@ namespace LanveZa
             {
                 statusText = Program.GetLanguageText("ERROR", "IDS_ERROR_CRUXCAN_0", "Plate scan did not connect with.", true);
                 color = Color.Red;
-                // On disconnect both flags are cleared, so CloseDevice then returns failure
-                // without calling close_scanner_sdk.
+                // On disconnect both flags are cleared; the SDK session stays open until
+                // CloseDevice closes it.
                 this._isOpen = false;
                 this._isReady = false;
             }

@@ -201,13 +201,15 @@ namespace LanveZa
         }
 
         /// <summary>
-        /// Returns failure without touching the control when nothing is open. The control is
-        /// dropped and _isOpen is cleared even when CloseScanner reports an error.
+        /// Returns failure when nothing is open, releasing a control left by a failed open. The
+        /// control is dropped and _isOpen is cleared even when CloseScanner reports an error.
         /// </summary>
         public override int CloseDevice()
         {
             if (IsOpen == false)
             {
+                if (_acqCtrlClass != null) _acqCtrlClass.Dispose();
+                _acqCtrlClass = null;
                 return Define.ERROR_FAILURE;
             }
 

@@ -195,6 +195,8 @@ namespace LanveZa
                     log.WriteLog("[ERR] Pluto::OpenDevice - Failed to create detector: {0}", DetInstance.GetErrorInfo(ret));
                     lastErrMsg = Program.GetLanguageText("ERROR", "IDS_ERROR_CDR_1", "No sensor connected.");
                     if (UpdateStatus != null) UpdateStatus(lastErrMsg, msgColor, enableRetry, textAlignCenter);
+                    DetInstance.Dispose();
+                    DetInstance = null;
                     return 0;
                 }
 
@@ -207,6 +209,8 @@ namespace LanveZa
                     log.WriteLog("[ERR] Pluto::OpenDevice - Failed to connect detector: {0}", DetInstance.GetErrorInfo(ret));
                     lastErrMsg = Program.GetLanguageText("ERROR", "IDS_ERROR_CDR_1", "No sensor connected.");
                     if (UpdateStatus != null) UpdateStatus(lastErrMsg, msgColor, enableRetry, textAlignCenter);
+                    DetInstance.Dispose();
+                    DetInstance = null;
                     return 0;
                 }
 
@@ -276,6 +280,8 @@ namespace LanveZa
                 log.WriteLog("[ERR] Pluto::OpenDevice - Failed to open detector: {0}", ex.Message);
                 lastErrMsg = Program.GetLanguageText("ERROR", "IDS_ERROR_CDR_1", "No sensor connected.");
                 if (UpdateStatus != null) UpdateStatus(lastErrMsg, msgColor, enableRetry, textAlignCenter);
+                if (DetInstance != null) DetInstance.Dispose();
+                DetInstance = null;
                 return 0;
             }
 
