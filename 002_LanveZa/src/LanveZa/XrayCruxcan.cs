@@ -124,7 +124,7 @@ namespace LanveZa
         {
             // Opening again closes the current session first, so only one SDK session is ever
             // open.
-            if (this.IsOpen || _cbSet != IntPtr.Zero)  this.CloseDevice();
+            if (_cbSet != IntPtr.Zero)  this.CloseDevice();
             Control ctrl = Control.FromHandle(this.Hwnd);
             // The handle has to belong to a WinForms control, because the wait cursor is shown on
             // it; otherwise opening fails before anything is set up.
@@ -185,7 +185,7 @@ namespace LanveZa
         }
         public override int CloseDevice()
         {
-            if (!IsOpen && _cbSet == IntPtr.Zero)  return Macros.FUNCTION_FAIL;
+            if (_cbSet == IntPtr.Zero)  return Macros.FUNCTION_FAIL;
             Control ctrl = Control.FromHandle(this.Hwnd);
             if (ctrl == null)  return Macros.FUNCTION_FAIL;
 
