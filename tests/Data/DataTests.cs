@@ -32,7 +32,7 @@ namespace GalriTra.Tests.Data
                 { UseShellExecute = false, RedirectStandardOutput = true });
             Server = "127.0.0.1," + _server.StandardOutput.ReadLine().Split(':').Last();
             using (SqlConnection connection = new SqlConnection(Connection("master")))
-            using (SqlCommand command = new SqlCommand(File.ReadAllText(Path.Combine(root, "003_GalriTra", "example", "data.sql")), connection))
+            using (SqlCommand command = new SqlCommand(File.ReadAllText(Path.Combine(root, "GalriTra.Data", "example", "data.sql")), connection))
             {
                 connection.Open();
                 command.ExecuteNonQuery();
