@@ -304,7 +304,7 @@ namespace GalriTra.Common
         /// <summary>
         /// 取反颜色
         /// </summary>
-        public static Color InverColor( Color color ) {
+        public static Color InvertColor( Color color ) {
             // 透明色按黑色处理
             if ( color == Color.Transparent ) {
                 return Color.Black;

@@ -37,7 +37,7 @@ namespace GalriTra.Controls
             lblText.BackColor = Color.Transparent;
             // Derived once from the back colour here. Setting TextBackColor later does not update
             // it.
-            lblText.ForeColor = Util.InverColor(lblText.BackColor);
+            lblText.ForeColor = Util.InvertColor(lblText.BackColor);
             // Zoom keeps the aspect ratio and leaves margins, which is why picImage_Paint shrinks
             // the frame to the image area.
             picImage.SizeMode = PictureBoxSizeMode.Zoom;

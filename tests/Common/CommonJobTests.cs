@@ -90,7 +90,7 @@ namespace GalriTra.Tests.Common
         public void FitRectCentresTheFittedSize() {
             Assert.Equal( new Rectangle( 10, 35, 100, 50 ), Util.FitRect( new Rectangle( 0, 0, 400, 200 ), new Rectangle( 10, 10, 100, 100 ) ) );
             Assert.Equal( new Rectangle( 25, 0, 50, 100 ), Util.FitRect( new Rectangle( 0, 0, 100, 100 ), 0.5f ) );
-            Assert.Equal( Color.FromArgb( 255, 0xEF, 0xDF, 0xCF ), Util.InverColor( Color.FromArgb( 255, 0x10, 0x20, 0x30 ) ) );
+            Assert.Equal( Color.FromArgb( 255, 0xEF, 0xDF, 0xCF ), Util.InvertColor( Color.FromArgb( 255, 0x10, 0x20, 0x30 ) ) );
         }
     }
 }

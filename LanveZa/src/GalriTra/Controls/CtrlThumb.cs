@@ -45,7 +45,7 @@ namespace GalriTra.Controls
             lblText.BackColor = Color.Transparent;
             // This is derived from the back color set on the line above, so it must stay after
             // that line.
-            lblText.ForeColor = Util.InverColor(lblText.BackColor);
+            lblText.ForeColor = Util.InvertColor(lblText.BackColor);
             picImage.SizeMode = PictureBoxSizeMode.Zoom;
             lblText.TextAlign = ContentAlignment.MiddleCenter;
             lblText.Dock = DockStyle.Bottom;
