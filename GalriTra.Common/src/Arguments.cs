@@ -15,7 +15,7 @@ namespace GalriTra.Common
         public Arguments(string[] Args)
         {
             Parameters = new StringDictionary();
-            Regex Spliter = new Regex(@"^-{1,2}|^/|=|:",
+            Regex Splitter = new Regex(@"^-{1,2}|^/|=|:",
                 RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
             Regex Remover = new Regex(@"^['""]?(.*?)['""]?$",
@@ -28,11 +28,11 @@ namespace GalriTra.Common
             {
                 // Splitting at most into three parts keeps later '=' or ':' inside the value, so
                 // "/path=C:\x" gives name "path" and value "C:\x".
-                Parts = Spliter.Split(Txt, 3);
+                Parts = Splitter.Split(Txt, 3);
                 // A bare name=value or name:value token has no empty part before its name, so it
                 // is split again as /name=value.
                 if (Parts.Length > 1 && Parts[0].Length > 0)
-                    Parts = Spliter.Split("/" + Txt, 3);
+                    Parts = Splitter.Split("/" + Txt, 3);
                 switch (Parts.Length)
                 {
                     case 1:

@@ -31,8 +31,8 @@ namespace GalriTra.Common
         /// </summary>
         public static bool IsRunAdmin() {
             WindowsIdentity identity = WindowsIdentity.GetCurrent();
-            WindowsPrincipal princapl = new WindowsPrincipal( identity );
-            return princapl.IsInRole( WindowsBuiltInRole.Administrator );
+            WindowsPrincipal principal = new WindowsPrincipal( identity );
+            return principal.IsInRole( WindowsBuiltInRole.Administrator );
         }
 
         /// <summary>
@@ -66,11 +66,11 @@ namespace GalriTra.Common
                 return false;
             }
 
-            Process pcontrol = new Process();
-            pcontrol.StartInfo.UseShellExecute = true;
-            pcontrol.StartInfo.Verb = "open";
-            pcontrol.StartInfo.FileName = appPath;
-            return pcontrol.Start();
+            Process process = new Process();
+            process.StartInfo.UseShellExecute = true;
+            process.StartInfo.Verb = "open";
+            process.StartInfo.FileName = appPath;
+            return process.Start();
         }
 
         public static bool RunExec( String appPath, String cmdLine, ProcessWindowStyle style = ProcessWindowStyle.Normal, bool waitExit=true ) {
@@ -82,21 +82,21 @@ namespace GalriTra.Common
                 return false;
             }
 
-            Process pcontrol = new Process();
-            pcontrol.StartInfo.UseShellExecute = false;
-            pcontrol.StartInfo.FileName = appPath;
-            pcontrol.StartInfo.Arguments = cmdLine;
+            Process process = new Process();
+            process.StartInfo.UseShellExecute = false;
+            process.StartInfo.FileName = appPath;
+            process.StartInfo.Arguments = cmdLine;
             // With UseShellExecute false, CreateNoWindow applies and the window style may have no
             // visible effect.
-            pcontrol.StartInfo.CreateNoWindow = true;
-            pcontrol.StartInfo.WindowStyle = style;
-            bool func = pcontrol.Start();
-            if ( func && waitExit ) {
+            process.StartInfo.CreateNoWindow = true;
+            process.StartInfo.WindowStyle = style;
+            bool started = process.Start();
+            if ( started && waitExit ) {
                 // Blocks the calling thread, including the UI thread, until the child exits.
-                pcontrol.WaitForExit();
+                process.WaitForExit();
             }
-            pcontrol.Dispose();
-            return func;
+            process.Dispose();
+            return started;
         }
 
         public static bool RunExec( String appPath, String cmdLine, out int exitCode, 
@@ -110,20 +110,20 @@ namespace GalriTra.Common
                 return false;
             }
 
-            Process pcontrol = new Process();
-            pcontrol.StartInfo.UseShellExecute = false;
-            pcontrol.StartInfo.FileName = appPath;
-            pcontrol.StartInfo.Arguments = cmdLine;
-            pcontrol.StartInfo.CreateNoWindow = true;
-            pcontrol.StartInfo.WindowStyle = style;
-            bool func = pcontrol.Start();
-            if ( func && waitExit ) {
-                pcontrol.WaitForExit();
+            Process process = new Process();
+            process.StartInfo.UseShellExecute = false;
+            process.StartInfo.FileName = appPath;
+            process.StartInfo.Arguments = cmdLine;
+            process.StartInfo.CreateNoWindow = true;
+            process.StartInfo.WindowStyle = style;
+            bool started = process.Start();
+            if ( started && waitExit ) {
+                process.WaitForExit();
                 // Exit code is only read when waiting; otherwise it stays 0.
-                exitCode = pcontrol.ExitCode;
+                exitCode = process.ExitCode;
             }
-            pcontrol.Dispose();
-            return func;
+            process.Dispose();
+            return started;
         }
 
         public static bool RunExecUseWin32( String appPath, String cmdLine, int cmdShow, 
@@ -136,8 +136,8 @@ namespace GalriTra.Common
             si.dwFlags = ( uint )Win32api.STARTF_USESHOWWINDOW;
             si.wShowWindow = ( short )cmdShow;
 
-            bool func = Win32api.CreateProcess( appPath, cmdLine, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi );
-            if ( !func ) {
+            bool started = Win32api.CreateProcess( appPath, cmdLine, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi );
+            if ( !started ) {
                 // Failure is reported in a modal message box, so callers on a non-UI thread still
                 // get a dialog.
                 System.Windows.Forms.MessageBox.Show( "CreateProcess failed." + "\n" + 
@@ -181,8 +181,8 @@ namespace GalriTra.Common
             si.dwFlags = ( uint )Win32api.STARTF_USESHOWWINDOW;
             si.wShowWindow = ( short )cmdShow;
 
-            bool func = Win32api.CreateProcess( appPath, cmdLine, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi );
-            if ( !func ) {
+            bool started = Win32api.CreateProcess( appPath, cmdLine, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi );
+            if ( !started ) {
                 System.Windows.Forms.MessageBox.Show( "CreateProcess failed." + "\n" +
                                                         "AppName: " + appPath + "\n" +
                                                         "CmdLine: " + cmdLine, "Error",

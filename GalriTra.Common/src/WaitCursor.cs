@@ -23,7 +23,7 @@ namespace GalriTra.Common
             GC.SuppressFinalize( this );
         }
 
-        public virtual void Dispose( bool dispoosing )
+        public virtual void Dispose( bool disposing )
         {
             // Restores only once, so a second Dispose does not overwrite a cursor set in the
             // meantime.

@@ -120,9 +120,9 @@ namespace GalriTra.Common
         /// <summary>
         ///  压缩出错
         /// </summary>
-        /// <param name="sneder"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ZipCompress_Error(object sneder, Ionic.Zip.ZipErrorEventArgs e)
+        private void ZipCompress_Error(object sender, Ionic.Zip.ZipErrorEventArgs e)
         {
             if (ZipError != null)
             {
@@ -139,13 +139,13 @@ namespace GalriTra.Common
         /// <param name="isOverwrite"></param>
         public void UnzipFile(string zipFile, string dstDir, bool isOverwrite = true)
         {
-            Ionic.Zip.ReadOptions optinos = new Ionic.Zip.ReadOptions();
+            Ionic.Zip.ReadOptions options = new Ionic.Zip.ReadOptions();
             // Library status messages go to an in-memory writer instead of the console.
-            optinos.StatusMessageWriter = new System.IO.StringWriter();
+            options.StatusMessageWriter = new System.IO.StringWriter();
             // Entry names are decoded with the system code page, the same encoding ZipFiles and
             // ZipFolder write with.
-            optinos.Encoding = Encoding.Default;
-            using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(zipFile, optinos))
+            options.Encoding = Encoding.Default;
+            using (Ionic.Zip.ZipFile zip = Ionic.Zip.ZipFile.Read(zipFile, options))
             {
                 // A null or empty target means the current directory. The trailing separator keeps
                 // the prefix test from accepting a sibling such as C:\out2 for C:\out.
