@@ -324,8 +324,8 @@ namespace GalriTra.Common
         /// 0.5 and 100x50. A zero src dimension gives an infinite ratio.
         /// </summary>
         public static Size FitSize( Size src, Size dst ) {
-            float xRatio = ( float )dst.Width / ( float )src.Width;
-            float yRatio = ( float )dst.Height / ( float )src.Height;
+            float xRatio = ( float )dst.Width / src.Width;
+            float yRatio = ( float )dst.Height / src.Height;
             float ratio = xRatio < yRatio ? xRatio : yRatio;
 
             Int32 cx = ( Int32 )( src.Width * ratio );
