@@ -129,11 +129,11 @@ namespace GalriTra.Controls
             base.OnDragDrop(drgevent);
             try
             {
-                string[] dragedFilenames = (string[])drgevent.Data.GetData(DataFormats.FileDrop);
-                if (dragedFilenames.Length > 0)
+                string[] draggedFilenames = (string[])drgevent.Data.GetData(DataFormats.FileDrop);
+                if (draggedFilenames.Length > 0)
                 {
                     // Only the first dropped file is loaded; any others are ignored.
-                    SetImagePath(dragedFilenames[0]);
+                    SetImagePath(draggedFilenames[0]);
                 }
             }
             catch (Exception ex)

@@ -157,14 +157,14 @@ namespace GalriTra.Controls
             base.OnDragDrop(drgevent);
             try
             {
-                string[] dragedFilenames = (string[])drgevent.Data.GetData(DataFormats.FileDrop);
-                if (dragedFilenames.Length > 0)
+                string[] draggedFilenames = (string[])drgevent.Data.GetData(DataFormats.FileDrop);
+                if (draggedFilenames.Length > 0)
                 {
                     // The previous image is not disposed here. Image.FromFile keeps the file
                     // locked while the image is alive.
-                    picImage.Image = Image.FromFile(dragedFilenames[0]);
+                    picImage.Image = Image.FromFile(draggedFilenames[0]);
 
-                    FileInfo fi = new FileInfo(dragedFilenames[0]);
+                    FileInfo fi = new FileInfo(draggedFilenames[0]);
                     // Only a drop updates the date from the file; SetImage leaves it unchanged.
                     _imageDate = fi.LastWriteTime;
                 }
@@ -200,12 +200,12 @@ namespace GalriTra.Controls
                 // Size follows width: 150 px gives 9 pt. Below 16 px it stays 1, as Font rejects 0.
                 int fontSize = Math.Max(1, picImage.Width / 16);
                 Font font = new Font("Tahoma", fontSize);
-                SolidBrush sb2 = new SolidBrush(Color.White);
+                SolidBrush brush = new SolidBrush(Color.White);
                 // Uses the point size as a rough pixel margin from the bottom-right corner.
                 PointF pt = new PointF(picImage.Width - (fontSize + 8), picImage.Height - (fontSize + 8));
-                g.DrawString(_imageNo.ToString(), font, sb2, pt);
+                g.DrawString(_imageNo.ToString(), font, brush, pt);
                 font.Dispose();
-                sb2.Dispose();
+                brush.Dispose();
             }
         }
         /// <summary>
