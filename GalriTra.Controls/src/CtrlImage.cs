@@ -222,13 +222,13 @@ namespace GalriTra.Controls
         public static Rectangle GetFitRect(Rectangle src, Rectangle dst)
         {
             // 定比縮率の算出
-            float rWidth = (float) dst.Width / (float)src.Width;
-            float rHeight = (float) dst.Height / (float)src.Height;
+            float rWidth = (float) dst.Width / src.Width;
+            float rHeight = (float) dst.Height / src.Height;
             float ratio = (rWidth < rHeight) ? rWidth : rHeight;
             
             // 表示サイズの取得
-            int width = (int) ((float) src.Width * ratio);
-            int height = (int) ((float) src.Height * ratio);
+            int width = (int) (src.Width * ratio);
+            int height = (int) (src.Height * ratio);
 
             Rectangle rect = new Rectangle(dst.Left, dst.Top, width, height);
 
