@@ -106,9 +106,9 @@ public unsafe struct SCANNER_INFO
     public fixed byte fpga_ver[4];
     public fixed byte ip_addr[4];
     public fixed byte mac_addr[6];
-    public fixed byte rserved1[2];
+    public fixed byte reserved1[2];
     public UDIStruct udi;
-    public fixed sbyte rserved2[1];
+    public fixed sbyte reserved2[1];
     /// <summary>
     /// The enum is int-backed, so this field takes 4 bytes.
     /// </summary>

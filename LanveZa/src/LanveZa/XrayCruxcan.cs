@@ -86,7 +86,7 @@ namespace LanveZa
         private IntPtr _cbSet = IntPtr.Zero;
         #endregion
         #region Function
-        public static string GetSecialFolderPath(int folderType)
+        public static string GetSpecialFolderPath(int folderType)
         {
             // 260 characters is the standard Windows MAX_PATH buffer length that SHGetFolderPath
             // expects.

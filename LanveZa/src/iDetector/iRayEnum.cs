@@ -16,7 +16,7 @@ namespace iDetector {
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 128)]
         public string strName;
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-        public string strDescripion;
+        public string strDescription;
     };
 
     /// <summary>
