@@ -526,7 +526,7 @@ namespace LanveZa
 		{
 			// The device object sees every window message first, because the sensor driver reports
 			// through messages posted to this form's handle.
-			_xray.MyWndProc(ref m);
+			_xray.HandleWindowMessage(ref m);
 			base.WndProc(ref m);
 		}
 

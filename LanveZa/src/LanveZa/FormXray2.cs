@@ -857,7 +857,7 @@ namespace LanveZa
         {
             if (_xray != null)
             {
-                _xray.MyWndProc(ref m);
+                _xray.HandleWindowMessage(ref m);
             }
 
             string statusText = "";

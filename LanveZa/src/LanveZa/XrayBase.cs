@@ -161,7 +161,7 @@ namespace LanveZa
         /// Derived drivers receive the owning form's window messages here, including the
         /// CDXWM_XRAY_* codes.
         /// </summary>
-        public abstract void MyWndProc(ref Message m);
+        public abstract void HandleWindowMessage(ref Message m);
         public abstract string GetSerialNumber();
         public abstract void LoadConfiguration();
         public abstract void SaveConfiguration();

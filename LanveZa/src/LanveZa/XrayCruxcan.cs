@@ -317,7 +317,7 @@ namespace LanveZa
             image.IplDestroy();            
             return true;
         }
-        public override void MyWndProc(ref Message m)
+        public override void HandleWindowMessage(ref Message m)
         {
         }
         /// <summary>

@@ -378,7 +378,7 @@ namespace LanveZa
             return true;
         }
 
-        public override void MyWndProc(ref Message m)
+        public override void HandleWindowMessage(ref Message m)
         {
 
         }

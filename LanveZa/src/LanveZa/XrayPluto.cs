@@ -487,7 +487,7 @@ namespace LanveZa
             return true;
         }
 
-        public override void MyWndProc(ref Message m)
+        public override void HandleWindowMessage(ref Message m)
         {
             if (_isOpen == false) return;
         }
