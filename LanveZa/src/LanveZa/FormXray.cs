@@ -241,8 +241,8 @@ namespace LanveZa
 
 			Program.logging.WriteLog(String.Format("[INF] Main::Setup - Open Device {0} Config: {1}", _xray.CtrlName, _xray.ConfigFile));
 			if (_xray.CtrlName == "XraySuni") {
-				FormSetupSuni dig = new FormSetupSuni(_xray.ConfigFile);
-				if (dig.ShowDialog() == DialogResult.OK) {
+				FormSetupSuni setupDialog = new FormSetupSuni(_xray.ConfigFile);
+				if (setupDialog.ShowDialog() == DialogResult.OK) {
 					String notifyMsg = "Capture program shall be re-started to change set up.\nShut down capture program.";
 					notifyMsg = Program.GetLanguageText("STRING_DEFINE", "IDS_MSG_SETUP_IS_MODIFIED", notifyMsg, true);
 					MessageBox.Show(notifyMsg, "LanveZa", MessageBoxButtons.OK, MessageBoxIcon.Information);

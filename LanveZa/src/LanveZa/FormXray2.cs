@@ -493,12 +493,12 @@ namespace LanveZa
                     ctlControl.Dispose();
 
                     // 마지막 이미지 선택
-                    Control[] controls2 = this.flpanelImages.Controls.Find("CtrlThumb", false);
+                    Control[] remaining = this.flpanelImages.Controls.Find("CtrlThumb", false);
                     // After a removal the last remaining thumbnail becomes the selection. With
                     // none left, the viewer is cleared.
-                    if (controls2.Length > 0)
+                    if (remaining.Length > 0)
                     {
-                        ctlThumb = (CtrlThumb)controls2[controls2.Length - 1];
+                        ctlThumb = (CtrlThumb)remaining[remaining.Length - 1];
                         this.SelectedImage(ctlThumb.ImageNo, true);
                     }
                     else

@@ -143,8 +143,8 @@ namespace LanveZa
             int intDefault = 9;
             // Uses the parent of the startup folder; cdx.ini and the Language folder are shared
             // one level above the executable.
-            string sPath1 = Path.GetDirectoryName(Application.StartupPath);
-            Ini ini = new Ini(Path.Combine(sPath1, "cdx.ini"));
+            string parentDir = Path.GetDirectoryName(Application.StartupPath);
+            Ini ini = new Ini(Path.Combine(parentDir, "cdx.ini"));
             // The mode is read from the Language key in the Mode section and defaults to 9
             // (English) when the key is missing.
             int langMode = ini.GetInt("Mode", "Language", intDefault);
@@ -153,52 +153,52 @@ namespace LanveZa
 
         private static void SetLanguageMode(int langMode)
         {
-            string sPath1 = Path.GetDirectoryName(Application.StartupPath);
-            string langPath = sPath1 + @"\Language\cdx_eng.lng";
+            string parentDir = Path.GetDirectoryName(Application.StartupPath);
+            string langPath = parentDir + @"\Language\cdx_eng.lng";
             // Cases are matched on the primary language ID, not the full LCID, so 1031 maps to
             // 0x07. The two Chinese LCIDs share the primary ID 0x04 and are matched in full.
             int LCID = (langMode == 0x0804 || langMode == 0x0404) ? langMode : Win32api.PrimaryLangId(langMode);
             switch (LCID)
             {
                 case 0x07:  // Deutsch - LCID:1031
-                    langPath = sPath1 + @"\Language\cdx_deu.lng";
+                    langPath = parentDir + @"\Language\cdx_deu.lng";
                     break;
                 // Greek has no language file of its own and falls back to English.
                 case 0x08: // Greek - LCID:1032
-                    langPath = sPath1 + @"\Language\cdx_eng.lng";
+                    langPath = parentDir + @"\Language\cdx_eng.lng";
                     break;
                 case 0x09: // English - LCID:1033
-                    langPath = sPath1 + @"\Language\cdx_eng.lng";
+                    langPath = parentDir + @"\Language\cdx_eng.lng";
                     break;
                 case 0x0A: // Spanish - LCID:1034
-                    langPath = sPath1 + @"\Language\cdx_spn.lng";
+                    langPath = parentDir + @"\Language\cdx_spn.lng";
                     break;
                 case 0x0C:  // French - LCID:1036
-                    langPath = sPath1 + @"\Language\cdx_fra.lng";
+                    langPath = parentDir + @"\Language\cdx_fra.lng";
                     break;
                 case 0x11:  // Japanese - LCID:1041
-                    langPath = sPath1 + @"\Language\cdx_jpn.lng";
+                    langPath = parentDir + @"\Language\cdx_jpn.lng";
                     break;
                 case 0x12:  // Korean - LCID:1042
-                    langPath = sPath1 + @"\Language\cdx_kor.lng";
+                    langPath = parentDir + @"\Language\cdx_kor.lng";
                     break;
                 case 0x19:  // RUSSIAN - LCID:1049
-                    langPath = sPath1 + @"\Language\cdx_rus.lng";
+                    langPath = parentDir + @"\Language\cdx_rus.lng";
                     break;
                 case 0x1E: // THAI - LCID:1054
-                    langPath = sPath1 + @"\Language\cdx_tha.lng";
+                    langPath = parentDir + @"\Language\cdx_tha.lng";
                     break;
                 case 0x1F: // TURKISH - LCID:1055
-                    langPath = sPath1 + @"\Language\cdx_tur.lng";
+                    langPath = parentDir + @"\Language\cdx_tur.lng";
                     break;
                 case 0x0804: // Chinese - LCID:2052
-                    langPath = sPath1 + @"\Language\cdx_chs.lng";
+                    langPath = parentDir + @"\Language\cdx_chs.lng";
                     break;
                 case 0x0404: // Chinese Traditional - LCID:1028
-                    langPath = sPath1 + @"\Language\cdx_cht.lng";
+                    langPath = parentDir + @"\Language\cdx_cht.lng";
                     break;
                 default:
-                    langPath = sPath1 + @"\Language\cdx_eng.lng";
+                    langPath = parentDir + @"\Language\cdx_eng.lng";
                     break;
             }
 

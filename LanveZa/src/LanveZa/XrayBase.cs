@@ -268,12 +268,12 @@ namespace LanveZa
             }
             using (mocPnPDevice)
             {
-                foreach (ManagementObject mocPnPDevice2 in mocPnPDevice)
+                foreach (ManagementObject pnpDevice in mocPnPDevice)
                 {
-                    using (mocPnPDevice2)
+                    using (pnpDevice)
                     {
                         // Entries whose deviceid is null make ToString throw here.
-                        var deviceId = mocPnPDevice2["deviceid"].ToString();
+                        var deviceId = pnpDevice["deviceid"].ToString();
                         int idx = deviceId.IndexOf("VID_");
                         if (idx != -1)
                         {

@@ -59,7 +59,7 @@ namespace LanveZa
         #endregion
         private class WrapperCruxcan
         {
-            public static XrayCruxcan ptr;
+            public static XrayCruxcan instance;
         }
 
         #region event
@@ -107,7 +107,7 @@ namespace LanveZa
             
             // The static callbacks reach the driver through this field, so it always points at the
             // most recently constructed XrayCruxcan.
-            WrapperCruxcan.ptr = this;
+            WrapperCruxcan.instance = this;
         }
         ~XrayCruxcan()
         {
@@ -443,23 +443,23 @@ namespace LanveZa
         #region Callback Function
         /// <summary>
         /// Called by the SDK through the callback table; it forwards to the instance held in
-        /// WrapperCruxcan.ptr, not to the instance that opened the device.
+        /// WrapperCruxcan.instance, not to the instance that opened the device.
         /// </summary>
         public static void OnScannerStatusEvent(SCANNER_STATUS scannerStatus)
         {
-            XrayCruxcan.WrapperCruxcan.ptr.UpdateCruxcanStatus(scannerStatus);
+            XrayCruxcan.WrapperCruxcan.instance.UpdateCruxcanStatus(scannerStatus);
         }
         public unsafe void OnImageRecvDoneEvent(CRUXCAN_IMAGE* cruxcanImage)
         {
-            XrayCruxcan.WrapperCruxcan.ptr.UpdateCruxcanImage(cruxcanImage);
+            XrayCruxcan.WrapperCruxcan.instance.UpdateCruxcanImage(cruxcanImage);
         }
         public unsafe void OnImageListRecvDoneEvent(IMAGE_LIST* imageList)
         {
-            XrayCruxcan.WrapperCruxcan.ptr.UpdateCruxcanList(imageList);
+            XrayCruxcan.WrapperCruxcan.instance.UpdateCruxcanList(imageList);
         }
         public void OnImageProgressEvent(int progress)
         {
-            XrayCruxcan.WrapperCruxcan.ptr.UpdateCruxcanProgress(progress);
+            XrayCruxcan.WrapperCruxcan.instance.UpdateCruxcanProgress(progress);
         }
 
         public unsafe void OnTwainScanEvent(sbyte* fileName)

@@ -447,8 +447,8 @@ namespace LanveZa
             if (_defImageProc)
             {
                 string strPath = Path.Combine(Path.GetDirectoryName(Application.StartupPath), "ImageProc.ini");
-                Ini ini2 = new Ini(strPath);
-                int value = ini2.GetInt("XrayPluto", "Version", 0);
+                Ini imageProcIni = new Ini(strPath);
+                int value = imageProcIni.GetInt("XrayPluto", "Version", 0);
                 // A positive Version under [XrayPluto] in ImageProc.ini hands the whole pipeline
                 // to the settings in that file. Otherwise the fixed chain below runs.
                 if (value > 0)

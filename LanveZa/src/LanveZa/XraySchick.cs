@@ -96,10 +96,10 @@ namespace LanveZa
 
             // USB vendor and product ID pairs for the three sensor generations. Any one found sets
             // _usbModuleFound.
-            bool found1 = (XrayBase.SearchPnpDevice("04CE", "FFF4"));	// schick v3
-            bool found2 = (XrayBase.SearchPnpDevice("0FBC", "0001"));	// schick v5
-            bool found3 = (XrayBase.SearchPnpDevice("0FBC", "0004"));	// schick v5.5
-            _usbModuleFound = (found1 | found2 | found3);
+            bool foundV3 = (XrayBase.SearchPnpDevice("04CE", "FFF4"));	// schick v3
+            bool foundV5 = (XrayBase.SearchPnpDevice("0FBC", "0001"));	// schick v5
+            bool foundV55 = (XrayBase.SearchPnpDevice("0FBC", "0004"));	// schick v5.5
+            _usbModuleFound = (foundV3 | foundV5 | foundV55);
             log.WriteLog("[INF] Schick::OpenDevice - Find usb module: {0}", _usbModuleFound.ToString());
 
             Cursor curPrevious = parentCtrl.Cursor;
