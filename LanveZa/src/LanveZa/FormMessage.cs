@@ -126,7 +126,7 @@ namespace LanveZa
                 // Releasing the mouse capture and posting a non-client left-button-down on the
                 // caption makes Windows start its own window-move loop.
                 Win32api.ReleaseCapture();
-                Win32api.PostMessage(this.Handle, Win32api.WM_NCLBUTTONDOWN, (uint)Win32api.HT_CAPTION, (uint)0);
+                Win32api.PostMessage(this.Handle, Win32api.WM_NCLBUTTONDOWN, Win32api.HT_CAPTION, 0);
             }
 
             base.OnMouseDown(e);

@@ -172,7 +172,7 @@ namespace LanveZa
                 }
 
                 lScannerStatus = _acqCtrlClass.OpenScanner(SO_DIGORAOPTIME, SO_IMAGE_RAW, workDir);
-                _isOpen = (_acqCtrlClass != null && lScannerStatus == (long)SoS_OK) ? true : false;
+                _isOpen = (_acqCtrlClass != null && lScannerStatus == SoS_OK) ? true : false;
 
                 // The image store is set even when open failed. Every captured image overwrites
                 // this single Dsd.bmp file.
@@ -225,7 +225,7 @@ namespace LanveZa
             parentCtrl.Cursor = Cursors.WaitCursor;
 
             long lstatus = _acqCtrlClass.CloseScanner();
-            if (lstatus != (long)SoS_OK)
+            if (lstatus != SoS_OK)
             {
                 String warning = Program.GetLanguageText("ERROR", "IDS_ERROR_OPTIME_7", "Plate Scan failed to exit.\nScan the Save and must be further progress..");
                 UpdateStatus(warning, Color.Red, true, false);
@@ -239,7 +239,7 @@ namespace LanveZa
             log.WriteLog("[INF] Optime::CloseDevice - Close result: {0}", (!_isOpen).ToString());
             parentCtrl.Cursor = curPrevious;
 
-            return (lstatus == (long)SoS_OK) ? Define.ERROR_SUCCESS : Define.ERROR_FAILURE;
+            return (lstatus == SoS_OK) ? Define.ERROR_SUCCESS : Define.ERROR_FAILURE;
         }
 
         /// <summary>
@@ -327,7 +327,7 @@ namespace LanveZa
                 log.WriteLog("[INF] Optime::SetupDevice - Call optime setup interface.");
 
                 long lret = _acqCtrlClass.ActivateSetup(SO_DEF_OPTIONS);
-                if (lret != (long)SoS_OK)
+                if (lret != SoS_OK)
                 {
                     log.WriteLog("[ERR] Optime::SetupDevice - Failed to call optime setup interface.");
                     MessageBox.Show("ERROR: Failed to call optime setup interface.");
@@ -428,7 +428,7 @@ namespace LanveZa
                 log.WriteLog(string.Format("[INF] Optime::EndOfImage - Image file: {0}", filePath));
 
                 CdxImage image = new CdxImage();
-                bool result = image.Load((String)filePath, CdxImageFormat.BMP);
+                bool result = image.Load(filePath, CdxImageFormat.BMP);
                 if (result)
                 {
                     // DefaultImageProc already applies the mirror, rotation and gray steps. The
@@ -507,7 +507,7 @@ namespace LanveZa
                     // Inserting a plate starts the scan right away, with no ScanDevice call
                     // needed. If the start fails, the message is replaced with the error text.
                     long lret = _acqCtrlClass.ActivateScan(0);
-                    if (lret != (long)SoS_OK) {
+                    if (lret != SoS_OK) {
                         statusMessage = Program.GetLanguageText("ERROR", "IDS_ERROR_OPTIME_8", "Plate Scan is not available due to an error.");
                     }
                     break;

@@ -617,7 +617,7 @@ namespace LanveZa
             // The raw size is width × height × bytes per pixel. For example, 1000 × 1500 at 2
             // bytes needs 3,000,000 bytes, and the bit depth is 16.
             byte[] buffer = new byte[iWidth * iHeight * irayImage.nBytesPerPixel];
-            System.Runtime.InteropServices.Marshal.Copy((System.IntPtr)irayImage.pData, buffer, 0, buffer.Length);
+            System.Runtime.InteropServices.Marshal.Copy(irayImage.pData, buffer, 0, buffer.Length);
 
             // Pluto 素子 Pixel Spacing (mm)
             float resol = 0.020f;
@@ -661,7 +661,7 @@ namespace LanveZa
                 // Image-ready event. pParam points to the frame structure, which is read straight
                 // away and processed synchronously in this handler.
                 case 1001:
-                    iDetector.IRayImage irayImage = (iDetector.IRayImage)System.Runtime.InteropServices.Marshal.PtrToStructure((System.IntPtr)pParam, typeof(iDetector.IRayImage));
+                    iDetector.IRayImage irayImage = (iDetector.IRayImage)System.Runtime.InteropServices.Marshal.PtrToStructure(pParam, typeof(iDetector.IRayImage));
                     strMessage = Program.GetLanguageText("ERROR", "IDS_ERROR_CDR_5", "Image is available.");
                     if (UpdateStatus != null) UpdateStatus(strMessage, Color.Black, true, false);
                     ReadImageData(irayImage);

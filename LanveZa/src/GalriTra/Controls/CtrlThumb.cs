@@ -78,7 +78,7 @@ namespace GalriTra.Controls
                 // The display image is rebuilt only when the stored image is valid. Otherwise
                 // picImage keeps whatever it showed before.
                 if (_cdximage.IsValid())
-                    picImage.Image = (Image)_cdximage.GetDispImage(this.Handle);
+                    picImage.Image = _cdximage.GetDispImage(this.Handle);
             }
         }
         public bool DispImageExist
@@ -254,8 +254,8 @@ namespace GalriTra.Controls
                 // narrower than 16 px gives 0, which the Font constructor rejects.
                 int fl = picImage.Width / 16;
                 PointF pt = new PointF(
-                    (float)(picImage.Width - (fl + 8)),
-                    (float)(picImage.Height - (fl + 8)));
+                    picImage.Width - (fl + 8),
+                    picImage.Height - (fl + 8));
         
                 using (Font fo = new Font("Tahoma", fl))
                 using (SolidBrush b = new SolidBrush(Color.White))
