@@ -169,7 +169,7 @@ namespace LanveZa
 			log.WriteLog("[INF] Main::Closing - Save scan mode.");
 			initFile.WriteInt("Common", "ScanMode", _scanMode);
 
-			log.WriteLog(String.Format("===============Finish Logging================"));
+			log.WriteLog("===============Finish Logging================");
 			log.WriteLog("");
 		}
 
@@ -473,7 +473,7 @@ namespace LanveZa
 				thumb = (CtrlThumb)control;
 				// Selecting one number clears all others, so at most one thumbnail stays selected
 				// and the preview shows that one.
-				thumb.Selected = (imageNo == thumb.ImageNo) ? true : false;
+				thumb.Selected = (imageNo == thumb.ImageNo);
 
 				// Set Image.
 				if (thumb.Selected)
@@ -510,7 +510,7 @@ namespace LanveZa
 			this.btnDeviceSetup.Enabled = !_ctlImage.ImageExist;
 			// Scan is enabled only while the device is open but not yet ready, which keeps a
 			// second scan from starting during one in progress.
-			this.btnScan.Enabled = (_xray.IsOpen && !_xray.IsReady) ? true : false;
+			this.btnScan.Enabled = (_xray.IsOpen && !_xray.IsReady);
 
 			if (imageExist)
 			{
@@ -608,7 +608,7 @@ namespace LanveZa
 			// a later true call closes it.
 			if (!bAborted)
 			{
-				log.WriteLog(String.Format("[INF] Event:XrayScanAborted - Aborting capture..."));
+				log.WriteLog("[INF] Event:XrayScanAborted - Aborting capture...");
 				_msg.CloseMessage();
 				_msg.MessageText = "Aborting capture... please wait...\n\nDo not disconnect the device.";
 				_msg.MessageTextColor = Color.Red;

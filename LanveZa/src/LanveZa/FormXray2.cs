@@ -117,7 +117,7 @@ namespace LanveZa
             {
                 // Default image processing is on only when the mode is exactly 1. Any other value
                 // turns it off.
-                _xray.DefImageProc = _procMode == 1 ? true : false;
+                _xray.DefImageProc = _procMode == 1;
             }
         }
 
@@ -218,7 +218,7 @@ namespace LanveZa
             // check is skipped.
             if (nDevices <= 0)
             {
-                log.WriteLog(string.Format("[ERR] Main::Load - Sensor not found."));
+                log.WriteLog("[ERR] Main::Load - Sensor not found.");
                 MessageBox.Show("Sensor not found.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else if (_sensorType != (int)ScanDevice.Cruxcan) // PlutoSX, PSO300
@@ -555,8 +555,7 @@ namespace LanveZa
                             image.IplTransformFromCxImage();
 
                             // Launch Transform dll
-                            int rotateIndex = _rotateIndex;
-                            switch (rotateIndex)
+                            switch (_rotateIndex)
                             {
                                 case 1:     // right
                                     image.IplGeometryRotateRight();
@@ -807,7 +806,7 @@ namespace LanveZa
             {
                 // Exactly the thumbnail with the matching number is selected, and all others are
                 // deselected. An unknown number leaves none selected and the viewer unchanged.
-                ctlThumb.Selected = imageNo == ctlThumb.ImageNo ? true : false;
+                ctlThumb.Selected = imageNo == ctlThumb.ImageNo;
                 if (ctlThumb.Selected)
                 {
                     ctlImage.SetImage(ctlThumb.DispImage);
@@ -845,7 +844,7 @@ namespace LanveZa
             btnRemove.Enabled = imgExist;
             btnDeviceSetup.Enabled = !imgExist && _xray.IsSetupAvailable;
             // Scan is enabled only when the device is open and not already ready.
-            btnScan.Enabled = !_xray.IsOpen || _xray.IsReady ? false : true;
+            btnScan.Enabled = _xray.IsOpen && !_xray.IsReady;
             btnExit.Enabled = true;
         }
 
@@ -937,8 +936,7 @@ namespace LanveZa
                     img.IplTransformFromCxImage();
 
                     // Launch Transform dll
-                    int rotateIndex = _rotateIndex;
-                    switch (rotateIndex)
+                    switch (_rotateIndex)
                     {
                         case 1:     // right
                             img.IplGeometryRotateRight();
@@ -1021,7 +1019,7 @@ namespace LanveZa
             // notice, and a later call with true closes the station.
             if (bAborted == false)
             {
-                log.WriteLog(string.Format("[INF] Event:XrayScanAborted - Aborting capture..."));
+                log.WriteLog("[INF] Event:XrayScanAborted - Aborting capture...");
                 // 2012.0220 프로그램 강제 종료 방지, 메시지창 끄기
                 _msg.CloseMessage();
                 _msg.MessageText = "Aborting capture... please wait...\n\nDo not disconnect the device.";

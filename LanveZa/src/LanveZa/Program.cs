@@ -107,7 +107,7 @@ namespace LanveZa
                     // The mutex is released only after the main form closes, keeping the
                     // single-instance lock for the whole session.
                     mutex.ReleaseMutex();
-                    Program.logging.WriteLog($"===============Finish Logging================");
+                    Program.logging.WriteLog("===============Finish Logging================");
                     Program.logging.WriteLog("");
                 }
             }
@@ -147,8 +147,7 @@ namespace LanveZa
             Ini ini = new Ini(Path.Combine(parentDir, "cdx.ini"));
             // The mode is read from the Language key in the Mode section and defaults to 9
             // (English) when the key is missing.
-            int langMode = ini.GetInt("Mode", "Language", intDefault);
-            return langMode;
+            return ini.GetInt("Mode", "Language", intDefault);
         }
 
         private static void SetLanguageMode(int langMode)

@@ -172,7 +172,7 @@ namespace LanveZa
                 }
 
                 lScannerStatus = _acqCtrlClass.OpenScanner(SO_DIGORAOPTIME, SO_IMAGE_RAW, workDir);
-                _isOpen = (_acqCtrlClass != null && lScannerStatus == SoS_OK) ? true : false;
+                _isOpen = (_acqCtrlClass != null && lScannerStatus == SoS_OK);
 
                 // The image store is set even when open failed. Every captured image overwrites
                 // this single Dsd.bmp file.

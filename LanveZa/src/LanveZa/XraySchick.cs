@@ -122,7 +122,7 @@ namespace LanveZa
             _acqCtrlClass.AutoAcquire = true;
             _acqCtrlClass.TwelveBitAcquisition = true;
 
-            _isOpen = (String.IsNullOrEmpty(_acqCtrlClass.SensorID)) ? false : true;
+            _isOpen = !String.IsNullOrEmpty(_acqCtrlClass.SensorID);
 
             parentCtrl.Cursor = curPrevious;
 
