@@ -59,9 +59,9 @@ namespace LanveZa
 			this._saveFormat = saveFormat;
 			this._iniInfoFile = iniFile;
 			this._rotateIndex = rotateIndex;
-			if (_sensorType == 1) {
+			if (_sensorType == (int)ScanDevice.Schick) {
 				_xray = new XraySchick();
-			} else if (_sensorType == 2) {
+			} else if (_sensorType == (int)ScanDevice.Optime) {
 				_xray = new XrayOptime();
 			} else {
 				_xray = new XraySuni();
@@ -99,7 +99,7 @@ namespace LanveZa
 			Ini initFile = new Ini(_xray.ConfigFile);
 			// ScanMode defaults to 2 (continuous rescan) when the key is absent, and is written
 			// back on closing so the choice persists.
-			_scanMode = initFile.GetInt("Common", "ScanMode", 2);
+			_scanMode = initFile.GetInt("Common", "ScanMode", (int)ScanMode.Continuous);
 			Log log = Program.logging;
 			log.WriteLog(String.Format("[INF] Main::Load - Run ScanMode: {0}", _scanMode));
 
@@ -124,7 +124,7 @@ namespace LanveZa
 			log.WriteLog(String.Format("[INF] Main::Load - Save info: dir = {0}, format = {1}, rotate = {2}", _saveDir, _saveFormat, _rotateIndex));
 
 			// cdx.ini is read from the parent of the startup folder.
-			int oemNumber = new Ini(Path.Combine(Path.GetDirectoryName(Application.StartupPath), "cdx.ini")).GetInt("Mode", "OemNumber", 0);
+			int oemNumber = new Ini(Path.Combine(Path.GetDirectoryName(Application.StartupPath), "cdx.ini")).GetInt("Mode", "OemNumber", (int)Oem.None);
 			log.WriteLog(String.Format("[INF] Main::Load - OEM number = {0}", oemNumber));
 			if (oemNumber > 0) {
 				picLogo.Visible = false;
@@ -582,11 +582,11 @@ namespace LanveZa
 				Thread.Sleep(500); //0.5sec
 				// ScanMode 2 rescans at once after each image, 1 saves all and exits after the
 				// first image, and any other value just waits for the user.
-				if (_scanMode == 2)
+				if (_scanMode == (int)ScanMode.Continuous)
 				{
 					_xray.ScanDevice();
 				} 
-				else if (_scanMode == 1)
+				else if (_scanMode == (int)ScanMode.AutoClose)
 				{
 					btnSaveAndExit_Click(null, null);
 				}

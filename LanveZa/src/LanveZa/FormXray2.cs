@@ -866,7 +866,7 @@ namespace LanveZa
                 // CDR_PREPARING_RADIATION
                 // "Prepare to take image, please wait..."
                 //---------------------------------------------------------
-                case 43024:
+                case XrayBase.CDXWM_XRAY_PREPARE_DEVICE:
                     statusText = Program.GetLanguageText("ERROR", "IDS_ERROR_CDR_6",
                                                                    "Preparing to take image, please wait...", false);
                     // The wait status disables the form and shows a wait cursor until a later
@@ -877,7 +877,7 @@ namespace LanveZa
                 // CDR_STARTUP_OK
                 // "Ready to acquire, please take image now"
                 //---------------------------------------------------------
-                case 43025:
+                case XrayBase.CDXWM_XRAY_READY_DEVICE:
                     statusText = Program.GetLanguageText("ERROR", "IDS_ERROR_CDR_7",
                                                 "Ready to acquire, please take image now", false);
                     this.OnXrayUpdateStatus(statusText, Color.Blue);
@@ -886,7 +886,7 @@ namespace LanveZa
                 // CDR_PREPARE_IMAGE_READ
                 // "Detected image, reading sensor..."
                 //---------------------------------------------------------
-                case 43026:
+                case XrayBase.CDXWM_XRAY_DETECT_IMAGE:
                     statusText = Program.GetLanguageText("ERROR", "IDS_ERROR_CDR_10",
                                                 "Detected image, reading sensor...", false);
                     this.OnXrayUpdateStatus(statusText, Color.Black, true, true);
@@ -895,7 +895,7 @@ namespace LanveZa
                 // CDR_RADIATION_FATAL_ERROR
                 // "Unknown error."
                 //---------------------------------------------------------
-                case 43125:
+                case XrayBase.CDXWM_XRAY_DEVICE_ERROR:
                     statusText = Program.GetLanguageText("ERROR", "IDS_ERROR_UNKNOWN",
                                                                     "Unknown error.", false);
                     this.OnXrayUpdateStatus(statusText, Color.Red, true);
