@@ -418,12 +418,6 @@ namespace LanveZa
                 int pixelHeight = Win32api.LoWord(pixelSize);
                 log.WriteLog(string.Format("[INF] Optime::EndOfImage - Pixel width: {0}, Height: {1}", pixelWidth, pixelHeight));
 
-                // Pixel size is treated as micrometres, so 1e6 / size gives pixels per metre. A
-                // size of 40 gives 25000. A size of 0 would make this infinity.
-                double xdpi = 1*1000000.0 / pixelWidth / 1.0;
-                double ydpi = 1*1000000.0 / pixelHeight / 1.0;
-                Math.Floor(25.4 / (pixelWidth * 0.001) + 0.5);
-
                 String filePath = _acqCtrlClass.GetImageStore();
                 log.WriteLog(string.Format("[INF] Optime::EndOfImage - Image file: {0}", filePath));
 

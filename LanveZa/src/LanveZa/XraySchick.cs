@@ -406,8 +406,6 @@ namespace LanveZa
                     // 0.0195 = 1302.56, plus 0.5 floors to 1303.
                     double xdpi = 25.4f / (cdrImage.MicronsPerPixel * 0.001) + 0.5;
                     int dpi25_4mm = (int)Math.Floor(xdpi);
-                    // Pixels per metre. For example, 19.5 µm gives 51282.
-                    int dpiUmPerPix = (int)(1.0 / (cdrImage.MicronsPerPixel * 0.000001));
 
                     CdxImage capImg = new CdxImage();
                     if (capImg.CreateFromHbitmap((IntPtr)cdrImage.Picture.Handle))
@@ -541,7 +539,6 @@ namespace LanveZa
             document.XmlResolver = null;
             document.Load(settingPath);
 
-            XmlElement root = document.DocumentElement;
             XmlNodeList nodeList = document.SelectNodes("//setting[@name=\"System_Path\"]");
             for (int nCount = 0; nCount < nodeList.Count; nCount++)
             {
