@@ -43,7 +43,7 @@ namespace LanveZa
                 DateTime dt = File.GetLastWriteTime(Assembly.GetExecutingAssembly().Location);
                 Program.logging.WriteLog("[INF] Instance - LanveZa Ver.{0} [Date : {1}]", new object[] { Application.ProductVersion, dt.ToShortDateString() });
 
-                string pinishot = "";
+                string infoIniFile = "";
                 string imagepath = "";
                 string imagefname = "";
                 int fmt = 0;
@@ -81,7 +81,7 @@ namespace LanveZa
                 }
                 if (args["pini"] != null)
                 {
-                    pinishot = args["pini"];
+                    infoIniFile = args["pini"];
                 }
                 // At least one of dir or file must be given; otherwise the app shows an error and
                 // exits.
@@ -103,7 +103,7 @@ namespace LanveZa
                     SetLanguageMode(GetLanguageMode());
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
-                    Application.Run(new FormXray2(imagepath, imagefname, sensor, fmt, rot, proc, pinishot));
+                    Application.Run(new FormXray2(imagepath, imagefname, sensor, fmt, rot, proc, infoIniFile));
                     // The mutex is released only after the main form closes, keeping the
                     // single-instance lock for the whole session.
                     mutex.ReleaseMutex();
