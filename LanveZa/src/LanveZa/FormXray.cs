@@ -59,9 +59,9 @@ namespace LanveZa
 			this._saveFormat = saveFormat;
 			this._iniInfoFile = iniFile;
 			this._rotateIndex = rotateIndex;
-			if (_sensorType == 1) {
+			if (_sensorType == (int)ScanDevice.Schick) {
 				_xray = new XraySchick();
-			} else if (_sensorType == 2) {
+			} else if (_sensorType == (int)ScanDevice.Optime) {
 				_xray = new XrayOptime();
 			} else {
 				_xray = new XraySuni();
@@ -99,7 +99,7 @@ namespace LanveZa
 			Ini initFile = new Ini(_xray.ConfigFile);
 			// ScanMode defaults to 2 (continuous rescan) when the key is absent, and is written
 			// back on closing so the choice persists.
-			_scanMode = initFile.GetInt("Common", "ScanMode", 2);
+			_scanMode = initFile.GetInt("Common", "ScanMode", (int)ScanMode.Continuous);
 			Log log = Program.logging;
 			log.WriteLog(String.Format("[INF] Main::Load - Run ScanMode: {0}", _scanMode));
 
@@ -124,7 +124,7 @@ namespace LanveZa
 			log.WriteLog(String.Format("[INF] Main::Load - Save info: dir = {0}, format = {1}, rotate = {2}", _saveDir, _saveFormat, _rotateIndex));
 
 			// cdx.ini is read from the parent of the startup folder.
-			int oemNumber = new Ini(Path.Combine(Path.GetDirectoryName(Application.StartupPath), "cdx.ini")).GetInt("Mode", "OemNumber", 0);
+			int oemNumber = new Ini(Path.Combine(Path.GetDirectoryName(Application.StartupPath), "cdx.ini")).GetInt("Mode", "OemNumber", (int)Oem.None);
 			log.WriteLog(String.Format("[INF] Main::Load - OEM number = {0}", oemNumber));
 			if (oemNumber > 0) {
 				picLogo.Visible = false;
@@ -169,7 +169,7 @@ namespace LanveZa
 			log.WriteLog("[INF] Main::Closing - Save scan mode.");
 			initFile.WriteInt("Common", "ScanMode", _scanMode);
 
-			log.WriteLog(String.Format("===============Finish Logging================"));
+			log.WriteLog("===============Finish Logging================");
 			log.WriteLog("");
 		}
 
@@ -241,8 +241,8 @@ namespace LanveZa
 
 			Program.logging.WriteLog(String.Format("[INF] Main::Setup - Open Device {0} Config: {1}", _xray.CtrlName, _xray.ConfigFile));
 			if (_xray.CtrlName == "XraySuni") {
-				FormSetupSuni dig = new FormSetupSuni(_xray.ConfigFile);
-				if (dig.ShowDialog() == DialogResult.OK) {
+				FormSetupSuni setupDialog = new FormSetupSuni(_xray.ConfigFile);
+				if (setupDialog.ShowDialog() == DialogResult.OK) {
 					String notifyMsg = "Capture program shall be re-started to change set up.\nShut down capture program.";
 					notifyMsg = Program.GetLanguageText("STRING_DEFINE", "IDS_MSG_SETUP_IS_MODIFIED", notifyMsg, true);
 					MessageBox.Show(notifyMsg, "LanveZa", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -473,7 +473,7 @@ namespace LanveZa
 				thumb = (CtrlThumb)control;
 				// Selecting one number clears all others, so at most one thumbnail stays selected
 				// and the preview shows that one.
-				thumb.Selected = (imageNo == thumb.ImageNo) ? true : false;
+				thumb.Selected = (imageNo == thumb.ImageNo);
 
 				// Set Image.
 				if (thumb.Selected)
@@ -510,7 +510,7 @@ namespace LanveZa
 			this.btnDeviceSetup.Enabled = !_ctlImage.ImageExist;
 			// Scan is enabled only while the device is open but not yet ready, which keeps a
 			// second scan from starting during one in progress.
-			this.btnScan.Enabled = (_xray.IsOpen && !_xray.IsReady) ? true : false;
+			this.btnScan.Enabled = (_xray.IsOpen && !_xray.IsReady);
 
 			if (imageExist)
 			{
@@ -526,7 +526,7 @@ namespace LanveZa
 		{
 			// The device object sees every window message first, because the sensor driver reports
 			// through messages posted to this form's handle.
-			_xray.MyWndProc(ref m);
+			_xray.HandleWindowMessage(ref m);
 			base.WndProc(ref m);
 		}
 
@@ -582,11 +582,11 @@ namespace LanveZa
 				Thread.Sleep(500); //0.5sec
 				// ScanMode 2 rescans at once after each image, 1 saves all and exits after the
 				// first image, and any other value just waits for the user.
-				if (_scanMode == 2)
+				if (_scanMode == (int)ScanMode.Continuous)
 				{
 					_xray.ScanDevice();
 				} 
-				else if (_scanMode == 1)
+				else if (_scanMode == (int)ScanMode.AutoClose)
 				{
 					btnSaveAndExit_Click(null, null);
 				}
@@ -608,7 +608,7 @@ namespace LanveZa
 			// a later true call closes it.
 			if (!bAborted)
 			{
-				log.WriteLog(String.Format("[INF] Event:XrayScanAborted - Aborting capture..."));
+				log.WriteLog("[INF] Event:XrayScanAborted - Aborting capture...");
 				_msg.CloseMessage();
 				_msg.MessageText = "Aborting capture... please wait...\n\nDo not disconnect the device.";
 				_msg.MessageTextColor = Color.Red;

@@ -117,7 +117,7 @@ namespace LanveZa
             {
                 // Default image processing is on only when the mode is exactly 1. Any other value
                 // turns it off.
-                _xray.DefImageProc = _procMode == 1 ? true : false;
+                _xray.DefImageProc = _procMode == 1;
             }
         }
 
@@ -218,7 +218,7 @@ namespace LanveZa
             // check is skipped.
             if (nDevices <= 0)
             {
-                log.WriteLog(string.Format("[ERR] Main::Load - Sensor not found."));
+                log.WriteLog("[ERR] Main::Load - Sensor not found.");
                 MessageBox.Show("Sensor not found.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else if (_sensorType != (int)ScanDevice.Cruxcan) // PlutoSX, PSO300
@@ -493,12 +493,12 @@ namespace LanveZa
                     ctlControl.Dispose();
 
                     // 마지막 이미지 선택
-                    Control[] controls2 = this.flpanelImages.Controls.Find("CtrlThumb", false);
+                    Control[] remaining = this.flpanelImages.Controls.Find("CtrlThumb", false);
                     // After a removal the last remaining thumbnail becomes the selection. With
                     // none left, the viewer is cleared.
-                    if (controls2.Length > 0)
+                    if (remaining.Length > 0)
                     {
-                        ctlThumb = (CtrlThumb)controls2[controls2.Length - 1];
+                        ctlThumb = (CtrlThumb)remaining[remaining.Length - 1];
                         this.SelectedImage(ctlThumb.ImageNo, true);
                     }
                     else
@@ -555,8 +555,7 @@ namespace LanveZa
                             image.IplTransformFromCxImage();
 
                             // Launch Transform dll
-                            int rotateIndex = _rotateIndex;
-                            switch (rotateIndex)
+                            switch (_rotateIndex)
                             {
                                 case 1:     // right
                                     image.IplGeometryRotateRight();
@@ -807,7 +806,7 @@ namespace LanveZa
             {
                 // Exactly the thumbnail with the matching number is selected, and all others are
                 // deselected. An unknown number leaves none selected and the viewer unchanged.
-                ctlThumb.Selected = imageNo == ctlThumb.ImageNo ? true : false;
+                ctlThumb.Selected = imageNo == ctlThumb.ImageNo;
                 if (ctlThumb.Selected)
                 {
                     ctlImage.SetImage(ctlThumb.DispImage);
@@ -845,7 +844,7 @@ namespace LanveZa
             btnRemove.Enabled = imgExist;
             btnDeviceSetup.Enabled = !imgExist && _xray.IsSetupAvailable;
             // Scan is enabled only when the device is open and not already ready.
-            btnScan.Enabled = !_xray.IsOpen || _xray.IsReady ? false : true;
+            btnScan.Enabled = _xray.IsOpen && !_xray.IsReady;
             btnExit.Enabled = true;
         }
 
@@ -857,7 +856,7 @@ namespace LanveZa
         {
             if (_xray != null)
             {
-                _xray.MyWndProc(ref m);
+                _xray.HandleWindowMessage(ref m);
             }
 
             string statusText = "";
@@ -867,7 +866,7 @@ namespace LanveZa
                 // CDR_PREPARING_RADIATION
                 // "Prepare to take image, please wait..."
                 //---------------------------------------------------------
-                case 43024:
+                case XrayBase.CDXWM_XRAY_PREPARE_DEVICE:
                     statusText = Program.GetLanguageText("ERROR", "IDS_ERROR_CDR_6",
                                                                    "Preparing to take image, please wait...", false);
                     // The wait status disables the form and shows a wait cursor until a later
@@ -878,7 +877,7 @@ namespace LanveZa
                 // CDR_STARTUP_OK
                 // "Ready to acquire, please take image now"
                 //---------------------------------------------------------
-                case 43025:
+                case XrayBase.CDXWM_XRAY_READY_DEVICE:
                     statusText = Program.GetLanguageText("ERROR", "IDS_ERROR_CDR_7",
                                                 "Ready to acquire, please take image now", false);
                     this.OnXrayUpdateStatus(statusText, Color.Blue);
@@ -887,7 +886,7 @@ namespace LanveZa
                 // CDR_PREPARE_IMAGE_READ
                 // "Detected image, reading sensor..."
                 //---------------------------------------------------------
-                case 43026:
+                case XrayBase.CDXWM_XRAY_DETECT_IMAGE:
                     statusText = Program.GetLanguageText("ERROR", "IDS_ERROR_CDR_10",
                                                 "Detected image, reading sensor...", false);
                     this.OnXrayUpdateStatus(statusText, Color.Black, true, true);
@@ -896,7 +895,7 @@ namespace LanveZa
                 // CDR_RADIATION_FATAL_ERROR
                 // "Unknown error."
                 //---------------------------------------------------------
-                case 43125:
+                case XrayBase.CDXWM_XRAY_DEVICE_ERROR:
                     statusText = Program.GetLanguageText("ERROR", "IDS_ERROR_UNKNOWN",
                                                                     "Unknown error.", false);
                     this.OnXrayUpdateStatus(statusText, Color.Red, true);
@@ -937,8 +936,7 @@ namespace LanveZa
                     img.IplTransformFromCxImage();
 
                     // Launch Transform dll
-                    int rotateIndex = _rotateIndex;
-                    switch (rotateIndex)
+                    switch (_rotateIndex)
                     {
                         case 1:     // right
                             img.IplGeometryRotateRight();
@@ -1021,7 +1019,7 @@ namespace LanveZa
             // notice, and a later call with true closes the station.
             if (bAborted == false)
             {
-                log.WriteLog(string.Format("[INF] Event:XrayScanAborted - Aborting capture..."));
+                log.WriteLog("[INF] Event:XrayScanAborted - Aborting capture...");
                 // 2012.0220 프로그램 강제 종료 방지, 메시지창 끄기
                 _msg.CloseMessage();
                 _msg.MessageText = "Aborting capture... please wait...\n\nDo not disconnect the device.";

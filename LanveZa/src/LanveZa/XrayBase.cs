@@ -161,7 +161,7 @@ namespace LanveZa
         /// Derived drivers receive the owning form's window messages here, including the
         /// CDXWM_XRAY_* codes.
         /// </summary>
-        public abstract void MyWndProc(ref Message m);
+        public abstract void HandleWindowMessage(ref Message m);
         public abstract string GetSerialNumber();
         public abstract void LoadConfiguration();
         public abstract void SaveConfiguration();
@@ -268,12 +268,12 @@ namespace LanveZa
             }
             using (mocPnPDevice)
             {
-                foreach (ManagementObject mocPnPDevice2 in mocPnPDevice)
+                foreach (ManagementObject pnpDevice in mocPnPDevice)
                 {
-                    using (mocPnPDevice2)
+                    using (pnpDevice)
                     {
                         // Entries whose deviceid is null make ToString throw here.
-                        var deviceId = mocPnPDevice2["deviceid"].ToString();
+                        var deviceId = pnpDevice["deviceid"].ToString();
                         int idx = deviceId.IndexOf("VID_");
                         if (idx != -1)
                         {

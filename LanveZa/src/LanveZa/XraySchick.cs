@@ -96,10 +96,10 @@ namespace LanveZa
 
             // USB vendor and product ID pairs for the three sensor generations. Any one found sets
             // _usbModuleFound.
-            bool found1 = (XrayBase.SearchPnpDevice("04CE", "FFF4"));	// schick v3
-            bool found2 = (XrayBase.SearchPnpDevice("0FBC", "0001"));	// schick v5
-            bool found3 = (XrayBase.SearchPnpDevice("0FBC", "0004"));	// schick v5.5
-            _usbModuleFound = (found1 | found2 | found3);
+            bool foundV3 = (XrayBase.SearchPnpDevice("04CE", "FFF4"));	// schick v3
+            bool foundV5 = (XrayBase.SearchPnpDevice("0FBC", "0001"));	// schick v5
+            bool foundV55 = (XrayBase.SearchPnpDevice("0FBC", "0004"));	// schick v5.5
+            _usbModuleFound = (foundV3 | foundV5 | foundV55);
             log.WriteLog("[INF] Schick::OpenDevice - Find usb module: {0}", _usbModuleFound.ToString());
 
             Cursor curPrevious = parentCtrl.Cursor;
@@ -122,7 +122,7 @@ namespace LanveZa
             _acqCtrlClass.AutoAcquire = true;
             _acqCtrlClass.TwelveBitAcquisition = true;
 
-            _isOpen = (String.IsNullOrEmpty(_acqCtrlClass.SensorID)) ? false : true;
+            _isOpen = !String.IsNullOrEmpty(_acqCtrlClass.SensorID);
 
             parentCtrl.Cursor = curPrevious;
 
@@ -317,7 +317,7 @@ namespace LanveZa
             return true;
         }
 
-        public override void MyWndProc(ref Message m)
+        public override void HandleWindowMessage(ref Message m)
         {
 
         }
@@ -406,8 +406,6 @@ namespace LanveZa
                     // 0.0195 = 1302.56, plus 0.5 floors to 1303.
                     double xdpi = 25.4f / (cdrImage.MicronsPerPixel * 0.001) + 0.5;
                     int dpi25_4mm = (int)Math.Floor(xdpi);
-                    // Pixels per metre. For example, 19.5 µm gives 51282.
-                    int dpiUmPerPix = (int)(1.0 / (cdrImage.MicronsPerPixel * 0.000001));
 
                     CdxImage capImg = new CdxImage();
                     if (capImg.CreateFromHbitmap((IntPtr)cdrImage.Picture.Handle))
@@ -541,7 +539,6 @@ namespace LanveZa
             document.XmlResolver = null;
             document.Load(settingPath);
 
-            XmlElement root = document.DocumentElement;
             XmlNodeList nodeList = document.SelectNodes("//setting[@name=\"System_Path\"]");
             for (int nCount = 0; nCount < nodeList.Count; nCount++)
             {
