@@ -73,8 +73,8 @@ namespace GalriTra.Data
         /// <summary>
         /// Thumbnail 이미지 Quality
         /// </summary>
-        private int _thumbmailQuality = 90;
-        public int ThumbnailQuality { get { return _thumbmailQuality; } set { _thumbmailQuality = value; } }
+        private int _thumbnailQuality = 90;
+        public int ThumbnailQuality { get { return _thumbnailQuality; } set { _thumbnailQuality = value; } }
 
         #endregion
 
