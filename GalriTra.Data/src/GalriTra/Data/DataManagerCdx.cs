@@ -503,38 +503,38 @@ namespace GalriTra.Data
 
             XmlElement rootElem = xmlDoc.DocumentElement;
 
-            XmlElement subElem = xmlDoc.CreateElement("Images");
-            rootElem.AppendChild(subElem);
+            XmlElement imagesElem = xmlDoc.CreateElement("Images");
+            rootElem.AppendChild(imagesElem);
 
-            subElem.SetAttribute("Directory", imageRelativePath);
+            imagesElem.SetAttribute("Directory", imageRelativePath);
 
-            XmlElement subElem2 = xmlDoc.CreateElement("XRAY");
-            subElem.AppendChild(subElem2);
-            subElem2.SetAttribute("CategoryID", ((int)CdxImageCategory.XRAY).ToString("D"));
+            XmlElement xrayElem = xmlDoc.CreateElement("XRAY");
+            imagesElem.AppendChild(xrayElem);
+            xrayElem.SetAttribute("CategoryID", ((int)CdxImageCategory.XRAY).ToString("D"));
 
-            XmlElement subElem3 = xmlDoc.CreateElement("ORAL");
-            subElem.AppendChild(subElem3);
-            subElem3.SetAttribute("CategoryID", ((int)CdxImageCategory.ORAL).ToString("D"));
+            XmlElement oralElem = xmlDoc.CreateElement("ORAL");
+            imagesElem.AppendChild(oralElem);
+            oralElem.SetAttribute("CategoryID", ((int)CdxImageCategory.ORAL).ToString("D"));
 
-            XmlElement subElem4 = xmlDoc.CreateElement("PANO");
-            subElem.AppendChild(subElem4);
-            subElem4.SetAttribute("CategoryID", ((int)CdxImageCategory.PANO).ToString("D"));
+            XmlElement panoElem = xmlDoc.CreateElement("PANO");
+            imagesElem.AppendChild(panoElem);
+            panoElem.SetAttribute("CategoryID", ((int)CdxImageCategory.PANO).ToString("D"));
 
-            XmlElement subElem5 = xmlDoc.CreateElement("CEPH");
-            subElem.AppendChild(subElem5);
-            subElem5.SetAttribute("CategoryID", ((int)CdxImageCategory.CEPH).ToString("D"));
+            XmlElement cephElem = xmlDoc.CreateElement("CEPH");
+            imagesElem.AppendChild(cephElem);
+            cephElem.SetAttribute("CategoryID", ((int)CdxImageCategory.CEPH).ToString("D"));
 
-            XmlElement subElem6 = xmlDoc.CreateElement("DCAM");
-            subElem.AppendChild(subElem6);
-            subElem6.SetAttribute("CategoryID", ((int)CdxImageCategory.DCAM).ToString("D"));
+            XmlElement dcamElem = xmlDoc.CreateElement("DCAM");
+            imagesElem.AppendChild(dcamElem);
+            dcamElem.SetAttribute("CategoryID", ((int)CdxImageCategory.DCAM).ToString("D"));
 
-            XmlElement subElem7 = xmlDoc.CreateElement("DSC");
-            subElem.AppendChild(subElem7);
-            subElem7.SetAttribute("CategoryID", ((int)CdxImageCategory.DSC).ToString("D"));
+            XmlElement dscElem = xmlDoc.CreateElement("DSC");
+            imagesElem.AppendChild(dscElem);
+            dscElem.SetAttribute("CategoryID", ((int)CdxImageCategory.DSC).ToString("D"));
 
-            XmlElement subElem8 = xmlDoc.CreateElement("CT");
-            subElem.AppendChild(subElem8);
-            subElem8.SetAttribute("CategoryID", ((int)CdxImageCategory.CT).ToString("D"));
+            XmlElement ctElem = xmlDoc.CreateElement("CT");
+            imagesElem.AppendChild(ctElem);
+            ctElem.SetAttribute("CategoryID", ((int)CdxImageCategory.CT).ToString("D"));
 
             // Image counter
             int xrayCount = 0;
@@ -566,69 +566,68 @@ namespace GalriTra.Data
 
                 string fileName = fi.Name;
                 fileName = fileName.Substring(0, fileName.LastIndexOf('.'));
-                string[] nnnn = fileName.Split('_'); //filename 을 '_' 로 분리
+                string[] nameParts = fileName.Split('_'); //filename 을 '_' 로 분리
 
-                if (nnnn.Length < 4)
+                if (nameParts.Length < 4)
                 {
                     continue;
                 }
 
-                if (string.Compare(nnnn[0], dbPatientName, true) != 0)
+                if (string.Compare(nameParts[0], dbPatientName, true) != 0)
                 {
                     continue;
                 }
 
-                string xchatname = nnnn[0];
-                string yimageno = nnnn[1];
-                string zdate = nnnn[2];
-                string vtime = nnnn[3];
+                string imageCode = nameParts[1];
+                string imageDate = nameParts[2];
+                string imageTime = nameParts[3];
 
-                char xAoX = ' ';
-                string wfmsno = yimageno;
+                char imageKind = ' ';
+                string fmsNoText = imageCode;
 
-                if (yimageno.Length == 3)
+                if (imageCode.Length == 3)
                 {
-                    xAoX = yimageno[0];
-                    wfmsno = yimageno.Substring(1, 2);
+                    imageKind = imageCode[0];
+                    fmsNoText = imageCode.Substring(1, 2);
                 }
 
-                int fmsno = int.Parse(wfmsno);
-                string imagename = zdate + "_" + vtime + extension;
-                string imageid = zdate + vtime;
+                int fmsno = int.Parse(fmsNoText);
+                string imagename = imageDate + "_" + imageTime + extension;
+                string imageid = imageDate + imageTime;
 
-                XmlElement subElem10 = xmlDoc.CreateElement("Image");
-                subElem10.SetAttribute("Fms", fmsno.ToString());
-                subElem10.SetAttribute("FileName", imagename);
-                subElem10.SetAttribute("ImageID", imageid);
+                XmlElement imageElem = xmlDoc.CreateElement("Image");
+                imageElem.SetAttribute("Fms", fmsno.ToString());
+                imageElem.SetAttribute("FileName", imagename);
+                imageElem.SetAttribute("ImageID", imageid);
 
-                switch (xAoX)
+                switch (imageKind)
                 {
                     case 'a':
                     case 'j':
                         continue;
 
                     case 'c':
-                        subElem3.AppendChild(subElem10);
+                        oralElem.AppendChild(imageElem);
                         oralCount++;
                         continue;
 
                     case 'd':
-                        subElem7.AppendChild(subElem10);
+                        dscElem.AppendChild(imageElem);
                         dscCount++;
                         continue;
 
                     case 'h': // 세팔로 AP 그레이
-                        subElem5.AppendChild(subElem10);
+                        cephElem.AppendChild(imageElem);
                         cephCount++;
                         continue;
 
                     case 'i': // 세팔로 모델
-                        subElem6.AppendChild(subElem10);
+                        dcamElem.AppendChild(imageElem);
                         dcamCount++;
                         continue;
 
                     case 'p':
-                        subElem4.AppendChild(subElem10);
+                        panoElem.AppendChild(imageElem);
                         panoCount++;
                         continue;
 
@@ -638,26 +637,26 @@ namespace GalriTra.Data
                             continue;
                         }
 
-                        subElem10.SetAttribute("CTType", "-1"); // 0 : 원본이미지, 1 : 캡쳐, -1 : 부모(임시저장)
-                        subElem8.AppendChild(subElem10);
+                        imageElem.SetAttribute("CTType", "-1"); // 0 : 원본이미지, 1 : 캡쳐, -1 : 부모(임시저장)
+                        ctElem.AppendChild(imageElem);
 
-                        AddCtSubImageToXml(subElem10, imageRelativePath, dbPatientName, fmsno); // 원본
-                        AddCtSubImageToXml(subElem10, imageRelativePath, dbPatientName, fmsno, 1); // 캡쳐(영상처리)
+                        AddCtSubImageToXml(imageElem, imageRelativePath, dbPatientName, fmsno); // 원본
+                        AddCtSubImageToXml(imageElem, imageRelativePath, dbPatientName, fmsno, 1); // 캡쳐(영상처리)
                         ctCount++;
                         continue;
                 }
 
-                subElem2.AppendChild(subElem10);
+                xrayElem.AppendChild(imageElem);
                 xrayCount++;
             }
 
-            subElem2.SetAttribute("Count", xrayCount.ToString());
-            subElem3.SetAttribute("Count", oralCount.ToString());
-            subElem4.SetAttribute("Count", panoCount.ToString());
-            subElem5.SetAttribute("Count", cephCount.ToString());
-            subElem6.SetAttribute("Count", dcamCount.ToString());
-            subElem7.SetAttribute("Count", dscCount.ToString());
-            subElem8.SetAttribute("Count", ctCount.ToString());
+            xrayElem.SetAttribute("Count", xrayCount.ToString());
+            oralElem.SetAttribute("Count", oralCount.ToString());
+            panoElem.SetAttribute("Count", panoCount.ToString());
+            cephElem.SetAttribute("Count", cephCount.ToString());
+            dcamElem.SetAttribute("Count", dcamCount.ToString());
+            dscElem.SetAttribute("Count", dscCount.ToString());
+            ctElem.SetAttribute("Count", ctCount.ToString());
 
             return string.Format("{0:X4}{1:X4}{2:X4}{3:X4}{4:X4}{5:X4}{6:X4}",
                                                 xrayCount, oralCount, panoCount, cephCount, ctCount, dcamCount, dscCount);
@@ -708,43 +707,42 @@ namespace GalriTra.Data
 
                 string fileName = fi.Name;
                 fileName = fileName.Substring(0, fileName.LastIndexOf('.'));
-                string[] nnnn = fileName.Split('_');
+                string[] nameParts = fileName.Split('_');
 
-                if (nnnn.Length < 4)
+                if (nameParts.Length < 4)
                 {
                     continue;
                 }
 
-                if (string.Compare(nnnn[0], dbPatientName, true) != 0)
+                if (string.Compare(nameParts[0], dbPatientName, true) != 0)
                 {
                     continue;
                 }
 
-                string xchatname = nnnn[0];
-                string yimageno = nnnn[1];
-                string zdate = nnnn[2];
-                string vtime = nnnn[3];
+                string imageCode = nameParts[1];
+                string imageDate = nameParts[2];
+                string imageTime = nameParts[3];
 
-                char xAoX = ' ';
-                string wfmsno = yimageno;
-                if (yimageno.Length == 3)
+                char imageKind = ' ';
+                string fmsNoText = imageCode;
+                if (imageCode.Length == 3)
                 {
-                    xAoX = yimageno[0];
-                    wfmsno = yimageno.Substring(1, 2);
+                    imageKind = imageCode[0];
+                    fmsNoText = imageCode.Substring(1, 2);
                 }
 
-                string imagename = zdate + "_" + vtime + extension;
-                string imageid = zdate + vtime;
+                string imagename = imageDate + "_" + imageTime + extension;
+                string imageid = imageDate + imageTime;
 
-                XmlElement avgElem = xmlElem[actionElement];
-                if (avgElem == null)
+                XmlElement actionElem = xmlElem[actionElement];
+                if (actionElem == null)
                 {
-                    avgElem = xmlElem.OwnerDocument.CreateElement(actionElement);
-                    xmlElem.AppendChild(avgElem);
+                    actionElem = xmlElem.OwnerDocument.CreateElement(actionElement);
+                    xmlElem.AppendChild(actionElem);
                 }
 
                 XmlElement subElem = xmlElem.OwnerDocument.CreateElement("Image");
-                avgElem.AppendChild(subElem);
+                actionElem.AppendChild(subElem);
 
                 subElem.SetAttribute("Fms", fmsPos.ToString());
                 subElem.SetAttribute("FileName", imagename);
