@@ -284,7 +284,7 @@ namespace Helper
         {
             if (cmd.Parameters.Contains(paramName))
             {
-                return ((IDataParameter)cmd.Parameters[paramName]).Value;
+                return cmd.Parameters[paramName].Value;
             }
             else
             {

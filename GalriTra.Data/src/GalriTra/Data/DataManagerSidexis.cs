@@ -156,7 +156,7 @@ namespace GalriTra.Data
             strsql += (" ORDER BY " + SIDEXISDB_IMAGE_INDEX + " ASC");
 
             DbHelper db = this.CreateConnection();
-            db.AddParameter("@patientIndex", (object)patientIndex);
+            db.AddParameter("@patientIndex", patientIndex);
             dtbl = db.ExecuteDataTable(strsql, false);
             db.CloseConnection();
 
