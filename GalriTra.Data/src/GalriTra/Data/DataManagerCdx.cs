@@ -231,8 +231,7 @@ namespace GalriTra.Data
             {
                 //차트번호 하나 짜리도 경로 만들어지도록..
                 string padChartNo = chartNo.PadLeft(2, '0');
-                char[] last2 = new char[3];
-                last2 = padChartNo.Substring(padChartNo.Length - 2, 2).ToCharArray();
+                char[] last2 = padChartNo.Substring(padChartNo.Length - 2, 2).ToCharArray();
 
                 if (char.IsDigit(last2[0]) == false)
                 {
@@ -464,8 +463,8 @@ namespace GalriTra.Data
                     dbh.CloseConnection();
                 }
 
-                string xmlFile = Path.Combine(fullPath, ("ImageInfo.xml"));
-                string xmlFileTemp = Path.Combine(fullPath, ("ImageInfoTemp.xml"));
+                string xmlFile = Path.Combine(fullPath, "ImageInfo.xml");
+                string xmlFileTemp = Path.Combine(fullPath, "ImageInfoTemp.xml");
 
                 xmlDoc.Save(xmlFileTemp);
                 if (File.Exists(xmlFile))

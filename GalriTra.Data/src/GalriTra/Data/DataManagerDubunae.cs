@@ -43,8 +43,7 @@ namespace GalriTra.Data
         /// </summary>
         public DbHelper CreateConnection()
         {
-            DbHelper dbh = new SqlServerDB(_connectionString);
-            return dbh;
+            return new SqlServerDB(_connectionString);
         }
 
         /// <summary>
