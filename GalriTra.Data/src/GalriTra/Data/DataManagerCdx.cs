@@ -274,16 +274,16 @@ namespace GalriTra.Data
             {
                 mTime = dateTime.ToString("yyyyMMdd_HHmmss") + msec;
             }
-            string dicomName = patientName + "_" + deviceType + fmsPosition.ToString("00") + "_" + mTime + extension;
-            string dicomPath = _imageDataPath + "\\" + GetCdxDataFolder(_saveType, chartNo, patientName);
+            string imageName = patientName + "_" + deviceType + fmsPosition.ToString("00") + "_" + mTime + extension;
+            string imageDir = _imageDataPath + "\\" + GetCdxDataFolder(_saveType, chartNo, patientName);
 
-            DirectoryInfo di = new DirectoryInfo(dicomPath);
+            DirectoryInfo di = new DirectoryInfo(imageDir);
             if (!di.Exists)
             {
                 di.Create();
             }
 
-            return dicomPath + dicomName;
+            return imageDir + imageName;
         }
 
         /// <summary>
