@@ -158,7 +158,7 @@ namespace GalriTra.Tests.TalviTra
                 // The row menus' items (mono's grid does not open a row's context menu): each asks a
                 // ColorDialog, answered with its first colour, black.
                 d.ExpectButton("OK");
-                ((ContextMenuStrip)TalviTraServer.Field(grid, "strip1")).Items[0].PerformClick();
+                ((ContextMenuStrip)TalviTraServer.Field(grid, "subTotalRowMenuStrip")).Items[0].PerformClick();
                 Assert.Equal(Color.Black.ToArgb(), grid.subtitleColor.ToArgb());
                 Assert.Equal(Color.LightGray, grid.titleColor);
                 grid.titleColor = Color.Gold;

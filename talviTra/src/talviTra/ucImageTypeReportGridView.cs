@@ -26,13 +26,13 @@ namespace talviTra
         private DataGridViewTextBoxColumn dataGridViewTextBoxColumn4;
         private DataGridView dataGridViewMain;
         private DataGridView dataGridViewDetail;
-        private ContextMenuStrip strip1 = new ContextMenuStrip();
-        private ContextMenuStrip strip2 = new ContextMenuStrip();
+        private ContextMenuStrip subTotalRowMenuStrip = new ContextMenuStrip();
+        private ContextMenuStrip totalRowMenuStrip = new ContextMenuStrip();
         private ResourceManager m_ResourceManager = new ResourceManager("talviTra.ucImageTypeReportGridView", System.Reflection.Assembly.GetExecutingAssembly());
 
         /// <summary>
-        /// Builds the two context menus: strip1 is attached to subtotal rows and strip2 to the
-        /// total row during cell formatting.
+        /// Builds the two context menus: subTotalRowMenuStrip is attached to subtotal rows and
+        /// totalRowMenuStrip to the total row during cell formatting.
         /// </summary>
         public ucImageTypeReportGridView()
         {
@@ -42,12 +42,12 @@ namespace talviTra
             this.dataGridViewDetail.AutoGenerateColumns = false;
             ToolStripMenuItem item = new ToolStripMenuItem();
             item.Text = this.m_ResourceManager.GetString("MenuSubTotalRowColorSetting");
-            item.Click += new EventHandler(this.toolStripItem1_Click);
-            this.strip1.Items.Add(item);
+            item.Click += new EventHandler(this.subTotalRowColorMenuItem_Click);
+            this.subTotalRowMenuStrip.Items.Add(item);
             item = new ToolStripMenuItem();
             item.Text = this.m_ResourceManager.GetString("MenuTotalRowColorSetting");
-            item.Click += new EventHandler(this.toolStripItem2_Click);
-            this.strip2.Items.Add(item);
+            item.Click += new EventHandler(this.totalRowColorMenuItem_Click);
+            this.totalRowMenuStrip.Items.Add(item);
         }
 
         public void AutoFitColumn(Excel.Worksheet workSheet, int col)
@@ -126,7 +126,7 @@ namespace talviTra
                 // run after the UI language is applied or the colours and menus will not attach.
                 if ((e.Value != null) && e.Value.ToString().Contains(this.m_ResourceManager.GetString("subTotalText")))
                 {
-                    this.dataGridViewMain.Rows[e.RowIndex].ContextMenuStrip = this.strip1;
+                    this.dataGridViewMain.Rows[e.RowIndex].ContextMenuStrip = this.subTotalRowMenuStrip;
                     // The colour is read at paint time, so a colour picked from the menu shows on
                     // the next repaint of the row, not at once.
                     this.dataGridViewMain.Rows[e.RowIndex].DefaultCellStyle.BackColor = this.subtitleColor;
@@ -134,12 +134,12 @@ namespace talviTra
             }
             else if ((this.dataGridViewMain.Columns[e.ColumnIndex].Name == "ScanType") && (e.Value != null) && e.Value.ToString().Contains(this.m_ResourceManager.GetString("TotalText")))
             {
-                this.dataGridViewMain.Rows[e.RowIndex].ContextMenuStrip = this.strip2;
+                this.dataGridViewMain.Rows[e.RowIndex].ContextMenuStrip = this.totalRowMenuStrip;
                 this.dataGridViewMain.Rows[e.RowIndex].DefaultCellStyle.BackColor = this.titleColor;
             }
         }
 
-        private void toolStripItem1_Click(object sender, EventArgs args)
+        private void subTotalRowColorMenuItem_Click(object sender, EventArgs args)
         {
             ColorDialog dialog = new ColorDialog();
             if (dialog.ShowDialog(this) == DialogResult.OK)
@@ -148,7 +148,7 @@ namespace talviTra
             }
         }
 
-        private void toolStripItem2_Click(object sender, EventArgs args)
+        private void totalRowColorMenuItem_Click(object sender, EventArgs args)
         {
             ColorDialog dialog = new ColorDialog();
             if (dialog.ShowDialog(this) == DialogResult.OK)
@@ -165,8 +165,8 @@ namespace talviTra
             }
             if (disposing)
             {
-                this.strip1.Dispose();
-                this.strip2.Dispose();
+                this.subTotalRowMenuStrip.Dispose();
+                this.totalRowMenuStrip.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -482,8 +482,8 @@ namespace talviTra
             this.dataGridViewTextBoxColumn4.HeaderText = this.m_ResourceManager.GetString("dataGridViewTextBoxColumn4.HeaderText");
             this.ScanDate.HeaderText = this.m_ResourceManager.GetString("ScanDate.HeaderText");
             this.ScanTime.HeaderText = this.m_ResourceManager.GetString("ScanTime.HeaderText");
-            this.strip1.Items[0].Text = this.m_ResourceManager.GetString("MenuSubTotalRowColorSetting");
-            this.strip2.Items[0].Text = this.m_ResourceManager.GetString("MenuTotalRowColorSetting");
+            this.subTotalRowMenuStrip.Items[0].Text = this.m_ResourceManager.GetString("MenuSubTotalRowColorSetting");
+            this.totalRowMenuStrip.Items[0].Text = this.m_ResourceManager.GetString("MenuTotalRowColorSetting");
         }
 
         /// <summary>
