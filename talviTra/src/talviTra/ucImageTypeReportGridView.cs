@@ -105,7 +105,7 @@ namespace talviTra
             {
                 // Draws a 1-based row number in the row header, offset 20 px right and 4 px down from
                 // the row's top-left corner; row index 0 shows as "1".
-                e.Graphics.DrawString((e.RowIndex + 1).ToString(CultureInfo.CurrentUICulture), view.Font, brush, (float)(e.RowBounds.Location.X + 20), (float)(e.RowBounds.Location.Y + 4));
+                e.Graphics.DrawString((e.RowIndex + 1).ToString(CultureInfo.CurrentUICulture), view.Font, brush, e.RowBounds.Location.X + 20, e.RowBounds.Location.Y + 4);
             }
         }
 
@@ -374,17 +374,17 @@ namespace talviTra
         /// </summary>
         private void ToCsv(DataGridView dgv, string fileName)
         {
-            string str = "";
-            string s = "";
+            string csv = "";
+            string line = "";
             for (int i = 0; i < dgv.Columns.Count; i++)
             {
-                s = s.ToString() + Convert.ToString(dgv.Columns[i].HeaderText);
+                line = line + Convert.ToString(dgv.Columns[i].HeaderText);
                 if (i < (dgv.Columns.Count - 1))
                 {
-                    s = s + ",";
+                    line = line + ",";
                 }
             }
-            str = str + s + "\r\n";
+            csv = csv + line + "\r\n";
             // IsNewRow is skipped so the blank entry row, when present, is not written.
             for (int j = 0; j < dgv.RowCount; j++)
             {
@@ -392,20 +392,20 @@ namespace talviTra
                 {
                     continue;
                 }
-                s = "";
+                line = "";
                 for (int k = 0; k < dgv.Rows[j].Cells.Count; k++)
                 {
-                    s = s.ToString() + Convert.ToString(dgv.Rows[j].Cells[k].Value);
+                    line = line + Convert.ToString(dgv.Rows[j].Cells[k].Value);
                     if (k < (dgv.Rows[j].Cells.Count - 1))
                     {
-                        s = s + ",";
+                        line = line + ",";
                     }
                 }
-                str = str + s + "\r\n";
+                csv = csv + line + "\r\n";
             }
             // The text is encoded with the system ANSI code page, so characters outside it do not
             // survive the round trip.
-            byte[] bytes = Encoding.Default.GetBytes(str);
+            byte[] bytes = Encoding.Default.GetBytes(csv);
             FileStream output = new FileStream(fileName, FileMode.Create);
             BinaryWriter writer = new BinaryWriter(output);
             writer.Write(bytes, 0, bytes.Length);
@@ -453,9 +453,9 @@ namespace talviTra
             if (rows != null)
             {
                 this.dataGridViewMain.Rows.Clear();
-                foreach (object[] objArray in rows)
+                foreach (object[] row in rows)
                 {
-                    this.dataGridViewMain.Rows.Add(objArray);
+                    this.dataGridViewMain.Rows.Add(row);
                 }
                 int count = this.dataGridViewMain.Rows.Count;
                 if (count > 0)
