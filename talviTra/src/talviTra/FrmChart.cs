@@ -56,7 +56,7 @@ namespace talviTra
             // processes.
             _connectionString = "Provider=Microsoft.JET.OLEDB.4.0;data source="+ _dbfilefullpath;
 
-            Initailize();
+            Initialize();
         }
 
         public FrmChart(String dbpath, String connectionString, DATABASETYPE databasetype)
@@ -66,14 +66,14 @@ namespace talviTra
             // This constructor leaves the UI culture as it is, so labels follow whatever culture
             // the calling thread already has.
             _DatabaseType = databasetype;
-            Initailize();
+            Initialize();
         }
 
         /// <summary>
         /// Order matters here. Controls must exist before styling, the legend columns must exist
         /// before UpdateUIResource renames them, and the combo fill triggers the first data load.
         /// </summary>
-        private void Initailize()
+        private void Initialize()
         {
             InitializeComponent();
 
