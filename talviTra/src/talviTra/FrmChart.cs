@@ -34,20 +34,20 @@ namespace talviTra
             #region Set Language
             // The setting is upper-cased, so "Korean" and "korean" both select ko-KR. Any unknown
             // value falls back to en-US.
-            String _language = Properties.Settings.Default.Language.ToUpper();
+            String language = Properties.Settings.Default.Language.ToUpper();
             // The culture must be set before InitializeComponent runs, because the designer
             // resources and m_ResourceManager look up strings by the current UI culture.
-            if (_language == "KOREAN")
+            if (language == "KOREAN")
                 System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("ko-KR");
-            else if (_language == "CHINESESIMP")
+            else if (language == "CHINESESIMP")
                 System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("zh-CN");
             else
                 System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
             #endregion
 
-            GalriTra.Common.Ini myINI = new GalriTra.Common.Ini(Application.StartupPath + @"\cdx.ini");
+            GalriTra.Common.Ini ini = new GalriTra.Common.Ini(Application.StartupPath + @"\cdx.ini");
             // The third argument is the fallback used when cdx.ini has no PATH/DBPath entry.
-            String path = myINI.GetString("PATH", "DBPath", @"D:\LanvoNix\CDX-View\patients2.mdb");
+            String path = ini.GetString("PATH", "DBPath", @"D:\LanvoNix\CDX-View\patients2.mdb");
 
             // The result is a path to ImageInfo.mdb in the folder of the configured patient
             // database, with the file name after the last backslash dropped.
@@ -313,12 +313,12 @@ namespace talviTra
             chartScanTypeMonthCount.Legends["Legend1"].CellColumns.Add(legendCellAvg);
             
             // Total 
-            System.Windows.Forms.DataVisualization.Charting.LegendCellColumn legendCellArea = new System.Windows.Forms.DataVisualization.Charting.LegendCellColumn();
-            legendCellArea.Text = "#TOTAL{N1}";
-            legendCellArea.HeaderText = m_ResourceManager.GetString("chartScanTypeMonthCount.LegendTextTotal");
-            legendCellArea.Name = "TotalColumn";
-            legendCellArea.HeaderBackColor = System.Drawing.Color.WhiteSmoke;
-            chartScanTypeMonthCount.Legends["Legend1"].CellColumns.Add(legendCellArea);
+            System.Windows.Forms.DataVisualization.Charting.LegendCellColumn legendCellTotal = new System.Windows.Forms.DataVisualization.Charting.LegendCellColumn();
+            legendCellTotal.Text = "#TOTAL{N1}";
+            legendCellTotal.HeaderText = m_ResourceManager.GetString("chartScanTypeMonthCount.LegendTextTotal");
+            legendCellTotal.Name = "TotalColumn";
+            legendCellTotal.HeaderBackColor = System.Drawing.Color.WhiteSmoke;
+            chartScanTypeMonthCount.Legends["Legend1"].CellColumns.Add(legendCellTotal);
 
             // Min
             System.Windows.Forms.DataVisualization.Charting.LegendCellColumn legendCellMin = new System.Windows.Forms.DataVisualization.Charting.LegendCellColumn();
@@ -382,12 +382,12 @@ namespace talviTra
             chartScanTypeMonthCount.Series.Clear();
             String strQuery;
             String Year = comboBoxYearSelect.Text;
-            String lastyear = "";
+            String nextYear = "";
             // The year after the selected one is the exclusive upper bound of December, e.g. Year
-            // "2011" gives lastyear "2012", so December counts dates from '20111201' up to, but
+            // "2011" gives nextYear "2012", so December counts dates from '20111201' up to, but
             // not including, '20120101'. Convert.ToInt32 throws if the combo text is not a number,
             // and this line sits outside the try block.
-            lastyear = (Convert.ToInt32(Year) + 1).ToString();
+            nextYear = (Convert.ToInt32(Year) + 1).ToString();
             if (_DatabaseType == Helper.DATABASETYPE.MDB)
             {
                 // Every month is a half-open text range on studydate_t, which matches the calendar
@@ -406,7 +406,7 @@ namespace talviTra
                     " sum(iif(studydate_t >= '" + Year + "0901' and studydate_t < '" + Year + "1001', 1, 0)) as "+ m_ResourceManager.GetString("Month.September") + ", " +
                     " sum(iif(studydate_t >= '" + Year + "1001' and studydate_t < '" + Year + "1101', 1, 0)) as "+ m_ResourceManager.GetString("Month.October") + ", " +
                     " sum(iif(studydate_t >= '" + Year + "1101' and studydate_t < '" + Year + "1201', 1, 0)) as "+ m_ResourceManager.GetString("Month.November") + ", " +
-                    " sum(iif(studydate_t >= '" + Year + "1201' and studydate_t < '" + lastyear + "0101', 1, 0)) as "+ m_ResourceManager.GetString("Month.December") + "  " +
+                    " sum(iif(studydate_t >= '" + Year + "1201' and studydate_t < '" + nextYear + "0101', 1, 0)) as "+ m_ResourceManager.GetString("Month.December") + "  " +
                     " FROM imageinfo  group by modality_t  order by modality_t ";
             }
             else
@@ -427,7 +427,7 @@ namespace talviTra
                 " sum(case when (studydate_t >= '" + Year + "0901' and studydate_t < '" + Year + "1001') then 1 else 0 end) as [" + m_ResourceManager.GetString("Month.September") + "], " +
                 " sum(case when (studydate_t >= '" + Year + "1001' and studydate_t < '" + Year + "1101') then 1 else 0 end) as [" + m_ResourceManager.GetString("Month.October") + "], " +
                 " sum(case when (studydate_t >= '" + Year + "1101' and studydate_t < '" + Year + "1201') then 1 else 0 end) as [" + m_ResourceManager.GetString("Month.November") + "], " +
-                " sum(case when (studydate_t >= '" + Year + "1201' and studydate_t < '" + lastyear + "0101') then 1 else 0 end) as [" + m_ResourceManager.GetString("Month.December") + "]  " +
+                " sum(case when (studydate_t >= '" + Year + "1201' and studydate_t < '" + nextYear + "0101') then 1 else 0 end) as [" + m_ResourceManager.GetString("Month.December") + "]  " +
                 " FROM imageinfo  group by modality_t  order by modality_t ";
             }
             
@@ -440,9 +440,7 @@ namespace talviTra
                     db = new AccessDB(_connectionString);
                 else
                     db = new SqlServerDB(_connectionString);
-                DataSet dataSet = new DataSet();
-                // The DataSet created on the line above is replaced by the one returned here.
-                dataSet = db.ExecuteDataSet(strQuery, false);
+                DataSet dataSet = db.ExecuteDataSet(strQuery, false);
 
                 //Show the result in the chart
                 foreach (DataRow row in dataSet.Tables[0].Rows)
