@@ -18,8 +18,8 @@ namespace talviTra
             this.textBoxServer.Text = logininfo.ServerName;
             this.textBoxDatabase.Text = logininfo.DBName;
             // Index 0 is SQL Server authentication and 1 Windows authentication, the values of
-            // LoginInfo.Authentiacation.
-            this.comboBoxAuthentication.SelectedIndex = (logininfo.Authentiacation == 1) ? 1 : 0;
+            // LoginInfo.Authentication.
+            this.comboBoxAuthentication.SelectedIndex = (logininfo.Authentication == 1) ? 1 : 0;
             this.textBoxUserID.Text = logininfo.UserID;
             this.textBoxPassword.Text = logininfo.Password;
         }
@@ -28,7 +28,7 @@ namespace talviTra
         {
             this._logininfo.ServerName = this.textBoxServer.Text;
             this._logininfo.DBName = this.textBoxDatabase.Text;
-            this._logininfo.Authentiacation = this.comboBoxAuthentication.SelectedIndex;
+            this._logininfo.Authentication = this.comboBoxAuthentication.SelectedIndex;
             this._logininfo.UserID = this.textBoxUserID.Text;
             this._logininfo.Password = this.textBoxPassword.Text;
             this.DialogResult = DialogResult.OK;

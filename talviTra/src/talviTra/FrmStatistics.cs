@@ -91,7 +91,7 @@ namespace talviTra
       {
         ReadSqlLoginInfo(ref _LoginInfo);
         string auth = "";
-        if (_LoginInfo.Authentiacation == 1 && !string.IsNullOrEmpty(_LoginInfo.ServerName) && !string.IsNullOrEmpty(_LoginInfo.DBName))
+        if (_LoginInfo.Authentication == 1 && !string.IsNullOrEmpty(_LoginInfo.ServerName) && !string.IsNullOrEmpty(_LoginInfo.DBName))
         {
           auth = "Trusted_Connection = Yes;";
         }
@@ -149,7 +149,7 @@ namespace talviTra
         frmSqlLogin.Close();
         frmSqlLogin.Dispose();
 
-        if (_LoginInfo.Authentiacation == 1)
+        if (_LoginInfo.Authentication == 1)
         {
           _connectionString = "Data Source=" + _LoginInfo.ServerName + ";Initial Catalog=" + _LoginInfo.DBName + ";Trusted_Connection = Yes;";
         }
@@ -298,7 +298,7 @@ namespace talviTra
       Ini myini = new Ini(tempFileName);
       logininfo.ServerName = myini.GetString("LoginInfo", "ServerName", "");
       logininfo.DBName = myini.GetString("LoginInfo", "DBName", "");
-      logininfo.Authentiacation = myini.GetInt("LoginInfo", "Authentication", 0);
+      logininfo.Authentication = myini.GetInt("LoginInfo", "Authentication", 0);
       logininfo.AutoLogin = myini.GetBool("LoginInfo", "AutoLogin", false);
       logininfo.SaveUserID = myini.GetBool("LoginInfo", "SaveUserID", false);
       logininfo.SavePassword = myini.GetBool("LoginInfo", "SavePassword", false);
