@@ -26,10 +26,10 @@ namespace talviTra
 
     private LoginInfo _LoginInfo;
 
-    private Log MyLog = new Log(true);
+    private Log log = new Log(true);
 
     ResourceManager m_ResourceManager = new ResourceManager("talviTra.FrmStatistics", Assembly.GetExecutingAssembly());
-    private FrmChart frmChartTest;
+    private FrmChart frmChart;
 
     private bool isCancelLogin = false;
 
@@ -57,21 +57,21 @@ namespace talviTra
 
       if (language == "KOREAN")
       {
-        MyLog.WriteLog("[INF] Language: KOREAN");
+        log.WriteLog("[INF] Language: KOREAN");
         this.koreanToolStripMenuItem.CheckState = CheckState.Checked;
         this.englishToolStripMenuItem.CheckState = CheckState.Unchecked;
         this.chineseSimplifiedToolStripMenuItem.CheckState = CheckState.Unchecked;
       }
       else if (language == "CHINESESIMP")
       {
-        MyLog.WriteLog("[INF] Language: CHINESESIMP");
+        log.WriteLog("[INF] Language: CHINESESIMP");
         this.koreanToolStripMenuItem.CheckState = CheckState.Unchecked;
         this.englishToolStripMenuItem.CheckState = CheckState.Unchecked;
         this.chineseSimplifiedToolStripMenuItem.CheckState = CheckState.Checked;
       }
       else
       {
-        MyLog.WriteLog("[INF] Language: ENGLISH");
+        log.WriteLog("[INF] Language: ENGLISH");
         this.koreanToolStripMenuItem.CheckState = CheckState.Unchecked;
         this.englishToolStripMenuItem.CheckState = CheckState.Checked;
         this.chineseSimplifiedToolStripMenuItem.CheckState = CheckState.Unchecked;
@@ -233,7 +233,7 @@ namespace talviTra
 
       if (dt.Rows.Count > 0)
       {
-        MyLog.WriteLog("[INF] Found empty model name (CEPH): " + dt.Rows.Count);
+        log.WriteLog("[INF] Found empty model name (CEPH): " + dt.Rows.Count);
 
         string columnData = string.Format("ManufacutrerModelNm_T = 'LanvoNix Smart Cephalo'");
         string cmdUpdateText = string.Format("UPDATE ImageInfo SET {0} WHERE Modality_T = '{1}' and ManufacutrerModelNm_T = ''", columnData, MODALITY_T.CEPH);
@@ -245,7 +245,7 @@ namespace talviTra
 
       if (dtPano.Rows.Count > 0)
       {
-        MyLog.WriteLog("[INF] Found old model name 'LanvoNix HD Plus Panorama' (PANO): " + dtPano.Rows.Count);
+        log.WriteLog("[INF] Found old model name 'LanvoNix HD Plus Panorama' (PANO): " + dtPano.Rows.Count);
 
         string columnData = string.Format("ManufacutrerModelNm_T = 'LanvoNix Smart Panorama'");
         string cmdUpdateText = string.Format("UPDATE ImageInfo SET {0} WHERE Modality_T = '{1}' and ManufacutrerModelNm_T = 'LanvoNix HD Plus Panorama'", columnData, MODALITY_T.PANO);
@@ -328,9 +328,9 @@ namespace talviTra
       ucImageTypeReportSearchBar1.UpdateUIResource();
 
       // The chart window is only refreshed while it is open; it is set to null when it closes.
-      if (frmChartTest != null)
+      if (frmChart != null)
       {
-        frmChartTest.UpdateUIResource();
+        frmChart.UpdateUIResource();
       }
     }
 
@@ -345,13 +345,13 @@ namespace talviTra
       {
         if (string.IsNullOrEmpty(_DBPath))
         {
-          MyLog.WriteLog("[ERR] DB Path is Null. DB Path: " + _DBPath);
+          log.WriteLog("[ERR] DB Path is Null. DB Path: " + _DBPath);
           return null;
         }
 
         if (!File.Exists(_DBPath))
         {
-          MyLog.WriteLog("[ERR] DB file not Exist. DB Path: " + _DBPath);
+          log.WriteLog("[ERR] DB file not Exist. DB Path: " + _DBPath);
           return null;
         }
       }
@@ -398,11 +398,11 @@ namespace talviTra
         dbHelper.CloseConnection();
         dbHelper.Dispose();
 
-        MyLog.WriteLog("[INF] ScanTypeCombo Fill");
+        log.WriteLog("[INF] ScanTypeCombo Fill");
       }
       catch (Exception e)
       {
-        MyLog.WriteLog("[ERR] ScanTypeCombo Fill:" + e);
+        log.WriteLog("[ERR] ScanTypeCombo Fill:" + e);
         MessageBox.Show("Error:" + e);
       }
 
@@ -459,11 +459,11 @@ namespace talviTra
         dbHelper.CloseConnection();
         dbHelper.Dispose();
 
-        MyLog.WriteLog("[INF] ModelNameCombo Fill");
+        log.WriteLog("[INF] ModelNameCombo Fill");
       }
       catch (Exception e)
       {
-        MyLog.WriteLog("[ERR] ModelNameCombo Fill:" + e);
+        log.WriteLog("[ERR] ModelNameCombo Fill:" + e);
         MessageBox.Show("Error:" + e);
       }
 
@@ -473,7 +473,7 @@ namespace talviTra
 
     private void ucImageTypeReportSearchBar1_SearchClickedEvent(ucImageTypeReportSearchBarArgs e)
     {
-      MyLog.WriteLog("[INF] Search Button Click");
+      log.WriteLog("[INF] Search Button Click");
 
       string whereStr = "";
 
@@ -534,8 +534,8 @@ namespace talviTra
         _query2 = "select modality_t, manufacutrermodelnm_t, chartno_t, patientnm_t, (left(studydate_t, 4) + '-' + SUBSTRING(StudyDate_T, 5, 2) + '-' + RIGHT(StudyDate_T,2)) as scandate, (left(studytime_t, 2) + ':' + SUBSTRING(studytime_t, 3, 2) + ':' + SUBSTRING(studytime_t, 5, 2) + ' ' + RIGHT(studytime_t, 3)) as scantime from imageinfo" + whereStr + "order by modality_t, manufacutrermodelnm_t ";
       }
 
-      MyLog.WriteLog("[INF] qeury : [" + _query + "]");
-      MyLog.WriteLog("[INF] detail qeury : [" + _query2 + "]");
+      log.WriteLog("[INF] qeury : [" + _query + "]");
+      log.WriteLog("[INF] detail qeury : [" + _query2 + "]");
 
       DbHelper dbHelper;
       if (_DatabaseType == DATABASETYPE.MDB)
@@ -615,13 +615,13 @@ namespace talviTra
 
     private void exitToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      MyLog.WriteLog("[INF] Exit Menu Click");
+      log.WriteLog("[INF] Exit Menu Click");
       Application.Exit();
     }
 
     private void infoToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      MyLog.WriteLog("[INF] Info Menu Click");
+      log.WriteLog("[INF] Info Menu Click");
       string appVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
       string strAppCopyright;
       string strAppProductName;
@@ -670,35 +670,35 @@ namespace talviTra
       talviTra.Properties.Settings.Default.titleColor = this.ucImageTypeReportGridView1.titleColor;
       talviTra.Properties.Settings.Default.subtitleColor = this.ucImageTypeReportGridView1.subtitleColor;
       talviTra.Properties.Settings.Default.Save();
-      MyLog.WriteLog("-----------------------------------------------------");
-      MyLog.WriteLog("                  talviTra End                  ");
-      MyLog.WriteLog("=====================================================");
+      log.WriteLog("-----------------------------------------------------");
+      log.WriteLog("                  talviTra End                  ");
+      log.WriteLog("=====================================================");
     }
 
     private void chartGraphViewToolStripMenuItem_Click(object sender, System.EventArgs e)
     {
-      MyLog.WriteLog("[INF] ChartGraph View Menu Click");
+      log.WriteLog("[INF] ChartGraph View Menu Click");
       // Only one chart window exists at a time; a second click brings the open one to front.
-      if (frmChartTest == null)
+      if (frmChart == null)
       {
-        frmChartTest = new FrmChart(_DBPath, _connectionString, _DatabaseType);
-        frmChartTest.FormClosed += new FormClosedEventHandler(frmChartTest_FormClosed);
-        frmChartTest.Show();
+        frmChart = new FrmChart(_DBPath, _connectionString, _DatabaseType);
+        frmChart.FormClosed += new FormClosedEventHandler(frmChart_FormClosed);
+        frmChart.Show();
       }
       else
       {
-        frmChartTest.Focus();
+        frmChart.Focus();
       }
     }
 
-    private void frmChartTest_FormClosed(object sender, FormClosedEventArgs e)
+    private void frmChart_FormClosed(object sender, FormClosedEventArgs e)
     {
-      frmChartTest = null;
+      frmChart = null;
     }
 
     private void englishToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      MyLog.WriteLog("[INF] English Menu Click");
+      log.WriteLog("[INF] English Menu Click");
       Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
 
       Settings.Default.Language = "ENGLISH";
@@ -711,7 +711,7 @@ namespace talviTra
 
     private void koreanToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      MyLog.WriteLog("[INF] Koean Menu Click");
+      log.WriteLog("[INF] Koean Menu Click");
       Thread.CurrentThread.CurrentUICulture = new CultureInfo("ko-KR");
 
       Settings.Default.Language = "KOREAN";
@@ -724,7 +724,7 @@ namespace talviTra
 
     private void chineseSimplifiedToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      MyLog.WriteLog("[INF] Chinese Simplified Menu Click");
+      log.WriteLog("[INF] Chinese Simplified Menu Click");
       Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CN");
 
       Settings.Default.Language = "CHINESESIMP";
