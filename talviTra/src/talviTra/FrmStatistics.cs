@@ -78,14 +78,14 @@ namespace talviTra
 
       }
 
-      Ini myini = new Ini(Application.StartupPath + "\\cdx.ini");
-      string ss = myini.GetString("PATH", "DBPath", @"D:\LanvoNix\CDX-View\patients2.mdb");
+      Ini ini = new Ini(Application.StartupPath + "\\cdx.ini");
+      string patientDbPath = ini.GetString("PATH", "DBPath", @"D:\LanvoNix\CDX-View\patients2.mdb");
       // The MDB path is taken from the directory of the configured patient database; everything
       // after the last backslash is replaced, so "D:\X\patients2.mdb" becomes
       // "D:\X\ImageInfo.mdb". With no backslash LastIndexOf gives -1 and the result is just
       // "ImageInfo.mdb".
-      _DBPath = ss.Substring(0, ss.LastIndexOf(@"\") + 1) + "ImageInfo.mdb";
-      _DatabaseType = (DATABASETYPE)myini.GetInt("MODE", "Database", 0);
+      _DBPath = patientDbPath.Substring(0, patientDbPath.LastIndexOf(@"\") + 1) + "ImageInfo.mdb";
+      _DatabaseType = (DATABASETYPE)ini.GetInt("MODE", "Database", 0);
 
       if (_DatabaseType == DATABASETYPE.MSSQL)
       {
@@ -484,8 +484,7 @@ namespace talviTra
       // sorts the same as the dates, and both ends are inclusive.
       whereStr = " where studydate_t between '" + stDate + "' and '" + endDate + "' ";
 
-      string stype = e.ScanType;
-      switch (stype)
+      switch (e.ScanType)
       {
         case MODALITY_T.CEPH:
         case MODALITY_T.PANO:
@@ -502,8 +501,7 @@ namespace talviTra
           break;
       }
 
-      string mname = e.ModelName;
-      if (mname == "ALL")
+      if (e.ModelName == "ALL")
       {
         // "ALL" still excludes rows with an empty model name, matching the model combo, which
         // never lists blank names.
@@ -564,7 +562,7 @@ namespace talviTra
       string tempModality = "";
       string modality;
       long tempTotal = 0;
-      long GrandTotal = 0;
+      long grandTotal = 0;
 
       ArrayList al = new ArrayList();
 
@@ -579,8 +577,8 @@ namespace talviTra
         // first row because there is no previous group yet.
         if (tempModality != modality && (i != 0))
         {
-          object[] ary = { tempModality, m_ResourceManager.GetString("subTotalText"), tempTotal };
-          al.Add(ary);
+          object[] subtotalRow = { tempModality, m_ResourceManager.GetString("subTotalText"), tempTotal };
+          al.Add(subtotalRow);
           tempTotal = 0;
         }
 
@@ -589,7 +587,7 @@ namespace talviTra
         // Counts are read as Int32 per row but summed into long, so the running totals themselves
         // do not overflow at int range.
         tempTotal += Convert.ToInt32(row["cnt"]);
-        GrandTotal += Convert.ToInt32(row["cnt"]);
+        grandTotal += Convert.ToInt32(row["cnt"]);
 
         al.Add(row.ItemArray);
 
@@ -597,8 +595,8 @@ namespace talviTra
         // the final row.
         if (i == dt.Rows.Count - 1)
         {
-          object[] ary = { tempModality, m_ResourceManager.GetString("subTotalText"), tempTotal };
-          al.Add(ary);
+          object[] subtotalRow = { tempModality, m_ResourceManager.GetString("subTotalText"), tempTotal };
+          al.Add(subtotalRow);
         }
       }
 
@@ -606,8 +604,8 @@ namespace talviTra
       // an empty array with no subtotal or total.
       if (dt.Rows.Count > 0)
       {
-        object[] ary = { m_ResourceManager.GetString("TotalText"), "", GrandTotal };
-        al.Add(ary);
+        object[] totalRow = { m_ResourceManager.GetString("TotalText"), "", grandTotal };
+        al.Add(totalRow);
       }
 
       return al.ToArray();
@@ -627,33 +625,33 @@ namespace talviTra
       string strAppProductName;
       string strAppCompanyName;
 
-      Type trt = typeof(System.Reflection.AssemblyCopyrightAttribute);
-      object[] objAttrs = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(trt, false);
-      if (objAttrs.Length != 0)
+      Type attributeType = typeof(System.Reflection.AssemblyCopyrightAttribute);
+      object[] attributes = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(attributeType, false);
+      if (attributes.Length != 0)
       {
-        strAppCopyright = ((System.Reflection.AssemblyCopyrightAttribute)objAttrs[0]).Copyright;
+        strAppCopyright = ((System.Reflection.AssemblyCopyrightAttribute)attributes[0]).Copyright;
       }
       else
       {
         strAppCopyright = System.String.Empty;
       }
 
-      trt = typeof(System.Reflection.AssemblyCompanyAttribute);
-      objAttrs = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(trt, false);
-      if (objAttrs.Length != 0)
+      attributeType = typeof(System.Reflection.AssemblyCompanyAttribute);
+      attributes = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(attributeType, false);
+      if (attributes.Length != 0)
       {
-        strAppCompanyName = ((System.Reflection.AssemblyCompanyAttribute)objAttrs[0]).Company;
+        strAppCompanyName = ((System.Reflection.AssemblyCompanyAttribute)attributes[0]).Company;
       }
       else
       {
         strAppCompanyName = System.String.Empty;
       }
 
-      trt = typeof(System.Reflection.AssemblyProductAttribute);
-      objAttrs = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(trt, false);
-      if (objAttrs.Length != 0)
+      attributeType = typeof(System.Reflection.AssemblyProductAttribute);
+      attributes = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(attributeType, false);
+      if (attributes.Length != 0)
       {
-        strAppProductName = ((System.Reflection.AssemblyProductAttribute)objAttrs[0]).Product;
+        strAppProductName = ((System.Reflection.AssemblyProductAttribute)attributes[0]).Product;
       }
       else
       {
