@@ -26,10 +26,10 @@ namespace talviTra
 
     private LoginInfo _LoginInfo;
 
-    private Log MyLog = new Log(true);
+    private Log log = new Log(true);
 
     ResourceManager m_ResourceManager = new ResourceManager("talviTra.FrmStatistics", Assembly.GetExecutingAssembly());
-    private FrmChart frmChartTest;
+    private FrmChart frmChart;
 
     private bool isCancelLogin = false;
 
@@ -57,41 +57,41 @@ namespace talviTra
 
       if (language == "KOREAN")
       {
-        MyLog.WriteLog("[INF] Language: KOREAN");
+        log.WriteLog("[INF] Language: KOREAN");
         this.koreanToolStripMenuItem.CheckState = CheckState.Checked;
         this.englishToolStripMenuItem.CheckState = CheckState.Unchecked;
         this.chineseSimplifiedToolStripMenuItem.CheckState = CheckState.Unchecked;
       }
       else if (language == "CHINESESIMP")
       {
-        MyLog.WriteLog("[INF] Language: CHINESESIMP");
+        log.WriteLog("[INF] Language: CHINESESIMP");
         this.koreanToolStripMenuItem.CheckState = CheckState.Unchecked;
         this.englishToolStripMenuItem.CheckState = CheckState.Unchecked;
         this.chineseSimplifiedToolStripMenuItem.CheckState = CheckState.Checked;
       }
       else
       {
-        MyLog.WriteLog("[INF] Language: ENGLISH");
+        log.WriteLog("[INF] Language: ENGLISH");
         this.koreanToolStripMenuItem.CheckState = CheckState.Unchecked;
         this.englishToolStripMenuItem.CheckState = CheckState.Checked;
         this.chineseSimplifiedToolStripMenuItem.CheckState = CheckState.Unchecked;
 
       }
 
-      Ini myini = new Ini(Application.StartupPath + "\\cdx.ini");
-      string ss = myini.GetString("PATH", "DBPath", @"D:\LanvoNix\CDX-View\patients2.mdb");
+      Ini ini = new Ini(Application.StartupPath + "\\cdx.ini");
+      string patientDbPath = ini.GetString("PATH", "DBPath", @"D:\LanvoNix\CDX-View\patients2.mdb");
       // The MDB path is taken from the directory of the configured patient database; everything
       // after the last backslash is replaced, so "D:\X\patients2.mdb" becomes
       // "D:\X\ImageInfo.mdb". With no backslash LastIndexOf gives -1 and the result is just
       // "ImageInfo.mdb".
-      _DBPath = ss.Substring(0, ss.LastIndexOf(@"\") + 1) + "ImageInfo.mdb";
-      _DatabaseType = (DATABASETYPE)myini.GetInt("MODE", "Database", 0);
+      _DBPath = patientDbPath.Substring(0, patientDbPath.LastIndexOf(@"\") + 1) + "ImageInfo.mdb";
+      _DatabaseType = (DATABASETYPE)ini.GetInt("MODE", "Database", 0);
 
       if (_DatabaseType == DATABASETYPE.MSSQL)
       {
         ReadSqlLoginInfo(ref _LoginInfo);
         string auth = "";
-        if (_LoginInfo.Authentiacation == 1 && !string.IsNullOrEmpty(_LoginInfo.ServerName) && !string.IsNullOrEmpty(_LoginInfo.DBName))
+        if (_LoginInfo.Authentication == 1 && !string.IsNullOrEmpty(_LoginInfo.ServerName) && !string.IsNullOrEmpty(_LoginInfo.DBName))
         {
           auth = "Trusted_Connection = Yes;";
         }
@@ -149,7 +149,7 @@ namespace talviTra
         frmSqlLogin.Close();
         frmSqlLogin.Dispose();
 
-        if (_LoginInfo.Authentiacation == 1)
+        if (_LoginInfo.Authentication == 1)
         {
           _connectionString = "Data Source=" + _LoginInfo.ServerName + ";Initial Catalog=" + _LoginInfo.DBName + ";Trusted_Connection = Yes;";
         }
@@ -233,7 +233,7 @@ namespace talviTra
 
       if (dt.Rows.Count > 0)
       {
-        MyLog.WriteLog("[INF] Found empty model name (CEPH): " + dt.Rows.Count);
+        log.WriteLog("[INF] Found empty model name (CEPH): " + dt.Rows.Count);
 
         string columnData = string.Format("ManufacutrerModelNm_T = 'LanvoNix Smart Cephalo'");
         string cmdUpdateText = string.Format("UPDATE ImageInfo SET {0} WHERE Modality_T = '{1}' and ManufacutrerModelNm_T = ''", columnData, MODALITY_T.CEPH);
@@ -245,7 +245,7 @@ namespace talviTra
 
       if (dtPano.Rows.Count > 0)
       {
-        MyLog.WriteLog("[INF] Found old model name 'LanvoNix HD Plus Panorama' (PANO): " + dtPano.Rows.Count);
+        log.WriteLog("[INF] Found old model name 'LanvoNix HD Plus Panorama' (PANO): " + dtPano.Rows.Count);
 
         string columnData = string.Format("ManufacutrerModelNm_T = 'LanvoNix Smart Panorama'");
         string cmdUpdateText = string.Format("UPDATE ImageInfo SET {0} WHERE Modality_T = '{1}' and ManufacutrerModelNm_T = 'LanvoNix HD Plus Panorama'", columnData, MODALITY_T.PANO);
@@ -298,7 +298,7 @@ namespace talviTra
       Ini myini = new Ini(tempFileName);
       logininfo.ServerName = myini.GetString("LoginInfo", "ServerName", "");
       logininfo.DBName = myini.GetString("LoginInfo", "DBName", "");
-      logininfo.Authentiacation = myini.GetInt("LoginInfo", "Authentication", 0);
+      logininfo.Authentication = myini.GetInt("LoginInfo", "Authentication", 0);
       logininfo.AutoLogin = myini.GetBool("LoginInfo", "AutoLogin", false);
       logininfo.SaveUserID = myini.GetBool("LoginInfo", "SaveUserID", false);
       logininfo.SavePassword = myini.GetBool("LoginInfo", "SavePassword", false);
@@ -328,9 +328,9 @@ namespace talviTra
       ucImageTypeReportSearchBar1.UpdateUIResource();
 
       // The chart window is only refreshed while it is open; it is set to null when it closes.
-      if (frmChartTest != null)
+      if (frmChart != null)
       {
-        frmChartTest.UpdateUIResource();
+        frmChart.UpdateUIResource();
       }
     }
 
@@ -345,13 +345,13 @@ namespace talviTra
       {
         if (string.IsNullOrEmpty(_DBPath))
         {
-          MyLog.WriteLog("[ERR] DB Path is Null. DB Path: " + _DBPath);
+          log.WriteLog("[ERR] DB Path is Null. DB Path: " + _DBPath);
           return null;
         }
 
         if (!File.Exists(_DBPath))
         {
-          MyLog.WriteLog("[ERR] DB file not Exist. DB Path: " + _DBPath);
+          log.WriteLog("[ERR] DB file not Exist. DB Path: " + _DBPath);
           return null;
         }
       }
@@ -398,11 +398,11 @@ namespace talviTra
         dbHelper.CloseConnection();
         dbHelper.Dispose();
 
-        MyLog.WriteLog("[INF] ScanTypeCombo Fill");
+        log.WriteLog("[INF] ScanTypeCombo Fill");
       }
       catch (Exception e)
       {
-        MyLog.WriteLog("[ERR] ScanTypeCombo Fill:" + e);
+        log.WriteLog("[ERR] ScanTypeCombo Fill:" + e);
         MessageBox.Show("Error:" + e);
       }
 
@@ -459,11 +459,11 @@ namespace talviTra
         dbHelper.CloseConnection();
         dbHelper.Dispose();
 
-        MyLog.WriteLog("[INF] ModelNameCombo Fill");
+        log.WriteLog("[INF] ModelNameCombo Fill");
       }
       catch (Exception e)
       {
-        MyLog.WriteLog("[ERR] ModelNameCombo Fill:" + e);
+        log.WriteLog("[ERR] ModelNameCombo Fill:" + e);
         MessageBox.Show("Error:" + e);
       }
 
@@ -473,7 +473,7 @@ namespace talviTra
 
     private void ucImageTypeReportSearchBar1_SearchClickedEvent(ucImageTypeReportSearchBarArgs e)
     {
-      MyLog.WriteLog("[INF] Search Button Click");
+      log.WriteLog("[INF] Search Button Click");
 
       string whereStr = "";
 
@@ -484,8 +484,7 @@ namespace talviTra
       // sorts the same as the dates, and both ends are inclusive.
       whereStr = " where studydate_t between '" + stDate + "' and '" + endDate + "' ";
 
-      string stype = e.ScanType;
-      switch (stype)
+      switch (e.ScanType)
       {
         case MODALITY_T.CEPH:
         case MODALITY_T.PANO:
@@ -502,8 +501,7 @@ namespace talviTra
           break;
       }
 
-      string mname = e.ModelName;
-      if (mname == "ALL")
+      if (e.ModelName == "ALL")
       {
         // "ALL" still excludes rows with an empty model name, matching the model combo, which
         // never lists blank names.
@@ -534,8 +532,8 @@ namespace talviTra
         _query2 = "select modality_t, manufacutrermodelnm_t, chartno_t, patientnm_t, (left(studydate_t, 4) + '-' + SUBSTRING(StudyDate_T, 5, 2) + '-' + RIGHT(StudyDate_T,2)) as scandate, (left(studytime_t, 2) + ':' + SUBSTRING(studytime_t, 3, 2) + ':' + SUBSTRING(studytime_t, 5, 2) + ' ' + RIGHT(studytime_t, 3)) as scantime from imageinfo" + whereStr + "order by modality_t, manufacutrermodelnm_t ";
       }
 
-      MyLog.WriteLog("[INF] qeury : [" + _query + "]");
-      MyLog.WriteLog("[INF] detail qeury : [" + _query2 + "]");
+      log.WriteLog("[INF] qeury : [" + _query + "]");
+      log.WriteLog("[INF] detail qeury : [" + _query2 + "]");
 
       DbHelper dbHelper;
       if (_DatabaseType == DATABASETYPE.MDB)
@@ -564,7 +562,7 @@ namespace talviTra
       string tempModality = "";
       string modality;
       long tempTotal = 0;
-      long GrandTotal = 0;
+      long grandTotal = 0;
 
       ArrayList al = new ArrayList();
 
@@ -579,8 +577,8 @@ namespace talviTra
         // first row because there is no previous group yet.
         if (tempModality != modality && (i != 0))
         {
-          object[] ary = { tempModality, m_ResourceManager.GetString("subTotalText"), tempTotal };
-          al.Add(ary);
+          object[] subtotalRow = { tempModality, m_ResourceManager.GetString("subTotalText"), tempTotal };
+          al.Add(subtotalRow);
           tempTotal = 0;
         }
 
@@ -589,7 +587,7 @@ namespace talviTra
         // Counts are read as Int32 per row but summed into long, so the running totals themselves
         // do not overflow at int range.
         tempTotal += Convert.ToInt32(row["cnt"]);
-        GrandTotal += Convert.ToInt32(row["cnt"]);
+        grandTotal += Convert.ToInt32(row["cnt"]);
 
         al.Add(row.ItemArray);
 
@@ -597,8 +595,8 @@ namespace talviTra
         // the final row.
         if (i == dt.Rows.Count - 1)
         {
-          object[] ary = { tempModality, m_ResourceManager.GetString("subTotalText"), tempTotal };
-          al.Add(ary);
+          object[] subtotalRow = { tempModality, m_ResourceManager.GetString("subTotalText"), tempTotal };
+          al.Add(subtotalRow);
         }
       }
 
@@ -606,8 +604,8 @@ namespace talviTra
       // an empty array with no subtotal or total.
       if (dt.Rows.Count > 0)
       {
-        object[] ary = { m_ResourceManager.GetString("TotalText"), "", GrandTotal };
-        al.Add(ary);
+        object[] totalRow = { m_ResourceManager.GetString("TotalText"), "", grandTotal };
+        al.Add(totalRow);
       }
 
       return al.ToArray();
@@ -615,45 +613,45 @@ namespace talviTra
 
     private void exitToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      MyLog.WriteLog("[INF] Exit Menu Click");
+      log.WriteLog("[INF] Exit Menu Click");
       Application.Exit();
     }
 
     private void infoToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      MyLog.WriteLog("[INF] Info Menu Click");
+      log.WriteLog("[INF] Info Menu Click");
       string appVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
       string strAppCopyright;
       string strAppProductName;
       string strAppCompanyName;
 
-      Type trt = typeof(System.Reflection.AssemblyCopyrightAttribute);
-      object[] objAttrs = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(trt, false);
-      if (objAttrs.Length != 0)
+      Type attributeType = typeof(System.Reflection.AssemblyCopyrightAttribute);
+      object[] attributes = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(attributeType, false);
+      if (attributes.Length != 0)
       {
-        strAppCopyright = ((System.Reflection.AssemblyCopyrightAttribute)objAttrs[0]).Copyright;
+        strAppCopyright = ((System.Reflection.AssemblyCopyrightAttribute)attributes[0]).Copyright;
       }
       else
       {
         strAppCopyright = System.String.Empty;
       }
 
-      trt = typeof(System.Reflection.AssemblyCompanyAttribute);
-      objAttrs = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(trt, false);
-      if (objAttrs.Length != 0)
+      attributeType = typeof(System.Reflection.AssemblyCompanyAttribute);
+      attributes = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(attributeType, false);
+      if (attributes.Length != 0)
       {
-        strAppCompanyName = ((System.Reflection.AssemblyCompanyAttribute)objAttrs[0]).Company;
+        strAppCompanyName = ((System.Reflection.AssemblyCompanyAttribute)attributes[0]).Company;
       }
       else
       {
         strAppCompanyName = System.String.Empty;
       }
 
-      trt = typeof(System.Reflection.AssemblyProductAttribute);
-      objAttrs = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(trt, false);
-      if (objAttrs.Length != 0)
+      attributeType = typeof(System.Reflection.AssemblyProductAttribute);
+      attributes = System.Reflection.Assembly.GetExecutingAssembly().GetCustomAttributes(attributeType, false);
+      if (attributes.Length != 0)
       {
-        strAppProductName = ((System.Reflection.AssemblyProductAttribute)objAttrs[0]).Product;
+        strAppProductName = ((System.Reflection.AssemblyProductAttribute)attributes[0]).Product;
       }
       else
       {
@@ -670,35 +668,35 @@ namespace talviTra
       talviTra.Properties.Settings.Default.titleColor = this.ucImageTypeReportGridView1.titleColor;
       talviTra.Properties.Settings.Default.subtitleColor = this.ucImageTypeReportGridView1.subtitleColor;
       talviTra.Properties.Settings.Default.Save();
-      MyLog.WriteLog("-----------------------------------------------------");
-      MyLog.WriteLog("                  talviTra End                  ");
-      MyLog.WriteLog("=====================================================");
+      log.WriteLog("-----------------------------------------------------");
+      log.WriteLog("                  talviTra End                  ");
+      log.WriteLog("=====================================================");
     }
 
     private void chartGraphViewToolStripMenuItem_Click(object sender, System.EventArgs e)
     {
-      MyLog.WriteLog("[INF] ChartGraph View Menu Click");
+      log.WriteLog("[INF] ChartGraph View Menu Click");
       // Only one chart window exists at a time; a second click brings the open one to front.
-      if (frmChartTest == null)
+      if (frmChart == null)
       {
-        frmChartTest = new FrmChart(_DBPath, _connectionString, _DatabaseType);
-        frmChartTest.FormClosed += new FormClosedEventHandler(frmChartTest_FormClosed);
-        frmChartTest.Show();
+        frmChart = new FrmChart(_DBPath, _connectionString, _DatabaseType);
+        frmChart.FormClosed += new FormClosedEventHandler(frmChart_FormClosed);
+        frmChart.Show();
       }
       else
       {
-        frmChartTest.Focus();
+        frmChart.Focus();
       }
     }
 
-    private void frmChartTest_FormClosed(object sender, FormClosedEventArgs e)
+    private void frmChart_FormClosed(object sender, FormClosedEventArgs e)
     {
-      frmChartTest = null;
+      frmChart = null;
     }
 
     private void englishToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      MyLog.WriteLog("[INF] English Menu Click");
+      log.WriteLog("[INF] English Menu Click");
       Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
 
       Settings.Default.Language = "ENGLISH";
@@ -711,7 +709,7 @@ namespace talviTra
 
     private void koreanToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      MyLog.WriteLog("[INF] Koean Menu Click");
+      log.WriteLog("[INF] Koean Menu Click");
       Thread.CurrentThread.CurrentUICulture = new CultureInfo("ko-KR");
 
       Settings.Default.Language = "KOREAN";
@@ -724,7 +722,7 @@ namespace talviTra
 
     private void chineseSimplifiedToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      MyLog.WriteLog("[INF] Chinese Simplified Menu Click");
+      log.WriteLog("[INF] Chinese Simplified Menu Click");
       Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CN");
 
       Settings.Default.Language = "CHINESESIMP";

@@ -26,13 +26,13 @@ namespace talviTra
         private DataGridViewTextBoxColumn dataGridViewTextBoxColumn4;
         private DataGridView dataGridViewMain;
         private DataGridView dataGridViewDetail;
-        private ContextMenuStrip strip1 = new ContextMenuStrip();
-        private ContextMenuStrip strip2 = new ContextMenuStrip();
+        private ContextMenuStrip subTotalRowMenuStrip = new ContextMenuStrip();
+        private ContextMenuStrip totalRowMenuStrip = new ContextMenuStrip();
         private ResourceManager m_ResourceManager = new ResourceManager("talviTra.ucImageTypeReportGridView", System.Reflection.Assembly.GetExecutingAssembly());
 
         /// <summary>
-        /// Builds the two context menus: strip1 is attached to subtotal rows and strip2 to the
-        /// total row during cell formatting.
+        /// Builds the two context menus: subTotalRowMenuStrip is attached to subtotal rows and
+        /// totalRowMenuStrip to the total row during cell formatting.
         /// </summary>
         public ucImageTypeReportGridView()
         {
@@ -42,12 +42,12 @@ namespace talviTra
             this.dataGridViewDetail.AutoGenerateColumns = false;
             ToolStripMenuItem item = new ToolStripMenuItem();
             item.Text = this.m_ResourceManager.GetString("MenuSubTotalRowColorSetting");
-            item.Click += new EventHandler(this.toolStripItem1_Click);
-            this.strip1.Items.Add(item);
+            item.Click += new EventHandler(this.subTotalRowColorMenuItem_Click);
+            this.subTotalRowMenuStrip.Items.Add(item);
             item = new ToolStripMenuItem();
             item.Text = this.m_ResourceManager.GetString("MenuTotalRowColorSetting");
-            item.Click += new EventHandler(this.toolStripItem2_Click);
-            this.strip2.Items.Add(item);
+            item.Click += new EventHandler(this.totalRowColorMenuItem_Click);
+            this.totalRowMenuStrip.Items.Add(item);
         }
 
         public void AutoFitColumn(Excel.Worksheet workSheet, int col)
@@ -105,7 +105,7 @@ namespace talviTra
             {
                 // Draws a 1-based row number in the row header, offset 20 px right and 4 px down from
                 // the row's top-left corner; row index 0 shows as "1".
-                e.Graphics.DrawString((e.RowIndex + 1).ToString(CultureInfo.CurrentUICulture), view.Font, brush, (float)(e.RowBounds.Location.X + 20), (float)(e.RowBounds.Location.Y + 4));
+                e.Graphics.DrawString((e.RowIndex + 1).ToString(CultureInfo.CurrentUICulture), view.Font, brush, e.RowBounds.Location.X + 20, e.RowBounds.Location.Y + 4);
             }
         }
 
@@ -126,7 +126,7 @@ namespace talviTra
                 // run after the UI language is applied or the colours and menus will not attach.
                 if ((e.Value != null) && e.Value.ToString().Contains(this.m_ResourceManager.GetString("subTotalText")))
                 {
-                    this.dataGridViewMain.Rows[e.RowIndex].ContextMenuStrip = this.strip1;
+                    this.dataGridViewMain.Rows[e.RowIndex].ContextMenuStrip = this.subTotalRowMenuStrip;
                     // The colour is read at paint time, so a colour picked from the menu shows on
                     // the next repaint of the row, not at once.
                     this.dataGridViewMain.Rows[e.RowIndex].DefaultCellStyle.BackColor = this.subtitleColor;
@@ -134,12 +134,12 @@ namespace talviTra
             }
             else if ((this.dataGridViewMain.Columns[e.ColumnIndex].Name == "ScanType") && (e.Value != null) && e.Value.ToString().Contains(this.m_ResourceManager.GetString("TotalText")))
             {
-                this.dataGridViewMain.Rows[e.RowIndex].ContextMenuStrip = this.strip2;
+                this.dataGridViewMain.Rows[e.RowIndex].ContextMenuStrip = this.totalRowMenuStrip;
                 this.dataGridViewMain.Rows[e.RowIndex].DefaultCellStyle.BackColor = this.titleColor;
             }
         }
 
-        private void toolStripItem1_Click(object sender, EventArgs args)
+        private void subTotalRowColorMenuItem_Click(object sender, EventArgs args)
         {
             ColorDialog dialog = new ColorDialog();
             if (dialog.ShowDialog(this) == DialogResult.OK)
@@ -148,7 +148,7 @@ namespace talviTra
             }
         }
 
-        private void toolStripItem2_Click(object sender, EventArgs args)
+        private void totalRowColorMenuItem_Click(object sender, EventArgs args)
         {
             ColorDialog dialog = new ColorDialog();
             if (dialog.ShowDialog(this) == DialogResult.OK)
@@ -165,8 +165,8 @@ namespace talviTra
             }
             if (disposing)
             {
-                this.strip1.Dispose();
-                this.strip2.Dispose();
+                this.subTotalRowMenuStrip.Dispose();
+                this.totalRowMenuStrip.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -374,17 +374,17 @@ namespace talviTra
         /// </summary>
         private void ToCsv(DataGridView dgv, string fileName)
         {
-            string str = "";
-            string s = "";
+            string csv = "";
+            string line = "";
             for (int i = 0; i < dgv.Columns.Count; i++)
             {
-                s = s.ToString() + Convert.ToString(dgv.Columns[i].HeaderText);
+                line = line + Convert.ToString(dgv.Columns[i].HeaderText);
                 if (i < (dgv.Columns.Count - 1))
                 {
-                    s = s + ",";
+                    line = line + ",";
                 }
             }
-            str = str + s + "\r\n";
+            csv = csv + line + "\r\n";
             // IsNewRow is skipped so the blank entry row, when present, is not written.
             for (int j = 0; j < dgv.RowCount; j++)
             {
@@ -392,20 +392,20 @@ namespace talviTra
                 {
                     continue;
                 }
-                s = "";
+                line = "";
                 for (int k = 0; k < dgv.Rows[j].Cells.Count; k++)
                 {
-                    s = s.ToString() + Convert.ToString(dgv.Rows[j].Cells[k].Value);
+                    line = line + Convert.ToString(dgv.Rows[j].Cells[k].Value);
                     if (k < (dgv.Rows[j].Cells.Count - 1))
                     {
-                        s = s + ",";
+                        line = line + ",";
                     }
                 }
-                str = str + s + "\r\n";
+                csv = csv + line + "\r\n";
             }
             // The text is encoded with the system ANSI code page, so characters outside it do not
             // survive the round trip.
-            byte[] bytes = Encoding.Default.GetBytes(str);
+            byte[] bytes = Encoding.Default.GetBytes(csv);
             FileStream output = new FileStream(fileName, FileMode.Create);
             BinaryWriter writer = new BinaryWriter(output);
             writer.Write(bytes, 0, bytes.Length);
@@ -453,9 +453,9 @@ namespace talviTra
             if (rows != null)
             {
                 this.dataGridViewMain.Rows.Clear();
-                foreach (object[] objArray in rows)
+                foreach (object[] row in rows)
                 {
-                    this.dataGridViewMain.Rows.Add(objArray);
+                    this.dataGridViewMain.Rows.Add(row);
                 }
                 int count = this.dataGridViewMain.Rows.Count;
                 if (count > 0)
@@ -482,8 +482,8 @@ namespace talviTra
             this.dataGridViewTextBoxColumn4.HeaderText = this.m_ResourceManager.GetString("dataGridViewTextBoxColumn4.HeaderText");
             this.ScanDate.HeaderText = this.m_ResourceManager.GetString("ScanDate.HeaderText");
             this.ScanTime.HeaderText = this.m_ResourceManager.GetString("ScanTime.HeaderText");
-            this.strip1.Items[0].Text = this.m_ResourceManager.GetString("MenuSubTotalRowColorSetting");
-            this.strip2.Items[0].Text = this.m_ResourceManager.GetString("MenuTotalRowColorSetting");
+            this.subTotalRowMenuStrip.Items[0].Text = this.m_ResourceManager.GetString("MenuSubTotalRowColorSetting");
+            this.totalRowMenuStrip.Items[0].Text = this.m_ResourceManager.GetString("MenuTotalRowColorSetting");
         }
 
         /// <summary>
