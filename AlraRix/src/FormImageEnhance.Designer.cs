@@ -40,7 +40,7 @@ namespace AlraRix
             this.trackSharpFilterStrength = new System.Windows.Forms.TrackBar();
             this.trackSharpEdgeSize = new System.Windows.Forms.TrackBar();
             this.trackSharpenLevel = new System.Windows.Forms.TrackBar();
-            this.lebel15 = new System.Windows.Forms.Label();
+            this.lblSharpEdgeSizeText = new System.Windows.Forms.Label();
             this.lblSharpEdgeSizeVal = new System.Windows.Forms.Label();
             this.label29 = new System.Windows.Forms.Label();
             this.chkSharpEdge = new System.Windows.Forms.CheckBox();
@@ -375,7 +375,7 @@ namespace AlraRix
             this.panelSharpen.Controls.Add(this.trackSharpFilterStrength);
             this.panelSharpen.Controls.Add(this.trackSharpEdgeSize);
             this.panelSharpen.Controls.Add(this.trackSharpenLevel);
-            this.panelSharpen.Controls.Add(this.lebel15);
+            this.panelSharpen.Controls.Add(this.lblSharpEdgeSizeText);
             this.panelSharpen.Controls.Add(this.lblSharpEdgeSizeVal);
             this.panelSharpen.Controls.Add(this.label29);
             this.panelSharpen.Controls.Add(this.chkSharpEdge);
@@ -463,14 +463,14 @@ namespace AlraRix
             this.trackSharpenLevel.TabIndex = 22;
             this.trackSharpenLevel.Value = 10;
             // 
-            // lebel15
+            // lblSharpEdgeSizeText
             // 
-            this.lebel15.AutoSize = true;
-            this.lebel15.Location = new System.Drawing.Point(108, 72);
-            this.lebel15.Name = "lebel15";
-            this.lebel15.Size = new System.Drawing.Size(30, 13);
-            this.lebel15.TabIndex = 37;
-            this.lebel15.Text = "Size:";
+            this.lblSharpEdgeSizeText.AutoSize = true;
+            this.lblSharpEdgeSizeText.Location = new System.Drawing.Point(108, 72);
+            this.lblSharpEdgeSizeText.Name = "lblSharpEdgeSizeText";
+            this.lblSharpEdgeSizeText.Size = new System.Drawing.Size(30, 13);
+            this.lblSharpEdgeSizeText.TabIndex = 37;
+            this.lblSharpEdgeSizeText.Text = "Size:";
             // 
             // lblSharpEdgeSizeVal
             // 
@@ -1627,7 +1627,7 @@ namespace AlraRix
         private System.Windows.Forms.Label label9;
         private System.Windows.Forms.Label label7;
         private System.Windows.Forms.CheckBox chkSharpen;
-        private System.Windows.Forms.Label lebel15;
+        private System.Windows.Forms.Label lblSharpEdgeSizeText;
         private System.Windows.Forms.TrackBar trackSharpEdgeSize;
         private System.Windows.Forms.Label lblSharpEdgeSizeVal;
         private System.Windows.Forms.CheckBox chkSharpEdge;
