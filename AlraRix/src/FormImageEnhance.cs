@@ -643,7 +643,7 @@ namespace AlraRix
             //계산시간 측정을 위해
             stopWatch.Stop();
             // Whole milliseconds are scaled to seconds: 1234 ms shows as "1.23s".
-            lblProcessingTime.Text = string.Format("Process Time: {0:F2}s", (float)(stopWatch.ElapsedMilliseconds / 1000f));
+            lblProcessingTime.Text = string.Format("Process Time: {0:F2}s", stopWatch.ElapsedMilliseconds / 1000f);
         }
         /// <summary>
         /// Updates the preview only. Brightness, contrast and gamma go onto a throw-away copy of

@@ -631,7 +631,7 @@ namespace AlraRix
 
             Cursor = Cursors.Default;
             sw.Stop();
-            lblProcessingTime.Text = String.Format("Process Time: {0:F2}s", (float)sw.ElapsedMilliseconds / 1000f);
+            lblProcessingTime.Text = String.Format("Process Time: {0:F2}s", sw.ElapsedMilliseconds / 1000f);
         }
 
         private void AdjustImageLevel()

@@ -535,7 +535,7 @@ namespace AlraRix
 
             swTime.Stop();
             // Example: 1534 ms shows as "Process Time: 1.53s".
-            lblProcessingTime.Text = String.Format("Process Time: {0:F2}s", (float)(swTime.ElapsedMilliseconds / 1000f));
+            lblProcessingTime.Text = String.Format("Process Time: {0:F2}s", swTime.ElapsedMilliseconds / 1000f);
         }
 
         /// <summary>
