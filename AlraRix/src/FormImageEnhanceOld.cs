@@ -710,8 +710,7 @@ namespace AlraRix
 
             // BaseBpp is only updated by ApplyImageProcessing, so after a load this shows the
             // depth of the last applied image, not of the preset in the file.
-            int desiredTempBpp = ConfigData.BaseBpp;
-            switch (desiredTempBpp)
+            switch (ConfigData.BaseBpp)
             {
                 case 24:
                     lblSettingInfo.Text = "Preset Type: 24bit Color";
