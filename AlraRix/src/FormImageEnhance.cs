@@ -124,17 +124,17 @@ namespace AlraRix
             int orgX = 6;
             int orgY = 9;
 
-            Size pannelSize = panelAdjust.Size;
+            Size panelSize = panelAdjust.Size;
 
             int rightMarginX = 50;
             // The three sliders share the panel width equally, after a right margin and 100 px for
             // each label pair. With a 730 px panel: (730 - 50) / 3 - 100 = 126 px per slider.
-            int imageBtnW = (pannelSize.Width - rightMarginX) / 3 - 100;
-            int imageBtnH = trackGamma.Height;
+            int trackWidth = (panelSize.Width - rightMarginX) / 3 - 100;
+            int trackHeight = trackGamma.Height;
 
             Point curLoc = new Point(orgX, orgY);
             Point curLoc2 = curLoc;
-            Size curSize = new Size(imageBtnW, imageBtnH);
+            Size curSize = new Size(trackWidth, trackHeight);
 
             lblBrightnessText.Location = curLoc;
             // 62 px and 34 px are the widths kept for the caption label and the value label.
