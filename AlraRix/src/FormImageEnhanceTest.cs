@@ -201,43 +201,43 @@ namespace AlraRix
         {
             // Only the panorama and cephalo entries (1 to 5) have an external capture program, so
             // only they enable Acquire.
-            bool flag = false;
+            bool enableAcquire = false;
             switch (cbDeviceModel.SelectedIndex)
             {
                 case 6:
                     _selectedDevice = "XrayCruxcan";
-                    flag = false;
+                    enableAcquire = false;
                     break;
                 case 5:
                     _selectedDevice = "CephSmartCa";
-                    flag = true;
+                    enableAcquire = true;
                     break;
                 case 4:
                     _selectedDevice = "CephSmartPa";
-                    flag = true;
+                    enableAcquire = true;
                     break;
                 case 3:
                     _selectedDevice = "CephSmartLa";
-                    flag = true;
+                    enableAcquire = true;
                     break;
                 case 2:
                     _selectedDevice = "PanoSmartStd";
-                    flag = true;
+                    enableAcquire = true;
                     break;
                 case 1:
                     _selectedDevice = "PanoCtStd";
-                    flag = true;
+                    enableAcquire = true;
                     break;
                 case 0:
                     _selectedDevice = "XraySchick";
-                    flag = false;
+                    enableAcquire = false;
                     break;
                 default:
                     _selectedDevice = "Unknown";
-                    flag = false;
+                    enableAcquire = false;
                     break;
             }
-            btnAcquire.Enabled = flag;
+            btnAcquire.Enabled = enableAcquire;
         }
 
         private void btnDeviceSetup_Click(object sender, EventArgs e)
