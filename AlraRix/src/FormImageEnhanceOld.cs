@@ -460,8 +460,8 @@ namespace AlraRix
                     // The timestamp is taken to the millisecond so that repeated saves get
                     // distinct backup names. File.Copy does not overwrite, so a name clash would
                     // throw.
-                    string backupFileNam = String.Format("ImageProc.{0}.ini", DateTime.Now.ToString("yyyyMMdd_HHmmssfff"));
-                    string backupFilePath = Path.Combine(backupPath, backupFileNam);
+                    string backupFileName = String.Format("ImageProc.{0}.ini", DateTime.Now.ToString("yyyyMMdd_HHmmssfff"));
+                    string backupFilePath = Path.Combine(backupPath, backupFileName);
                     File.Copy(iniFile, backupFilePath);
                 }
 
@@ -480,9 +480,9 @@ namespace AlraRix
                 {
                     // The reference image is stored under the device key, so each device keeps
                     // only its latest base image and it is overwritten on every save.
-                    string newFileNam = _selectedDevice + original.Extension;
+                    string newFileName = _selectedDevice + original.Extension;
                     if (!Directory.Exists(backupPath)) Directory.CreateDirectory(backupPath);
-                    string newFilePath = Path.Combine(backupPath, newFileNam);
+                    string newFilePath = Path.Combine(backupPath, newFileName);
                     // The names are compared ignoring case, as Windows paths are; copying a file
                     // onto itself would fail when the base image was loaded from this backup.
                     if (String.Compare(_baseImageFile, newFilePath, true) != 0)
