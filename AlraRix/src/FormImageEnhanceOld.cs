@@ -526,16 +526,16 @@ namespace AlraRix
 
                     if (!String.IsNullOrEmpty(iniSection))
                     {
-                        Ini clear = new Ini(Path.Combine(Application.StartupPath, "cdx.ini"));
+                        Ini cdxIni = new Ini(Path.Combine(Application.StartupPath, "cdx.ini"));
                         // Deleting these keys makes the image selector fall back to its own
                         // defaults, so it does not override the new preset for this device.
-                        clear.DeleteKey("Image Enhance", String.Format("{0}Type", iniSection));
-                        clear.DeleteKey("Image Enhance", String.Format("{0}Brightness", iniSection));
-                        clear.DeleteKey("Image Enhance", String.Format("{0}Contrast", iniSection));
-                        clear.DeleteKey("Image Enhance", String.Format("{0}Gamma", iniSection));
-                        clear.DeleteKey("Image Enhance", String.Format("{0}Sharpen", iniSection));
-                        clear.DeleteKey("Image Enhance", String.Format("{0}Original", iniSection));
-                        clear.DeleteKey("Image Enhance", String.Format("{0}HiSharp", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}Type", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}Brightness", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}Contrast", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}Gamma", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}Sharpen", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}Original", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}HiSharp", iniSection));
                     }
                 }
 
