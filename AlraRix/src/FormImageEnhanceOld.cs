@@ -460,8 +460,8 @@ namespace AlraRix
                     // The timestamp is taken to the millisecond so that repeated saves get
                     // distinct backup names. File.Copy does not overwrite, so a name clash would
                     // throw.
-                    string backupFileNam = String.Format("ImageProc.{0}.ini", DateTime.Now.ToString("yyyyMMdd_HHmmssfff"));
-                    string backupFilePath = Path.Combine(backupPath, backupFileNam);
+                    string backupFileName = String.Format("ImageProc.{0}.ini", DateTime.Now.ToString("yyyyMMdd_HHmmssfff"));
+                    string backupFilePath = Path.Combine(backupPath, backupFileName);
                     File.Copy(iniFile, backupFilePath);
                 }
 
@@ -480,9 +480,9 @@ namespace AlraRix
                 {
                     // The reference image is stored under the device key, so each device keeps
                     // only its latest base image and it is overwritten on every save.
-                    string newFileNam = _selectedDevice + original.Extension;
+                    string newFileName = _selectedDevice + original.Extension;
                     if (!Directory.Exists(backupPath)) Directory.CreateDirectory(backupPath);
-                    string newFilePath = Path.Combine(backupPath, newFileNam);
+                    string newFilePath = Path.Combine(backupPath, newFileName);
                     // The names are compared ignoring case, as Windows paths are; copying a file
                     // onto itself would fail when the base image was loaded from this backup.
                     if (String.Compare(_baseImageFile, newFilePath, true) != 0)
@@ -526,16 +526,16 @@ namespace AlraRix
 
                     if (!String.IsNullOrEmpty(iniSection))
                     {
-                        Ini clear = new Ini(Path.Combine(Application.StartupPath, "cdx.ini"));
+                        Ini cdxIni = new Ini(Path.Combine(Application.StartupPath, "cdx.ini"));
                         // Deleting these keys makes the image selector fall back to its own
                         // defaults, so it does not override the new preset for this device.
-                        clear.DeleteKey("Image Enhance", String.Format("{0}Type", iniSection));
-                        clear.DeleteKey("Image Enhance", String.Format("{0}Brightness", iniSection));
-                        clear.DeleteKey("Image Enhance", String.Format("{0}Contrast", iniSection));
-                        clear.DeleteKey("Image Enhance", String.Format("{0}Gamma", iniSection));
-                        clear.DeleteKey("Image Enhance", String.Format("{0}Sharpen", iniSection));
-                        clear.DeleteKey("Image Enhance", String.Format("{0}Original", iniSection));
-                        clear.DeleteKey("Image Enhance", String.Format("{0}HiSharp", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}Type", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}Brightness", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}Contrast", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}Gamma", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}Sharpen", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}Original", iniSection));
+                        cdxIni.DeleteKey("Image Enhance", String.Format("{0}HiSharp", iniSection));
                     }
                 }
 
@@ -631,7 +631,7 @@ namespace AlraRix
 
             Cursor = Cursors.Default;
             sw.Stop();
-            lblProcessingTime.Text = String.Format("Process Time: {0:F2}s", (float)sw.ElapsedMilliseconds / 1000f);
+            lblProcessingTime.Text = String.Format("Process Time: {0:F2}s", sw.ElapsedMilliseconds / 1000f);
         }
 
         private void AdjustImageLevel()
@@ -710,8 +710,7 @@ namespace AlraRix
 
             // BaseBpp is only updated by ApplyImageProcessing, so after a load this shows the
             // depth of the last applied image, not of the preset in the file.
-            int desiredTempBpp = ConfigData.BaseBpp;
-            switch (desiredTempBpp)
+            switch (ConfigData.BaseBpp)
             {
                 case 24:
                     lblSettingInfo.Text = "Preset Type: 24bit Color";
