@@ -681,7 +681,7 @@ namespace GalriTra
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        public unsafe bool IplArthmeticSquare()
+        public unsafe bool IplArithmeticSquare()
         {
             return cdx_iplArithmeticSquare(m_pImage);
         }
