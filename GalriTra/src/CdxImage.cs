@@ -1287,7 +1287,7 @@ namespace GalriTra
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool IplOperationAddWeighted(
                         ref CdxImage img,
-                        double dbAlphaWight,
+                        double dbAlphaWeight,
                         double dbBetaWeight,
                         double dbGamma)
         {
@@ -1295,7 +1295,7 @@ namespace GalriTra
             // writes the result into this image.
             return cdx_iplOperationAddWeighted(
                                 m_pImage,
-                                img.m_pImage, dbAlphaWight, dbBetaWeight, dbGamma);
+                                img.m_pImage, dbAlphaWeight, dbBetaWeight, dbGamma);
         }
 
         //
