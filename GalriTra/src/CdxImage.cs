@@ -189,13 +189,13 @@ namespace GalriTra
             // stays the caller's to free, which is why DeleteObject follows below.
             Bitmap bmp = Image.FromHbitmap(handle);
 
-            int w = cdx_getXDpi(m_pImage);
-            int h = cdx_getYDpi(m_pImage);
+            int xDpi = cdx_getXDpi(m_pImage);
+            int yDpi = cdx_getYDpi(m_pImage);
 
             // A DPI of 0 means no resolution is stored. In that case the Bitmap keeps its default
             // resolution rather than being given a zero value.
-            if (w != 0 && h != 0)
-                bmp.SetResolution(w, h);
+            if (xDpi != 0 && yDpi != 0)
+                bmp.SetResolution(xDpi, yDpi);
 
             if (handle != IntPtr.Zero)
             {
@@ -1416,11 +1416,11 @@ namespace GalriTra
         }
 
         // IDisposable::Dispose implement
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool b)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // The native image is released only on an explicit Dispose. A false argument releases
             // nothing.
-            if (b)
+            if (disposing)
             {
                 ReleaseImage();
             }
