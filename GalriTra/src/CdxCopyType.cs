@@ -9,8 +9,8 @@ namespace GalriTra
         And = 5,
         Copy = 1,
         Exchange = 2,
-        Multifly = 8,
-        MultiflyScale = 9,
+        Multiply = 8,
+        MultiplyScale = 9,
         Or = 3,
         Subtract = 7,
         Xor = 4
