@@ -106,11 +106,11 @@ namespace GalriTra
         private static extern unsafe void cdx_copy(CCdxImage* image, CCdxImage* other, [MarshalAs(UnmanagedType.U1)] bool p2, [MarshalAs(UnmanagedType.U1)] bool p3, [MarshalAs(UnmanagedType.U1)] bool p4);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe void* cdx_create(CCdxImage* image, uint p1, uint p2, uint p3, uint p4);
+        private static extern unsafe void* cdx_create(CCdxImage* image, uint width, uint height, uint bpp, uint imageType);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_createFromHbitmap(CCdxImage* image, HBITMAP__* p1, int p2, [MarshalAs(UnmanagedType.U1)] bool p3);
+        private static extern unsafe bool cdx_createFromHbitmap(CCdxImage* image, HBITMAP__* hbmp, int p2, [MarshalAs(UnmanagedType.U1)] bool p3);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -129,14 +129,14 @@ namespace GalriTra
         private static extern unsafe int cdx_dcmGetMinValue(CCdxImage* image);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe sbyte* cdx_dcmGetTag(CCdxImage* image, uint p1);
+        private static extern unsafe sbyte* cdx_dcmGetTag(CCdxImage* image, uint dwTag);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         private static extern unsafe int cdx_dcmGetTransferSyntax(CCdxImage* image);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_dcmIsExistTag(CCdxImage* image, uint p1);
+        private static extern unsafe bool cdx_dcmIsExistTag(CCdxImage* image, uint dwTag);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -147,11 +147,11 @@ namespace GalriTra
         private static extern unsafe bool cdx_dcmIsValid(CCdxImage* image);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe void cdx_dcmSetTag(CCdxImage* image, uint p1, sbyte* p2);
+        private static extern unsafe void cdx_dcmSetTag(CCdxImage* image, uint dwTag, sbyte* value);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_dcmSliceFullProcessing(sbyte* p0, sbyte* p1, int p2, [MarshalAs(UnmanagedType.U1)] bool p3);
+        private static extern unsafe bool cdx_dcmSliceFullProcessing(sbyte* inFile, sbyte* outFile, int transferSyntax, [MarshalAs(UnmanagedType.U1)] bool fullProcessing);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         private static extern unsafe void cdx_dcmStartup(CCdxImage* image);
@@ -165,35 +165,35 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_genFilterBlur(CCdxImage* image, CCdxImage* other, float p2, uint p3);
+        private static extern unsafe bool cdx_genFilterBlur(CCdxImage* image, CCdxImage* other, float radius, uint flag);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_genFilterBlur_16bit(CCdxImage* image, CCdxImage* other, float p2, uint p3);
+        private static extern unsafe bool cdx_genFilterBlur_16bit(CCdxImage* image, CCdxImage* other, float radius, uint flag);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_genFilterBlur_8bit(CCdxImage* image, CCdxImage* other, float p2, uint p3);
+        private static extern unsafe bool cdx_genFilterBlur_8bit(CCdxImage* image, CCdxImage* other, float radius, uint flag);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_genFilterUnsharpMask(CCdxImage* image, CCdxImage* other, float p2, float p3, uint p4);
+        private static extern unsafe bool cdx_genFilterUnsharpMask(CCdxImage* image, CCdxImage* other, float radius, float depth, uint flag);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_genFilterUnsharpMask_16bit(CCdxImage* image, CCdxImage* other, float p2, float p3, uint p4);
+        private static extern unsafe bool cdx_genFilterUnsharpMask_16bit(CCdxImage* image, CCdxImage* other, float radius, float depth, uint flag);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_genFilterUnsharpMask_8bit(CCdxImage* image, CCdxImage* other, float p2, float p3, uint p4);
+        private static extern unsafe bool cdx_genFilterUnsharpMask_8bit(CCdxImage* image, CCdxImage* other, float radius, float depth, uint flag);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_genOverlayMixing(CCdxImage* image, CCdxImage* other, CCdxImage* p2);
+        private static extern unsafe bool cdx_genOverlayMixing(CCdxImage* image, CCdxImage* other, CCdxImage* imgSrc);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_genSetRadius(CCdxImage* image, float p1);
+        private static extern unsafe bool cdx_genSetRadius(CCdxImage* image, float radius);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         private static extern unsafe void cdx_genStartup(CCdxImage* image);
@@ -214,22 +214,22 @@ namespace GalriTra
         private static extern unsafe uint cdx_getJpegQuality(CCdxImage* image);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe double cdx_getPixelGrayAverage(CCdxImage* image, int p1, int p2, int p3, int p4);
+        private static extern unsafe double cdx_getPixelGrayAverage(CCdxImage* image, int x, int y, int width, int height);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe double cdx_getPixelGrayStd(CCdxImage* image, int p1, int p2, int p3, int p4);
+        private static extern unsafe double cdx_getPixelGrayStd(CCdxImage* image, int x, int y, int width, int height);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe double cdx_getPixelGrayStd(CCdxImage* image, int p1, int p2, int p3, int p4, double p5);
+        private static extern unsafe double cdx_getPixelGrayStd(CCdxImage* image, int x, int y, int width, int height, double average);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe double cdx_getPixelGraySum(CCdxImage* image, int p1, int p2, int p3, int p4);
+        private static extern unsafe double cdx_getPixelGraySum(CCdxImage* image, int x, int y, int width, int height);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe double cdx_getPixelGraySumX2(CCdxImage* image, int p1, int p2, int p3, int p4);
+        private static extern unsafe double cdx_getPixelGraySumX2(CCdxImage* image, int x, int y, int width, int height);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe int cdx_getPixelGrayValue(CCdxImage* image, int p1, int p2);
+        private static extern unsafe int cdx_getPixelGrayValue(CCdxImage* image, int x, int y);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         private static extern unsafe uint cdx_getWidth(CCdxImage* image);
@@ -248,35 +248,35 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustAdaptiveHistogram(CCdxImage* image, int p1, int p2, double p3);
+        private static extern unsafe bool cdx_iplAdjustAdaptiveHistogram(CCdxImage* image, int gridSizeX, int gridSizeY, double clipLimit);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustAdaptiveThreshold(CCdxImage* image, double p1, int p2, int p3, int p4);
+        private static extern unsafe bool cdx_iplAdjustAdaptiveThreshold(CCdxImage* image, double dbMaxval, int nBlockSize, int nAdaptMethod, int nType);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustBrightness(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplAdjustBrightness(CCdxImage* image, int val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustBrightnessAndContrast(CCdxImage* image, int p1, int p2);
+        private static extern unsafe bool cdx_iplAdjustBrightnessAndContrast(CCdxImage* image, int brightness, int contrast);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustBrightnessAndContrastOld(CCdxImage* image, int p1, int p2);
+        private static extern unsafe bool cdx_iplAdjustBrightnessAndContrastOld(CCdxImage* image, int brightness, int contrast);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustBrightnessOld(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplAdjustBrightnessOld(CCdxImage* image, int val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustContrast(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplAdjustContrast(CCdxImage* image, int val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustContrastOld(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplAdjustContrastOld(CCdxImage* image, int val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -284,15 +284,15 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustGamma1(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplAdjustGamma1(CCdxImage* image, int val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustGamma2(CCdxImage* image, double p1, int p2);
+        private static extern unsafe bool cdx_iplAdjustGamma2(CCdxImage* image, double val, int p2);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustGamma2Ext(CCdxImage* image, int p1, int p2);
+        private static extern unsafe bool cdx_iplAdjustGamma2Ext(CCdxImage* image, int val, int p2);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -300,11 +300,11 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustHistogramNormalize(CCdxImage* image, int p1, int p2);
+        private static extern unsafe bool cdx_iplAdjustHistogramNormalize(CCdxImage* image, int min, int max);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustHistogramScale(CCdxImage* image, double p1, double p2);
+        private static extern unsafe bool cdx_iplAdjustHistogramScale(CCdxImage* image, double scale, double shift);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -320,19 +320,19 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustSetMinMax(CCdxImage* image, int p1, int p2, [MarshalAs(UnmanagedType.U1)] bool p3);
+        private static extern unsafe bool cdx_iplAdjustSetMinMax(CCdxImage* image, int min, int max, [MarshalAs(UnmanagedType.U1)] bool stretch);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustStretch(CCdxImage* image, int p1, int p2, [MarshalAs(UnmanagedType.U1)] bool p3);
+        private static extern unsafe bool cdx_iplAdjustStretch(CCdxImage* image, int min, int max, [MarshalAs(UnmanagedType.U1)] bool fitStretch);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustThreshold(CCdxImage* image, double p1, double p2, int p3);
+        private static extern unsafe bool cdx_iplAdjustThreshold(CCdxImage* image, double dbThreshold, double dbMaxval, int nType);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplAdjustWindowing(CCdxImage* image, int p1, int p2);
+        private static extern unsafe bool cdx_iplAdjustWindowing(CCdxImage* image, int center, int width);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -340,15 +340,15 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplArithmeticAddS(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplArithmeticAddS(CCdxImage* image, int val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplArithmeticMultiplyS(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplArithmeticMultiplyS(CCdxImage* image, int val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplArithmeticMultiplySScale(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplArithmeticMultiplySScale(CCdxImage* image, int val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -356,7 +356,7 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplArithmeticSubtractS(CCdxImage* image, int p1, int p2);
+        private static extern unsafe bool cdx_iplArithmeticSubtractS(CCdxImage* image, int val, int flip);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -364,11 +364,11 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplConvertGrayToBitonal(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplConvertGrayToBitonal(CCdxImage* image, int threshold);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplConvertGrayToColor(CCdxImage* image, float p1, float p2, float p3);
+        private static extern unsafe bool cdx_iplConvertGrayToColor(CCdxImage* image, float factorR, float factorG, float factorB);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -380,17 +380,17 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplCreateRoi(CCdxImage* image, int p1, int p2, int p3, int p4, int p5);
+        private static extern unsafe bool cdx_iplCreateRoi(CCdxImage* image, int channel, int offsetX, int offsetY, int width, int height);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         private static extern unsafe void cdx_iplDestroy(CCdxImage* image);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe void cdx_iplFill(void* p0, int p1);
+        private static extern unsafe void cdx_iplFill(void* iplImage, int color);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterBilateral(CCdxImage* image, int p1, double p2, double p3);
+        private static extern unsafe bool cdx_iplFilterBilateral(CCdxImage* image, int diameter, double sigmaColor, double sigmaSpace);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -410,7 +410,7 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterBlur(CCdxImage* image, int p1, int p2);
+        private static extern unsafe bool cdx_iplFilterBlur(CCdxImage* image, int cols, int rows);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -422,7 +422,7 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterCanny(CCdxImage* image, double p1, double p2, int p3);
+        private static extern unsafe bool cdx_iplFilterCanny(CCdxImage* image, double lowThreshold, double highThreshold, int apertureSize);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -434,15 +434,15 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterFastNlMeansDenoising(CCdxImage* image, float p1, float p2, int p3, int p4);
+        private static extern unsafe bool cdx_iplFilterFastNlMeansDenoising(CCdxImage* image, float h, float hColor, int templateWindowSize, int searchWindowSize);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterGaussianBlur(CCdxImage* image, int p1, int p2, double p3, double p4);
+        private static extern unsafe bool cdx_iplFilterGaussianBlur(CCdxImage* image, int cols, int rows, double colsSigma, double rowsSigma);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterHiBlur(CCdxImage* image, int p1, double p2, double p3);
+        private static extern unsafe bool cdx_iplFilterHiBlur(CCdxImage* image, int gaussSize, double alpha, double beta);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -450,23 +450,23 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterLaplacian(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplFilterLaplacian(CCdxImage* image, int apertureSize);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterLaplacianSharp(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplFilterLaplacianSharp(CCdxImage* image, int apertureSize);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterMedian(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplFilterMedian(CCdxImage* image, int filterSize);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterReliefHorz(CCdxImage* image, int p1, int p2);
+        private static extern unsafe bool cdx_iplFilterReliefHorz(CCdxImage* image, int level, int direction);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterReliefVert(CCdxImage* image, int p1, int p2);
+        private static extern unsafe bool cdx_iplFilterReliefVert(CCdxImage* image, int level, int direction);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -478,31 +478,31 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterSharpenMask(CCdxImage* image, int p1, int p2, double p3, double p4);
+        private static extern unsafe bool cdx_iplFilterSharpenMask(CCdxImage* image, int cols, int rows, double alpha, double beta);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterSobel(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplFilterSobel(CCdxImage* image, int apertureSize);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterSoften(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplFilterSoften(CCdxImage* image, int method);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplFilterUnsharpMask(CCdxImage* image, double p1, double p2, double p3);
+        private static extern unsafe bool cdx_iplFilterUnsharpMask(CCdxImage* image, double sigma, double amount, double threshold);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplGeometryMirror(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_iplGeometryMirror(CCdxImage* image, int flipAxis);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplGeometryResize(CCdxImage* image, int p1, int p2, int p3);
+        private static extern unsafe bool cdx_iplGeometryResize(CCdxImage* image, int sizeX, int sizeY, int interpolation);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplGeometryRotate(CCdxImage* image, double p1, int p2, int p3);
+        private static extern unsafe bool cdx_iplGeometryRotate(CCdxImage* image, double angle, int interpolation, int fillValue);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -548,11 +548,11 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplLogicalAndS(CCdxImage* image, uint p1);
+        private static extern unsafe bool cdx_iplLogicalAndS(CCdxImage* image, uint val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplLogicalLShiftS(CCdxImage* image, uint p1);
+        private static extern unsafe bool cdx_iplLogicalLShiftS(CCdxImage* image, uint val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -560,75 +560,75 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplLogicalOrS(CCdxImage* image, uint p1);
+        private static extern unsafe bool cdx_iplLogicalOrS(CCdxImage* image, uint val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplLogicalRShiftS(CCdxImage* image, uint p1);
+        private static extern unsafe bool cdx_iplLogicalRShiftS(CCdxImage* image, uint val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplLogicalXOrS(CCdxImage* image, uint p1);
+        private static extern unsafe bool cdx_iplLogicalXOrS(CCdxImage* image, uint val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplMorphologyClose(CCdxImage* image, int p1, int p2, int p3, int p4, int p5, int p6);
+        private static extern unsafe bool cdx_iplMorphologyClose(CCdxImage* image, int cols, int rows, int anchorX, int anchorY, int shapeType, int iterations);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplMorphologyDilate(CCdxImage* image, int p1, int p2, int p3, int p4, int p5, int p6);
+        private static extern unsafe bool cdx_iplMorphologyDilate(CCdxImage* image, int cols, int rows, int anchorX, int anchorY, int shapeType, int iterations);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplMorphologyErode(CCdxImage* image, int p1, int p2, int p3, int p4, int p5, int p6);
+        private static extern unsafe bool cdx_iplMorphologyErode(CCdxImage* image, int cols, int rows, int anchorX, int anchorY, int shapeType, int iterations);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplMorphologyGradient(CCdxImage* image, int p1, int p2, int p3, int p4, int p5, int p6);
+        private static extern unsafe bool cdx_iplMorphologyGradient(CCdxImage* image, int cols, int rows, int anchorX, int anchorY, int shapeType, int iterations);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplMorphologyOpen(CCdxImage* image, int p1, int p2, int p3, int p4, int p5, int p6);
+        private static extern unsafe bool cdx_iplMorphologyOpen(CCdxImage* image, int cols, int rows, int anchorX, int anchorY, int shapeType, int iterations);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplMorphologyTopHat(CCdxImage* image, int p1, int p2, int p3, int p4, int p5, int p6);
+        private static extern unsafe bool cdx_iplMorphologyTopHat(CCdxImage* image, int cols, int rows, int anchorX, int anchorY, int shapeType, int iterations);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplMorphologyWell(CCdxImage* image, int p1, int p2, int p3, int p4, int p5, int p6);
+        private static extern unsafe bool cdx_iplMorphologyWell(CCdxImage* image, int cols, int rows, int anchorX, int anchorY, int shapeType, int iterations);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplMorphologyWellContrast(CCdxImage* image, int p1, int p2, int p3, int p4, int p5, int p6);
+        private static extern unsafe bool cdx_iplMorphologyWellContrast(CCdxImage* image, int cols, int rows, int anchorX, int anchorY, int shapeType, int iterations);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplOperationAddWeighted(CCdxImage* image, CCdxImage* other, double p2, double p3, double p4);
+        private static extern unsafe bool cdx_iplOperationAddWeighted(CCdxImage* image, CCdxImage* other, double dbAlphaWeight, double dbBetaWeight, double dbGamma);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplOperationAppend(CCdxImage* image, CCdxImage* other, int p2, int p3, int p4, uint p5);
+        private static extern unsafe bool cdx_iplOperationAppend(CCdxImage* image, CCdxImage* other, int borderSize, int gapSize, int fillValue, uint appendFlag);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplOperationAppendWithBlend(CCdxImage* image, CCdxImage* other, int p2, int p3, uint p4);
+        private static extern unsafe bool cdx_iplOperationAppendWithBlend(CCdxImage* image, CCdxImage* other, int blendSize, int fillValue, uint appendFlag);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplOperationCopyIn(CCdxImage* image, CCdxImage* other, int p2, int p3, uint p4);
+        private static extern unsafe bool cdx_iplOperationCopyIn(CCdxImage* image, CCdxImage* other, int x, int y, uint copyFlag);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplOperationCopyOut(CCdxImage* image, CCdxImage* other, int p2, int p3, uint p4);
+        private static extern unsafe bool cdx_iplOperationCopyOut(CCdxImage* image, CCdxImage* other, int x, int y, uint copyFlag);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplOperationCut(CCdxImage* image, int p1, int p2, int p3, int p4);
+        private static extern unsafe bool cdx_iplOperationCut(CCdxImage* image, int startX, int startY, int endX, int endY);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_iplOperationSetBorder(CCdxImage* image, int p1, int p2, int p3, int p4, int p5);
+        private static extern unsafe bool cdx_iplOperationSetBorder(CCdxImage* image, int borderLeft, int borderTop, int borderRight, int borderBottom, int fillValue);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -655,27 +655,27 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_load(CCdxImage* image, sbyte* p1, uint p2, uint p3, uint p4, uint p5, uint p6, uint p7);
+        private static extern unsafe bool cdx_load(CCdxImage* image, sbyte* fileName, uint imageType, uint width, uint height, uint bpp, uint xPelsPerMeter, uint yPelsPerMeter);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_palAdjustBrightness(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_palAdjustBrightness(CCdxImage* image, int val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_palAdjustBrightnessAndContrast(CCdxImage* image, int p1, int p2);
+        private static extern unsafe bool cdx_palAdjustBrightnessAndContrast(CCdxImage* image, int brightness, int contrast);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_palAdjustContrast(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_palAdjustContrast(CCdxImage* image, int val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_palAdjustGamma(CCdxImage* image, double p1);
+        private static extern unsafe bool cdx_palAdjustGamma(CCdxImage* image, double val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_palAdjustGamma2Ext(CCdxImage* image, int p1);
+        private static extern unsafe bool cdx_palAdjustGamma2Ext(CCdxImage* image, int val);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
@@ -691,11 +691,11 @@ namespace GalriTra
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_palConvertHueColoring(CCdxImage* image, float p1);
+        private static extern unsafe bool cdx_palConvertHueColoring(CCdxImage* image, float collection);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_palConvertRGBColoring(CCdxImage* image, float p1, float p2, float p3);
+        private static extern unsafe bool cdx_palConvertRGBColoring(CCdxImage* image, float factorR, float factorG, float factorB);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         private static extern unsafe void cdx_palDestroy(CCdxImage* image);
@@ -716,89 +716,89 @@ namespace GalriTra
         private static extern unsafe void cdx_palStartup(CCdxImage* image);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe double cdx_roundCustom(double p0);
+        private static extern unsafe double cdx_roundCustom(double x);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_save(CCdxImage* image, sbyte* p1, uint p2);
+        private static extern unsafe bool cdx_save(CCdxImage* image, sbyte* fileName, uint imageType);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         private static extern unsafe void cdx_setGrayPalette(CCdxImage* image);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe void cdx_setJpegQuality(CCdxImage* image, byte p1);
+        private static extern unsafe void cdx_setJpegQuality(CCdxImage* image, byte quality);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe void cdx_setXDpi(CCdxImage* image, int p1);
+        private static extern unsafe void cdx_setXDpi(CCdxImage* image, int dpi);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe void cdx_setXPelsPerMeter(CCdxImage* image, int p1);
+        private static extern unsafe void cdx_setXPelsPerMeter(CCdxImage* image, int ppm);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe void cdx_setYDpi(CCdxImage* image, int p1);
+        private static extern unsafe void cdx_setYDpi(CCdxImage* image, int dpi);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe void cdx_setYPelsPerMeter(CCdxImage* image, int p1);
-
-        [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
-        [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcAppendBlendingHorz_16bit(CCdxImage* image, CCdxImage* other, int p2, int p3, int p4, int p5);
+        private static extern unsafe void cdx_setYPelsPerMeter(CCdxImage* image, int ppm);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcAppendBlendingVert_16bit(CCdxImage* image, CCdxImage* other, int p2, int p3, int p4, int p5);
+        private static extern unsafe bool cdx_spcAppendBlendingHorz_16bit(CCdxImage* image, CCdxImage* other, int nCutCur, int nCutRight, int nCropCur, int nCropRight);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcCspineEnhanceLinear(CCdxImage* image, int p1, int p2, int p3);
+        private static extern unsafe bool cdx_spcAppendBlendingVert_16bit(CCdxImage* image, CCdxImage* other, int nCutCur, int nCutDown, int nCropCur, int nCropDown);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcCspineEnhanceSpline(CCdxImage* image, int p1, int p2, int p3);
+        private static extern unsafe bool cdx_spcCspineEnhanceLinear(CCdxImage* image, int nStartX, int nWidth, int nAddValue);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcDeclouding(CCdxImage* image, int p1, float p2, float p3, float p4);
+        private static extern unsafe bool cdx_spcCspineEnhanceSpline(CCdxImage* image, int nStartX, int nWidth, int nAddValue);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcDecloudingAir(CCdxImage* image, int p1, float p2, float p3, float p4, int p5);
+        private static extern unsafe bool cdx_spcDeclouding(CCdxImage* image, int filterSize, float tweight, float eps, float dweight);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcGradationLinear(CCdxImage* image, int p1, int p2, int p3);
+        private static extern unsafe bool cdx_spcDecloudingAir(CCdxImage* image, int filterSize, float tweight, float eps, float dweight, int airConst);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcHighContrast(CCdxImage* image, int p1, int p2, int p3);
+        private static extern unsafe bool cdx_spcGradationLinear(CCdxImage* image, int nStartX, int nWidth, int nAddValue);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcHighContrastExt(CCdxImage* image, int p1, int p2, int p3, float p4);
+        private static extern unsafe bool cdx_spcHighContrast(CCdxImage* image, int cols, int rows, int levels);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcHighLighting(CCdxImage* image, int p1, double p2, int p3, int p4, int p5);
+        private static extern unsafe bool cdx_spcHighContrastExt(CCdxImage* image, int cols, int rows, int levels, float reduceSize);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcPixelCorrection(CCdxImage* image, float p1, float p2);
+        private static extern unsafe bool cdx_spcHighLighting(CCdxImage* image, int gaussSize, double alphaWeight, int reliefStage, int reliefLevel, int mirror);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcProjProcessing(CCdxImage* image, float p1, int p2, int p3, int p4, int p5);
+        private static extern unsafe bool cdx_spcPixelCorrection(CCdxImage* image, float srcPixelSize, float dstPixelSize);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcReliefFilter(CCdxImage* image, int p1, int p2);
+        private static extern unsafe bool cdx_spcProjProcessing(CCdxImage* image, float resize, int close, int gauss, int rlevel, int mirror);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcSliceProcessing(CCdxImage* image, int p1, int p2, int p3, int p4, [MarshalAs(UnmanagedType.U1)] bool p5);
+        private static extern unsafe bool cdx_spcReliefFilter(CCdxImage* image, int reliefLevel, int mirror);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
-        private static extern unsafe bool cdx_spcTissueEnhancement(CCdxImage* image, int p1, int p2, [MarshalAs(UnmanagedType.U1)] bool p3);
+        private static extern unsafe bool cdx_spcSliceProcessing(CCdxImage* image, int borderSize, int median, int gauss, int amount, [MarshalAs(UnmanagedType.U1)] bool twoPass);
+
+        [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
+        [return: MarshalAs(UnmanagedType.U1)]
+        private static extern unsafe bool cdx_spcTissueEnhancement(CCdxImage* image, int tissueMin, int tissueMax, [MarshalAs(UnmanagedType.U1)] bool useInvert);
 
         [DllImport(CdxLibrary, CallingConvention = CallingConvention.Cdecl)]
         [return: MarshalAs(UnmanagedType.U1)]
