@@ -45,7 +45,7 @@ namespace GarmeBex
 
             //-.Read Execution Variable
             int mode = 0;
-            string pimg = "";
+            string pini = "";
             string workDir = "";
             string filename = "";
             int imgType = 0;
@@ -57,7 +57,7 @@ namespace GarmeBex
             if (CmdArgs["mode"] != null) mode = Int32.Parse(CmdArgs["mode"]);
             if (CmdArgs["dir"] != null) workDir = CmdArgs["dir"];
             if (CmdArgs["imgtype"] != null) imgType = Int32.Parse(CmdArgs["imgtype"]);
-            if (CmdArgs["pini"] != null) pimg = CmdArgs["pini"];
+            if (CmdArgs["pini"] != null) pini = CmdArgs["pini"];
             if (CmdArgs["file"] != null) filename = CmdArgs["file"];
 
             //-.Check Mandatory Parameters
@@ -84,8 +84,8 @@ namespace GarmeBex
             // Mode 1 records video to filename (the file argument); every other mode value opens
             // the still capture form.
             if (mode == 1)
-                Application.Run(new FormRecord(filename, pimg));
-            else Application.Run(new FormCapture(workDir, imgType, pimg));
+                Application.Run(new FormRecord(filename, pini));
+            else Application.Run(new FormCapture(workDir, imgType, pini));
 
             //-.Release mutex
             mutex.ReleaseMutex();
