@@ -86,7 +86,7 @@ namespace GarmeBex
             int count = _imageList.Count;
 
             Rectangle srcRect = new Rectangle(0, 0, _imageList[0].SourceImage.Width, _imageList[0].SourceImage.Height);
-            float aspectRatio = (float)srcRect.Height / (float)srcRect.Width;
+            float aspectRatio = (float)srcRect.Height / srcRect.Width;
 
             Rectangle clientRect = this.ClientRectangle;
 
@@ -94,8 +94,6 @@ namespace GarmeBex
             int imageWidth = (clientRect.Width - borderSize * 3) / 2;
             int imageHeight = (int)(imageWidth * aspectRatio);
             Rectangle encRect = new Rectangle(0, 0, imageWidth, imageHeight);
-            int srcWidth = imageWidth;
-            int srcHeight = imageHeight;
 
             // Set the origin of the image list based on the enclosing jRectangle.
             int originX = encRect.Left + borderSize;
@@ -104,7 +102,7 @@ namespace GarmeBex
             for (int i = 0; i < count; i++)
             {
                 int xPos = originX;
-                int yPos = (int)originY + (imageHeight + borderSize) * (i / 2);
+                int yPos = originY + (imageHeight + borderSize) * (i / 2);
 
                 if (1 == (i % 2))
                 {
@@ -112,7 +110,7 @@ namespace GarmeBex
                 }
 
                 _imageList[i].Location = new Point(xPos + AutoScrollPosition.X, yPos + AutoScrollPosition.Y);
-                _imageList[i].Size = new Size(srcWidth, srcHeight);
+                _imageList[i].Size = new Size(imageWidth, imageHeight);
             }
             
             HorizontalScroll.Maximum = 0;
