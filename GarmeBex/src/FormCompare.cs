@@ -118,7 +118,6 @@ namespace GarmeBex
             // every side, and every other picture is hidden.
             if (_selectedNo > 0)
             {
-                Rectangle.Inflate(ClientRectangle, -BORDER_MARGIN, -BORDER_MARGIN);
                 var ctrlImages = Controls.Find("CtrlImage", false);
                 foreach (var c in ctrlImages)
                 {
